@@ -1,0 +1,17 @@
+using System;
+
+#region Brush
+/// <summary>
+/// Native brush pointer. The gradient constructors cast their results to it for SetNativeBrush, and
+/// it converts implicitly back to IntPtr.
+/// </summary>
+internal struct BrushHandle
+{
+    internal IntPtr Pointer;
+
+    public static implicit operator IntPtr(BrushHandle value)
+    {
+        return value.Pointer;
+    }
+}
+#endregion

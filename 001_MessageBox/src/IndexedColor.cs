@@ -1,0 +1,13 @@
+/// <summary>
+/// Ties a colour to an integer index.
+/// </summary>
+internal sealed class IndexedColor
+{
+    public int Index;
+    public System.Drawing.Color Color;
+    public IndexedColor(int index, System.Drawing.Color color)
+    {
+        this.Index = index;
+        this.Color = color;
+    }
+}

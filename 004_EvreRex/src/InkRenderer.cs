@@ -1,0 +1,315 @@
+using System;
+using System.Drawing;
+using EvreRex;
+
+/// <summary>
+/// 以GDI+繪製墨跡外觀圖形，無法使用GDI+時改以一般繪圖方式繪製。
+/// </summary>
+internal sealed class InkRenderer
+{
+    private static NativeHandlePair startupOutput;
+    private RenderQuality renderQuality;
+
+    /// <summary>
+    /// Checked on every call; setting it before construction also skips GDI+ startup.
+    /// </summary>
+    internal static bool UseGdiFallback = false;
+    /// <summary>
+    /// Static, so one GDI+ session serves every instance in the process.
+    /// </summary>
+    private static IntPtr gdiPlusToken = IntPtr.Zero;
+
+    /// <summary>
+    /// InkRenderer的建構式，必要時啟動GDI+。
+    /// </summary>
+    public InkRenderer()
+    {
+        if (UseGdiFallback)
+        {
+            return;
+        }
+        // Started only by the first instance; later instances reuse the token.
+        if (gdiPlusToken == IntPtr.Zero)
+        {
+            GdiPlusState.Startup(out gdiPlusToken, new GdiPlusCallback(), out startupOutput);
+        }
+    }
+
+    /// <summary>
+    /// 關閉GDI+。
+    /// </summary>
+    public void Release()
+    {
+        if (UseGdiFallback)
+        {
+            return;
+        }
+        // Any instance's Release ends the shared session for all instances; the next constructor
+        // starts a new one.
+        if (gdiPlusToken != IntPtr.Zero)
+        {
+            GdiPlusState.Shutdown(gdiPlusToken);
+            gdiPlusToken = IntPtr.Zero;
+        }
+    }
+
+    /// <summary>
+    /// 設定繪圖品質。
+    /// </summary>
+    /// <param name="quality">繪圖品質</param>
+    public void SetRenderMode(RenderQuality quality)
+    {
+        // When GDI+ is unsupported, the quality stays at its default.
+        if (GdiPlusState.IsUnsupported)
+        {
+            return;
+        }
+        renderQuality = quality;
+    }
+
+    /// <summary>
+    /// 繪製圓角外框。
+    /// </summary>
+    public void DrawBorder(Graphics graphics, Rectangle rect, float radius, Color color, float width)
+    {
+        if (UseGdiFallback || GdiPlusState.IsUnsupported)
+        {
+            DrawBorderGdi(graphics, rect, radius, color, width);
+            return;
+        }
+        DrawBorderGdiPlus(graphics, rect, radius, color, width);
+    }
+
+    private void DrawBorderGdi(Graphics graphics, Rectangle rect, float radius, Color color, float width)
+    {
+        // The plain path truncates the radius, for example 2.7 becomes 2.
+        RoundedInkPainter.DrawBorder(graphics, rect, (int)radius, color, width);
+    }
+
+    private void DrawBorderGdiPlus(Graphics graphics, Rectangle rect, float radius, Color color, float width)
+    {
+        RectangleF bounds = rect;
+        // The Graphics must not be used between GetHdc and ReleaseHdc.
+        IntPtr hdc = graphics.GetHdc();
+        using (GraphicsHandle nativeGraphics = new GraphicsHandle((NativeBrushHandle)hdc))
+        {
+            nativeGraphics.SetRenderQuality(renderQuality);
+            using (PenHandle pen = new PenHandle(color, width))
+            {
+                nativeGraphics.DrawRoundedRectangle(pen, bounds.X, bounds.Y, bounds.Width, bounds.Height, radius);
+            }
+        }
+        graphics.ReleaseHdc(hdc);
+    }
+
+    /// <summary>
+    /// 繪製左側圓角的墨跡圖形。
+    /// </summary>
+    public void DrawInkOutline(Graphics graphics, Rectangle rect, float radius, InkColor inkColor, Color borderColor)
+    {
+        if (UseGdiFallback || GdiPlusState.IsUnsupported)
+        {
+            DrawInkOutlineGdi(graphics, rect, radius, inkColor, borderColor);
+            return;
+        }
+        DrawInkOutlineGdiPlus(graphics, rect, radius, inkColor, borderColor);
+    }
+
+    private void DrawInkOutlineGdi(Graphics graphics, Rectangle rect, float radius, InkColor inkColor, Color borderColor)
+    {
+        RoundedCorners corners = RoundedCorners.TopLeft | RoundedCorners.BottomLeft;
+        GradientOrientation orientation = GradientOrientation.Vertical;
+        RoundedInkPainter.FillRoundedInk(graphics, rect, (int)radius, corners, inkColor, borderColor, orientation);
+    }
+
+    private void DrawInkOutlineGdiPlus(Graphics graphics, Rectangle rect, float radius, InkColor inkColor, Color borderColor)
+    {
+        RectangleF bounds = rect;
+        IntPtr hdc = graphics.GetHdc();
+        using (GraphicsHandle nativeGraphics = new GraphicsHandle((NativeBrushHandle)hdc))
+        {
+            nativeGraphics.SetRenderQuality(renderQuality);
+            // Only Color1 and Color4 are used on this path; the middle colours and border colour
+            // are ignored.
+            nativeGraphics.FillLeftRoundedGradient(bounds, inkColor.Color1, inkColor.Color4, radius);
+        }
+        graphics.ReleaseHdc(hdc);
+    }
+
+    /// <summary>
+    /// 繪製右側圓角的墨跡圖形。
+    /// </summary>
+    public void DrawInkBevel(Graphics graphics, Rectangle rect, float radius, InkColor inkColor, Color borderColor)
+    {
+        if (UseGdiFallback || GdiPlusState.IsUnsupported)
+        {
+            DrawInkBevelGdi(graphics, rect, radius, inkColor, borderColor);
+            return;
+        }
+        DrawInkBevelGdiPlus(graphics, rect, radius, inkColor, borderColor);
+    }
+
+    private void DrawInkBevelGdi(Graphics graphics, Rectangle rect, float radius, InkColor inkColor, Color borderColor)
+    {
+        RoundedCorners corners = RoundedCorners.TopRight | RoundedCorners.BottomRight;
+        GradientOrientation orientation = GradientOrientation.Vertical;
+        RoundedInkPainter.FillRoundedInk(graphics, rect, (int)radius, corners, inkColor, borderColor, orientation);
+    }
+
+    private void DrawInkBevelGdiPlus(Graphics graphics, Rectangle rect, float radius, InkColor inkColor, Color borderColor)
+    {
+        RectangleF bounds = rect;
+        IntPtr hdc = graphics.GetHdc();
+        using (GraphicsHandle nativeGraphics = new GraphicsHandle((NativeBrushHandle)hdc))
+        {
+            nativeGraphics.SetRenderQuality(renderQuality);
+            nativeGraphics.FillRightRoundedGradient(bounds, inkColor.Color1, inkColor.Color4, radius);
+        }
+        graphics.ReleaseHdc(hdc);
+    }
+
+    /// <summary>
+    /// 繪製四角皆為圓角的墨跡圖形及外框。
+    /// </summary>
+    public void DrawInkStroke(Graphics graphics, Rectangle rect, float radius, InkColor inkColor, Color borderColor)
+    {
+        if (UseGdiFallback || GdiPlusState.IsUnsupported)
+        {
+            DrawInkStrokeGdi(graphics, rect, radius, inkColor, borderColor);
+            return;
+        }
+        DrawInkStrokeGdiPlus(graphics, rect, radius, inkColor, borderColor);
+    }
+
+    private void DrawInkStrokeGdi(Graphics graphics, Rectangle rect, float radius, InkColor inkColor, Color borderColor)
+    {
+        RoundedInkPainter.FillAllCorners(graphics, rect, (int)radius, inkColor, borderColor);
+    }
+
+    private void DrawInkStrokeGdiPlus(Graphics graphics, Rectangle rect, float radius, InkColor inkColor, Color borderColor)
+    {
+        float penWidth = 1f;
+        RectangleF bounds = rect;
+        IntPtr hdc = graphics.GetHdc();
+        using (GraphicsHandle nativeGraphics = new GraphicsHandle((NativeBrushHandle)hdc))
+        {
+            // On Windows CE the fill is drawn without smoothing and only the outline is
+            // antialiased.
+            if (Environment.OSVersion.Platform == PlatformID.WinCE)
+            {
+                nativeGraphics.SetRenderQuality(RenderQuality.None);
+            }
+            else
+            {
+                nativeGraphics.SetRenderQuality(renderQuality);
+            }
+
+            InkGradient gradient = CreateGradient(inkColor);
+            nativeGraphics.FillRoundedRectangle(gradient, bounds, radius);
+
+            if (Environment.OSVersion.Platform == PlatformID.WinCE)
+            {
+                nativeGraphics.SetRenderQuality(RenderQuality.AntiAlias);
+            }
+
+            // A transparent border colour skips the outline entirely.
+            if (!Color.Transparent.Equals(borderColor))
+            {
+                using (PenHandle pen = new PenHandle(borderColor, penWidth))
+                {
+                    nativeGraphics.DrawRoundedRectangle(pen, bounds.X, bounds.Y, bounds.Width, bounds.Height, radius);
+                }
+            }
+        }
+        graphics.ReleaseHdc(hdc);
+    }
+
+    /// <summary>
+    /// 依墨跡色彩建立漸層，未設定的中間色彩略過。
+    /// </summary>
+    private InkGradient CreateGradient(InkColor inkColor)
+    {
+        InkGradient gradient = new InkGradient();
+        gradient.Mode = GradientMode.Horizontal;
+        gradient.AddStop(new GradientStop(0, inkColor.Color1));
+        if (!inkColor.Color2.Equals(Color.Empty))
+        {
+            // Stops at 49 and 50 one unit apart give a sharp change at the middle when both middle
+            // colours are set. An empty colour drops its stop, leaving a plain two-colour blend.
+            gradient.AddStop(new GradientStop(49, inkColor.Color2));
+        }
+        if (!inkColor.Color3.Equals(Color.Empty))
+        {
+            gradient.AddStop(new GradientStop(50, inkColor.Color3));
+        }
+        gradient.AddStop(new GradientStop(100, inkColor.Color4));
+        return gradient;
+    }
+
+    /// <summary>
+    /// 繪製直線。
+    /// </summary>
+    public void DrawLine(Graphics graphics, Color color, float x1, float y1, float x2, float y2, float width)
+    {
+        if (UseGdiFallback || GdiPlusState.IsUnsupported)
+        {
+            using (Pen pen = new Pen(color, width))
+            {
+                // Coordinates are truncated, for example 3.9 becomes 3.
+                graphics.DrawLine(pen, (int)x1, (int)y1, (int)x2, (int)y2);
+            }
+        }
+        else
+        {
+            DrawLineGdiPlus(graphics, color, x1, y1, x2, y2, width);
+        }
+    }
+
+    private void DrawLineGdiPlus(Graphics graphics, Color color, float x1, float y1, float x2, float y2, float width)
+    {
+        IntPtr hdc = graphics.GetHdc();
+        using (GraphicsHandle nativeGraphics = GraphicsHandle.FromHdc((NativeBrushHandle)hdc))
+        {
+            // Lines are always antialiased, whatever renderQuality holds.
+            nativeGraphics.SetRenderQuality(RenderQuality.AntiAlias);
+            using (PenHandle pen = new PenHandle(color, width))
+            {
+                nativeGraphics.DrawLine(pen, new IntPoint((int)x1, (int)y1), new IntPoint((int)x2, (int)y2));
+            }
+        }
+        graphics.ReleaseHdc(hdc);
+    }
+
+    /// <summary>
+    /// 填滿多邊形。
+    /// </summary>
+    public void FillPolygon(Graphics graphics, Color color, Point[] points)
+    {
+        if (UseGdiFallback || GdiPlusState.IsUnsupported)
+        {
+            using (SolidBrush brush = new SolidBrush(color))
+            {
+                graphics.FillPolygon(brush, points);
+            }
+        }
+        else
+        {
+            IntPtr hdc = graphics.GetHdc();
+            using (GraphicsHandle nativeGraphics = GraphicsHandle.FromHdc((NativeBrushHandle)hdc))
+            {
+                // Points are copied to Offsets in the same order, keeping the polygon's winding.
+                Offset[] offsets = new Offset[points.Length];
+                for (int i = 0; i < points.Length; i++)
+                {
+                    offsets[i] = new Offset(points[i].X, points[i].Y);
+                }
+                nativeGraphics.SetRenderQuality(renderQuality);
+                using (SolidFillBrush brush = new SolidFillBrush(color))
+                {
+                    nativeGraphics.FillPolygon(brush, offsets);
+                }
+            }
+            graphics.ReleaseHdc(hdc);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Runtime.InteropServices;
+
+
+/// <summary>
+/// Sequential layout; the field order is the native contract.
+/// </summary>
+[StructLayout(LayoutKind.Sequential)]
+internal struct DrawingState
+{
+  public uint left;
+
+  public uint top;
+
+  public int mode;
+
+  public NativeBrushRef brush;
+
+  public IntPtr primaryHandle;
+
+  public IntPtr secondaryHandle;
+}
