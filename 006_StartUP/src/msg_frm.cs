@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace StartUP
@@ -110,6 +111,46 @@ namespace StartUP
 			StartUP_bas.centra(this);
 			this.TextBox1.Text = "";
 			this.Label2.Text = "";
+		}
+
+		/// <summary>
+		/// Escape hides the popup, as an empty message does; the static flag keeps a key that
+		/// arrives while one is being handled from running the handler again.
+		/// </summary>
+		private void UDC_frm_KeyDown(object sender, KeyEventArgs e)
+		{
+			bool lockTaken = false;
+			try
+			{
+				Monitor.Enter(this.c, ref lockTaken);
+				if (this.c.State == 0)
+				{
+					this.c.State = 2;
+					this.b = false;
+				}
+				else if (this.c.State == 2)
+				{
+					throw new IncompleteInitialization();
+				}
+			}
+			finally
+			{
+				this.c.State = 1;
+				if (lockTaken)
+				{
+					Monitor.Exit(this.c);
+				}
+			}
+			if (this.b)
+			{
+				return;
+			}
+			this.b = true;
+			if (e.KeyCode == Keys.Escape)
+			{
+				this.Hide();
+			}
+			this.b = false;
 		}
 
 		internal virtual Label TextBox1
