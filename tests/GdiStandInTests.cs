@@ -5,11 +5,6 @@ using Xunit;
 // The helpers that draw through the gdi32 stand-in, called as the controls call them.
 public class GdiStandInTests
 {
-	private static void AssertNear(Color expected, Color actual)
-	{
-		Assert.True(Math.Abs(expected.R - actual.R) <= 8 && Math.Abs(expected.G - actual.G) <= 8 && Math.Abs(expected.B - actual.B) <= 8, expected + " != " + actual);
-	}
-
 	private static Bitmap FillGradient(uint mode)
 	{
 		Bitmap bitmap = new Bitmap(100, 100);
@@ -29,14 +24,14 @@ public class GdiStandInTests
 	{
 		using (Bitmap horizontal = FillGradient(0))
 		{
-			AssertNear(Color.Red, horizontal.GetPixel(0, 90));
-			AssertNear(Color.FromArgb(128, 0, 127), horizontal.GetPixel(50, 90));
-			AssertNear(Color.Blue, horizontal.GetPixel(99, 10));
+			Pixels.Near(Color.Red, horizontal.GetPixel(0, 90));
+			Pixels.Near(Color.FromArgb(128, 0, 127), horizontal.GetPixel(50, 90));
+			Pixels.Near(Color.Blue, horizontal.GetPixel(99, 10));
 		}
 		using (Bitmap vertical = FillGradient(1))
 		{
-			AssertNear(Color.Red, vertical.GetPixel(90, 0));
-			AssertNear(Color.Blue, vertical.GetPixel(10, 99));
+			Pixels.Near(Color.Red, vertical.GetPixel(90, 0));
+			Pixels.Near(Color.Blue, vertical.GetPixel(10, 99));
 		}
 	}
 
@@ -56,10 +51,10 @@ public class GdiStandInTests
 				GdiHelper.DrawAlphaBitmapPlatform(graphics, source, 128, 5, 5);
 				graphics.FillRectangle(Brushes.Red, 20, 20, 2, 2);
 			}
-			AssertNear(Color.FromArgb(127, 127, 127), target.GetPixel(9, 9));
-			AssertNear(Color.White, target.GetPixel(4, 4));
-			AssertNear(Color.White, target.GetPixel(15, 15));
-			AssertNear(Color.Red, target.GetPixel(20, 20));
+			Pixels.Near(Color.FromArgb(127, 127, 127), target.GetPixel(9, 9));
+			Pixels.Near(Color.White, target.GetPixel(4, 4));
+			Pixels.Near(Color.White, target.GetPixel(15, 15));
+			Pixels.Near(Color.Red, target.GetPixel(20, 20));
 		}
 	}
 }

@@ -16,8 +16,8 @@ internal struct Bounds
     }
     public Bounds(FloatPoint location, FloatSize size)
     {
-        this.X = location.adg;
-        this.Y = location.adh;
+        this.X = location.X;
+        this.Y = location.Y;
         this.Width = size.Width;
         this.Height = size.Height;
     }
@@ -27,8 +27,8 @@ internal struct Bounds
     }
     public void CopyLocationTo(out FloatPoint location)
     {
-        location.adg = this.X;
-        location.adh = this.Y;
+        location.X = this.X;
+        location.Y = this.Y;
     }
     public void CopySizeTo(out FloatSize size)
     {
@@ -42,19 +42,19 @@ internal struct Bounds
         target.Width = this.Width;
         target.Height = this.Height;
     }
-    public float Left()
+    public float GetLeft()
     {
         return this.X;
     }
-    public float Top()
+    public float GetTop()
     {
         return this.Y;
     }
-    public float Right()
+    public float GetRight()
     {
         return this.X + this.Width;
     }
-    public float Bottom()
+    public float GetBottom()
     {
         return this.Y + this.Height;
     }
@@ -87,14 +87,14 @@ internal struct Bounds
     }
     public bool Contains(FloatPoint point)
     {
-        return this.ContainsPoint(point.adg, point.adh);
+        return this.ContainsPoint(point.X, point.Y);
     }
     /// <summary>
     /// Edges may touch; a rectangle contains itself.
     /// </summary>
     public bool ContainsBounds(Bounds other)
     {
-        return this.X <= other.X && other.Right() <= this.Right() && this.Y <= other.Y && other.Bottom() <= this.Bottom();
+        return this.X <= other.X && other.GetRight() <= this.GetRight() && this.Y <= other.Y && other.GetBottom() <= this.GetBottom();
     }
     /// <summary>
     /// Grows on every side; Inflate(2,3) on (10,10,4,4) gives (8,7,8,10). Negative amounts shrink
@@ -109,7 +109,7 @@ internal struct Bounds
     }
     public void Inflate(FloatPoint amount)
     {
-        this.Inflate(amount.adg, amount.adh);
+        this.Inflate(amount.X, amount.Y);
     }
     public bool IntersectWith(Bounds other)
     {
@@ -122,10 +122,10 @@ internal struct Bounds
     /// </summary>
     public static bool Intersect(out Bounds result, Bounds first, Bounds second)
     {
-        float right = System.Math.Min(first.Right(), second.Right());
-        float bottom = System.Math.Min(first.Bottom(), second.Bottom());
-        float left = System.Math.Max(first.Left(), second.Left());
-        float top = System.Math.Max(first.Top(), second.Top());
+        float right = System.Math.Min(first.GetRight(), second.GetRight());
+        float bottom = System.Math.Min(first.GetBottom(), second.GetBottom());
+        float left = System.Math.Max(first.GetLeft(), second.GetLeft());
+        float top = System.Math.Max(first.GetTop(), second.GetTop());
         result.X = left;
         result.Y = top;
         result.Width = right - left;
@@ -137,7 +137,7 @@ internal struct Bounds
     /// </summary>
     public bool IntersectsWith(Bounds other)
     {
-        return this.Left() < other.Right() && this.Top() < other.Bottom() && this.Right() > other.Left() && this.Bottom() > other.Top();
+        return this.GetLeft() < other.GetRight() && this.GetTop() < other.GetBottom() && this.GetRight() > other.GetLeft() && this.GetBottom() > other.GetTop();
     }
     /// <summary>
     /// Gives the smallest rectangle covering both, empty ones included; (0,0,2,2) and (5,5,1,1)
@@ -145,10 +145,10 @@ internal struct Bounds
     /// </summary>
     public static bool Union(out Bounds result, Bounds first, Bounds second)
     {
-        float right = System.Math.Max(first.Right(), second.Right());
-        float bottom = System.Math.Max(first.Bottom(), second.Bottom());
-        float left = System.Math.Min(first.Left(), second.Left());
-        float top = System.Math.Min(first.Top(), second.Top());
+        float right = System.Math.Max(first.GetRight(), second.GetRight());
+        float bottom = System.Math.Max(first.GetBottom(), second.GetBottom());
+        float left = System.Math.Min(first.GetLeft(), second.GetLeft());
+        float top = System.Math.Min(first.GetTop(), second.GetTop());
         result.X = left;
         result.Y = top;
         result.Width = right - left;
@@ -157,7 +157,7 @@ internal struct Bounds
     }
     public void Offset(FloatPoint offset)
     {
-        this.Translate(offset.adg, offset.adh);
+        this.Translate(offset.X, offset.Y);
     }
     public void Translate(float dx, float dy)
     {

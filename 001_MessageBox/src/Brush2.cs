@@ -1,5 +1,6 @@
 using System;
 using EvreRex.MessageBox;
+using BrushType = System.Int32;
 
 internal class Brush2 :IDisposable {
 

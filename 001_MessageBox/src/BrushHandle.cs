@@ -7,11 +7,11 @@ using System;
 /// </summary>
 internal struct BrushHandle
 {
-    internal IntPtr Pointer;
+    internal IntPtr Value;
 
     public static implicit operator IntPtr(BrushHandle value)
     {
-        return value.Pointer;
+        return value.Value;
     }
 }
 #endregion

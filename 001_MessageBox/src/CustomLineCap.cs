@@ -1,4 +1,5 @@
 using System.Drawing.Imaging;
+using System.Drawing.Drawing2D;
 
 internal sealed class CustomLineCap {
 	internal GdiplusStatus lastStatus;

@@ -6,33 +6,33 @@ using System;
 /// GDI+ calls that take float points.
 /// </summary>
 internal struct FloatPoint {
-	public Single PositionX;
-	public Single PositionY;
+	public Single X;
+	public Single Y;
 
 	public FloatPoint(FloatPoint p) {
-		PositionX = p.PositionX;
-		PositionY = p.PositionY;
+		X = p.X;
+		Y = p.Y;
 	}
 
 	/// <summary>
 	/// Takes the width as X and the height as Y.
 	/// </summary>
 	public FloatPoint(FloatSize size) {
-		PositionX = size.Width;
-		PositionY = size.Height;
+		X = size.Width;
+		Y = size.Height;
 	}
 
 	public FloatPoint(float x, float y) {
-		this.PositionX = x;
-		this.PositionY = y;
+		this.X = x;
+		this.Y = y;
 	}
 
 	public static FloatPoint operator +(FloatPoint pt1, FloatPoint pt2) {
-		return new FloatPoint(pt1.PositionX + pt2.PositionX, pt1.PositionY + pt2.PositionY);
+		return new FloatPoint(pt1.X + pt2.X, pt1.Y + pt2.Y);
 	}
 
 	public static FloatPoint operator -(FloatPoint pt1, FloatPoint pt2) {
-		return new FloatPoint(pt1.PositionX - pt2.PositionX, pt1.PositionY - pt2.PositionY);
+		return new FloatPoint(pt1.X - pt2.X, pt1.Y - pt2.Y);
 	}
 
 	public override bool Equals(object obj) {
@@ -48,7 +48,7 @@ internal struct FloatPoint {
 	/// Exact float comparison with no tolerance, so 0.1f + 0.2f may not equal 0.3f.
 	/// </summary>
 	public bool Equals(FloatPoint p) {
-		return ((PositionX == p.PositionX) && (PositionY == p.PositionY));
+		return ((X == p.X) && (Y == p.Y));
 	}
 }
 #endregion

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Drawing.Drawing2D;
 
 internal sealed class HatchBrush : Brush2 {
 	public HatchBrush(HatchStyle styleRef,Color foreColor,Color backColor) {

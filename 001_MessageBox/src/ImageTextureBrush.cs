@@ -1,4 +1,6 @@
 using System.Drawing.Imaging;
+using System.Drawing.Drawing2D;
+using GraphicsUnit2 = System.Drawing.GraphicsUnit;
 
 internal sealed class ImageTextureBrush :Brush2 {
 	// Pattern texture constructors

@@ -3,11 +3,11 @@
 /// </summary>
 internal sealed class IndexedColor
 {
-    public int Index;
+    public int Position;
     public System.Drawing.Color Color;
     public IndexedColor(int index, System.Drawing.Color color)
     {
-        this.Index = index;
+        this.Position = index;
         this.Color = color;
     }
 }

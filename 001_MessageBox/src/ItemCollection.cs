@@ -5,7 +5,7 @@ using EvreRex.MessageBox;
 
 [DefaultMember("Item")]
 internal sealed class ItemCollection :CollectionBase {
-	public EvreRex.MessageBox.GradientFillDirection Direction;
+	public EvreRex.MessageBox.GradientFillDirection Mode;
 
 	public int Add(IndexedColor value) { return List.Add(value); }
 	public int IndexOf(IndexedColor value) { return List.IndexOf(value); }
@@ -13,7 +13,7 @@ internal sealed class ItemCollection :CollectionBase {
 	public void Remove(IndexedColor value) { List.Remove(value); }
 	public Boolean Contains(IndexedColor value) { return List.Contains(value); }
 
-	public IndexedColor GetItemAt(int index) 
+	public IndexedColor GetEntry(int index) 
 	{
 		if((index>=0)&&(index<List.Count))
 			return (IndexedColor) List[index];

@@ -8,13 +8,13 @@ internal struct NativeBrushHandle
     public static implicit operator BrushHandle(NativeBrushHandle value)
     {
         BrushHandle result = new BrushHandle();
-        result.adj = value.handle;
+        result.Value = value.handle;
         return result;
     }
     public static explicit operator NativeBrushHandle(BrushHandle value)
     {
         NativeBrushHandle result = new NativeBrushHandle();
-        result.handle = value.adj;
+        result.handle = value.Value;
         return result;
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
+using GraphicsUnit2 = System.Drawing.GraphicsUnit;
 
 internal sealed class NativeImage : IDisposable
 {
@@ -16,7 +17,7 @@ internal sealed class NativeImage : IDisposable
 	{
 		SetNativeImage(nativeImage);
 	}
-	public NativeImage(EvreRex.MessageBox.IStream stream,Boolean useEmbeddedColorManagement)
+	public NativeImage(EvreRex.SearchBox.IStream stream,Boolean useEmbeddedColorManagement)
 	{
 		GdiPlus.GdipLoadImageFromStream(stream,out this.nativeImage);
 	}
@@ -48,7 +49,7 @@ internal sealed class NativeImage : IDisposable
 
 	#region Creator
 
-	public static NativeImage FromStream(EvreRex.MessageBox.IStream stream,Boolean useEmbeddedColorManagement) {
+	public static NativeImage FromStream(EvreRex.SearchBox.IStream stream,Boolean useEmbeddedColorManagement) {
 		return new NativeImage(stream,useEmbeddedColorManagement);
 	}
 

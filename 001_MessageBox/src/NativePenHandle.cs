@@ -8,13 +8,13 @@ internal struct NativePenHandle
     public static implicit operator BrushHandle(NativePenHandle value)
     {
         BrushHandle result = new BrushHandle();
-        result.adj = value.handle;
+        result.Value = value.handle;
         return result;
     }
     public static explicit operator NativePenHandle(BrushHandle value)
     {
         NativePenHandle result = new NativePenHandle();
-        result.handle = value.adj;
+        result.handle = value.Value;
         return result;
     }
 }

@@ -195,7 +195,7 @@ internal static class GdiHelper
 		points[7].X = rectangle.Left + 1;
 		points[7].Y = rectangle.Top + (round.Height / 2);
 
-		Brush solidBrush = new SolidBrush(cadetBlue);
+		Brush solidBrush = new System.Drawing.SolidBrush(cadetBlue);
 
 		g.DrawLine(pen, rectangle.Left + (round.Width / 2), rectangle.Top, rectangle.Right - (round.Width / 2), rectangle.Top);
 		g.FillEllipse(solidBrush, rectangle.Right - round.Width, rectangle.Top, round.Width, round.Height);

@@ -1,10 +1,18 @@
 using System;
 using System.Drawing;
 using EvreRex.SearchBox;
+using HandlePair = GdiplusStartupOutput;
+using GraphicsState = RenderQuality;
+using GradientMode = GradientPainter.DitherMode;
+using InkPalette = ItemCollection;
+using InkMode = EvreRex.MessageBox.GradientFillDirection;
+using CornerFlags = RoundedInkPainter.RoundedCorners;
+using DeviceContext = PointerHandle;
+using SolidBrushHandle = SolidBrush;
 
 /// <summary>
 /// Draws through native anti-aliased GDI+ on the device context when it can. It falls back to
-/// managed System.Drawing when skipNative is set or NativeFlags.NativeDisabled is true.
+/// managed System.Drawing when skipNative is set or GdiplusLoader.GdiplusUnavailable is true.
 /// </summary>
 internal sealed class InkRenderer
 {
@@ -31,7 +39,7 @@ internal sealed class InkRenderer
         }
         if (gdiplusToken == IntPtr.Zero)
         {
-            NativeFlags.Startup(out gdiplusToken, new NativeHandler(), out startupOutput);
+            GdiplusLoader.StartupGdiplus(out gdiplusToken, new InteropHeader(), out startupOutput);
         }
     }
 
@@ -47,7 +55,7 @@ internal sealed class InkRenderer
         }
         if (gdiplusToken != IntPtr.Zero)
         {
-            NativeFlags.Shutdown(gdiplusToken);
+            GdiplusLoader.ShutdownGdiplus(gdiplusToken);
             gdiplusToken = IntPtr.Zero;
         }
     }
@@ -58,7 +66,7 @@ internal sealed class InkRenderer
     /// </summary>
     public void SetGraphicsState(GraphicsState state)
     {
-        if (NativeFlags.NativeDisabled)
+        if (GdiplusLoader.GdiplusUnavailable)
         {
             return;
         }
@@ -89,7 +97,7 @@ internal sealed class InkRenderer
 
     public void DrawInk(Graphics g, Rectangle rect, float radius, InkColor color, Color pencolor, float pens, GradientMode mode)
     {
-        if (skipNative || NativeFlags.NativeDisabled)
+        if (skipNative || GdiplusLoader.GdiplusUnavailable)
         {
             wDrawInk(g, rect, radius, color, pencolor, pens, mode);
         }
@@ -118,11 +126,11 @@ internal sealed class InkRenderer
             InkPalette palette;
             if (mode == GradientMode.Vertical)
             {
-                palette = CreatePalette(color, InkMode.Vertical);
+                palette = CreatePalette(color, InkMode.TopToBottom);
             }
             else
             {
-                palette = CreatePalette(color, InkMode.Horizontal);
+                palette = CreatePalette(color, InkMode.LeftToRight);
             }
             // The fill is drawn before the outline, so the border sits on top of the gradient
             // edge.
@@ -142,7 +150,7 @@ internal sealed class InkRenderer
 
     public void DrawOutline(Graphics g, Rectangle rect, float radius, Color color, float pens)
     {
-        if (skipNative || NativeFlags.NativeDisabled)
+        if (skipNative || GdiplusLoader.GdiplusUnavailable)
         {
             wDrawOutline(g, rect, radius, color, pens);
         }
@@ -174,7 +182,7 @@ internal sealed class InkRenderer
 
     public void DrawShaded(Graphics g, Rectangle rect, float radius, InkColor color, Color pencolor)
     {
-        if (skipNative || NativeFlags.NativeDisabled)
+        if (skipNative || GdiplusLoader.GdiplusUnavailable)
         {
             wDrawShaded(g, rect, radius, color, pencolor);
         }
@@ -209,7 +217,7 @@ internal sealed class InkRenderer
 
     public void DrawGradient(Graphics g, Rectangle rect, float radius, InkColor color, Color pencolor)
     {
-        if (skipNative || NativeFlags.NativeDisabled)
+        if (skipNative || GdiplusLoader.GdiplusUnavailable)
         {
             wDrawGradient(g, rect, radius, color, pencolor);
         }
@@ -244,7 +252,7 @@ internal sealed class InkRenderer
 
     public void DrawLine(Graphics g, Color pencolor, float x1, float y1, float x2, float y2, float pens)
     {
-        if (skipNative || NativeFlags.NativeDisabled)
+        if (skipNative || GdiplusLoader.GdiplusUnavailable)
         {
             using (Pen pen = new Pen(pencolor, pens))
             {
@@ -277,9 +285,9 @@ internal sealed class InkRenderer
 
     public void FillEllipse(Graphics g, Color color, Rectangle rect)
     {
-        if (skipNative || NativeFlags.NativeDisabled)
+        if (skipNative || GdiplusLoader.GdiplusUnavailable)
         {
-            using (SolidBrush brush = new SolidBrush(color))
+            using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(color))
             {
                 g.FillEllipse(brush, rect);
             }
@@ -316,7 +324,7 @@ internal sealed class InkRenderer
 
     public void DrawInkStroke(Graphics g, Rectangle rect, InkColor color, Color pencolor, float pens, GradientMode mode)
     {
-        if (skipNative || NativeFlags.NativeDisabled)
+        if (skipNative || GdiplusLoader.GdiplusUnavailable)
         {
             RoundedBorderPainter.FillInkCornerTiles(g, rect, color, pencolor, pens, mode);
             return;
@@ -326,7 +334,7 @@ internal sealed class InkRenderer
 
     public void DrawCircle(Graphics g, Color color, Rectangle rect, float pens)
     {
-        if (skipNative || NativeFlags.NativeDisabled)
+        if (skipNative || GdiplusLoader.GdiplusUnavailable)
         {
             wDrawCircle(g, color, rect, pens);
         }
@@ -402,9 +410,9 @@ internal sealed class InkRenderer
     /// </summary>
     public void FillPolygon(Graphics g, Color color, Point[] points)
     {
-        if (skipNative || NativeFlags.NativeDisabled)
+        if (skipNative || GdiplusLoader.GdiplusUnavailable)
         {
-            using (SolidBrush brush = new SolidBrush(color))
+            using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(color))
             {
                 g.FillPolygon(brush, points);
             }

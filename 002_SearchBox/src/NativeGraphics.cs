@@ -2,6 +2,26 @@ using System;
 using System.Drawing;
 using System.Resources;
 using System.Reflection;
+using GdiplusNative = GdiPlus;
+using BrushBase = Brush2;
+using SolidBrushHandle = SolidBrush;
+using FloatBounds = Bounds;
+using IntBounds = IntRect;
+using GdiplusImage = NativeImage;
+using GraphicsPath = VectorPath;
+using Region = ClipRegion;
+using InkPalette = ItemCollection;
+using InkMode = EvreRex.MessageBox.GradientFillDirection;
+using NativeImageAttributes = ImageAttributeSet;
+using DeviceContext = PointerHandle;
+using WindowHandle = NativePointer;
+using HardwareDevice = HandleWrapper;
+using PenHandle = NullableHandle;
+using PathHandle = LineCapHandle;
+using GraphicsState = RenderQuality;
+using GraphicsState2 = System.UInt32;
+using FillMode = System.Drawing.Drawing2D.FillMode;
+using FlushIntention = System.Drawing.Drawing2D.FlushIntention;
 
 /// <summary>
 /// Provides access to Windows GDI+ graphics functionality.
@@ -28,7 +48,7 @@ internal sealed class NativeGraphics : IDisposable
 
             // The resource base name comes from ResourceStrings. The manager is read only when
             // GetGradientExtents rejects a palette.
-            this.resources = new ResourceManager(ResourceStrings.LookupString(445986736),
+            this.resources = new ResourceManager(Messages.GetString(445986736),
                                                 Assembly.GetExecutingAssembly());
       }
 
@@ -46,7 +66,7 @@ internal sealed class NativeGraphics : IDisposable
 
             this.SetHandle(graphics);
 
-            this.resources = new ResourceManager(ResourceStrings.LookupString(445986736),
+            this.resources = new ResourceManager(Messages.GetString(445986736),
                                                 Assembly.GetExecutingAssembly());
       }
 
@@ -64,7 +84,7 @@ internal sealed class NativeGraphics : IDisposable
 
             this.SetHandle(graphics);
 
-            this.resources = new ResourceManager(ResourceStrings.LookupString(445986736),
+            this.resources = new ResourceManager(Messages.GetString(445986736),
                                                 Assembly.GetExecutingAssembly());
       }
 
@@ -80,7 +100,7 @@ internal sealed class NativeGraphics : IDisposable
 
             this.SetHandle(graphics);
 
-            this.resources = new ResourceManager(ResourceStrings.LookupString(445986736),
+            this.resources = new ResourceManager(Messages.GetString(445986736),
                                                 Assembly.GetExecutingAssembly());
       }
 
@@ -98,7 +118,7 @@ internal sealed class NativeGraphics : IDisposable
 
             this.SetHandle(graphics);
 
-            this.resources = new ResourceManager(ResourceStrings.LookupString(445986736),
+            this.resources = new ResourceManager(Messages.GetString(445986736),
                                                 Assembly.GetExecutingAssembly());
       }
 
@@ -488,7 +508,7 @@ internal sealed class NativeGraphics : IDisposable
             // A null image is passed as a default native handle. Any error comes back as the
             // returned status rather than an exception.
             return SetStatus(GdiplusNative.GdipDrawImagePointsI(Handle,
-                                                       image != null ? image.nativeImage : default(NativeImage),
+                                                       image != null ? image.nativeImage : default(ImageHandle),
                                                        destPoints,
                                                        count));
       }
@@ -503,7 +523,7 @@ internal sealed class NativeGraphics : IDisposable
                   return SetStatus(GdiplusStatus.InvalidParameter);
 
             return SetStatus(GdiplusNative.GdipDrawImagePoints(Handle,
-                                                      image != null ? image.nativeImage : default(NativeImage),
+                                                      image != null ? image.nativeImage : default(ImageHandle),
                                                       destPoints,
                                                       count));
       }
@@ -536,7 +556,7 @@ internal sealed class NativeGraphics : IDisposable
                                         FloatBounds rect)
       {
             FloatBounds srcRect;
-            NativeBrushHandle srcUnit;
+            GraphicsUnit srcUnit;
 
             // The whole source image is used. Its bounds give the width and height, and the source
             // origin is fixed at 0,0, so the image is scaled to fill rect in the image's own unit.
@@ -560,13 +580,13 @@ internal sealed class NativeGraphics : IDisposable
       public GdiplusStatus DrawImageAt(GdiplusImage image, int x, int y)
       {
             FloatBounds srcRect;
-            NativeBrushHandle srcUnit;
+            GraphicsUnit srcUnit;
 
             image.GetBounds(out srcRect, out srcUnit);
             // The destination is the image's bounds moved by (x, y), so the image is drawn at its
             // own size. Example: a 16 x 16 image whose bounds start at 0,0, drawn at (5,7), lands
             // in (5,7,16,16).
-            srcRect.Offset((float)x, (float)y);
+            srcRect.Translate((float)x, (float)y);
 
             return DrawImageRectRect(image,
                              srcRect,
@@ -580,7 +600,7 @@ internal sealed class NativeGraphics : IDisposable
                                         float x, float y)
       {
             return SetStatus(GdiplusNative.GdipDrawImage(Handle,
-                                                image != null ? image.nativeImage : default(NativeImage),
+                                                image != null ? image.nativeImage : default(ImageHandle),
                                                 x, y));
       }
 
@@ -616,7 +636,7 @@ internal sealed class NativeGraphics : IDisposable
                                         float width, float height)
       {
             FloatBounds srcRect;
-            NativeBrushHandle srcUnit;
+            GraphicsUnit srcUnit;
 
             image.GetBounds(out srcRect, out srcUnit);
 
@@ -644,11 +664,11 @@ internal sealed class NativeGraphics : IDisposable
                                     int x, int y,
                                     int srcx, int srcy,
                                     int srcwidth, int srcheight,
-                                    NativeBrushHandle srcUnit)
+                                    GraphicsUnit srcUnit)
       {
             return SetStatus(GdiplusNative.GdipDrawImagePointRectI(
                              Handle,
-                             image != null ? image.nativeImage : default(NativeImage),
+                             image != null ? image.nativeImage : default(ImageHandle),
                              x, y,
                              srcx, srcy,
                              srcwidth, srcheight,
@@ -677,12 +697,12 @@ internal sealed class NativeGraphics : IDisposable
                                     int srcy,
                                     int srcwidth,
                                     int srcheight,
-                                    NativeBrushHandle srcUnit,
+                                    GraphicsUnit srcUnit,
                                     NativeImageAttributes imageAttributes)
       {
             return SetStatus(GdiplusNative.GdipDrawImagePointsRectI(
                              Handle,
-                             image != null ? image.nativeImage : default(NativeImage),
+                             image != null ? image.nativeImage : default(ImageHandle),
                              destPoints,
                              destPoints.Length,
                              srcx,
@@ -690,7 +710,7 @@ internal sealed class NativeGraphics : IDisposable
                              srcwidth,
                              srcheight,
                              srcUnit,
-                             imageAttributes != null ? imageAttributes.attributesHandle : default(NativeHandle),
+                             imageAttributes != null ? imageAttributes.Handle : default(ImageAttributesHandle),
                              IntPtr.Zero,
                              IntPtr.Zero));
       }
@@ -713,13 +733,13 @@ internal sealed class NativeGraphics : IDisposable
                                     int srcy,
                                     int srcwidth,
                                     int srcheight,
-                                    NativeBrushHandle srcUnit,
+                                    GraphicsUnit srcUnit,
                                     NativeImageAttributes imageAttributes)
       {
             return SetStatus(
                         GdiplusNative.GdipDrawImageRectRectI(
                             Handle,
-                            image != null ? image.nativeImage : default(NativeImage),
+                            image != null ? image.nativeImage : default(ImageHandle),
                             destRect.X,
                             destRect.Y,
                             destRect.Width,
@@ -729,7 +749,7 @@ internal sealed class NativeGraphics : IDisposable
                             srcwidth,
                             srcheight,
                             srcUnit,
-                            imageAttributes != null ? imageAttributes.attributesHandle : default(NativeHandle),
+                            imageAttributes != null ? imageAttributes.Handle : default(ImageAttributesHandle),
                             IntPtr.Zero,
                             IntPtr.Zero
                             ));
@@ -758,13 +778,13 @@ internal sealed class NativeGraphics : IDisposable
                               float srcy,
                               float srcwidth,
                               float srcheight,
-                              NativeBrushHandle srcUnit,
+                              GraphicsUnit srcUnit,
                               NativeImageAttributes imageAttributes)
       {
             return SetStatus(
                         GdiplusNative.GdipDrawImagePointsRect(
                             Handle,
-                            image != null ? image.nativeImage : default(NativeImage),
+                            image != null ? image.nativeImage : default(ImageHandle),
                             destPoints,
                             destPoints.Length,
                             srcx,
@@ -772,7 +792,7 @@ internal sealed class NativeGraphics : IDisposable
                             srcwidth,
                             srcheight,
                             srcUnit,
-                            imageAttributes != null ? imageAttributes.attributesHandle : default(NativeHandle),
+                            imageAttributes != null ? imageAttributes.Handle : default(ImageAttributesHandle),
                             IntPtr.Zero,
                             IntPtr.Zero));
       }
@@ -784,12 +804,12 @@ internal sealed class NativeGraphics : IDisposable
                               float srcy,
                               float srcwidth,
                               float srcheight,
-                              NativeBrushHandle srcUnit, NativeImageAttributes imageAttributes)
+                              GraphicsUnit srcUnit, NativeImageAttributes imageAttributes)
       {
             return SetStatus(
                         GdiplusNative.GdipDrawImageRectRect(
                             Handle,
-                            image != null ? image.nativeImage : default(NativeImage),
+                            image != null ? image.nativeImage : default(ImageHandle),
                             destRect.X,
                             destRect.Y,
                             destRect.Width,
@@ -799,7 +819,7 @@ internal sealed class NativeGraphics : IDisposable
                             srcwidth,
                             srcheight,
                             srcUnit,
-                            imageAttributes != null ? imageAttributes.attributesHandle : default(NativeHandle),
+                            imageAttributes != null ? imageAttributes.Handle : default(ImageAttributesHandle),
                             IntPtr.Zero,
                             IntPtr.Zero));
       }
@@ -810,10 +830,10 @@ internal sealed class NativeGraphics : IDisposable
                               float srcx, float srcy,
                               float width,
                               float height,
-                              NativeBrushHandle srcUnit)
+                              GraphicsUnit srcUnit)
       {
             FloatBounds srcRect;
-            NativeBrushHandle tmpsrcUnit;
+            GraphicsUnit tmpsrcUnit;
             image.GetBounds(out srcRect, out tmpsrcUnit);
 
             // The same width and height serve as both destination size and source size, so the
@@ -826,7 +846,7 @@ internal sealed class NativeGraphics : IDisposable
                              null);
       }
 
-      public GdiplusStatus DrawLine(NativePen pen, Point pt1, Point pt2)
+      public GdiplusStatus DrawLine(NativePen pen, IntPoint pt1, IntPoint pt2)
       {
             return DrawLine(pen, pt1.X, pt1.Y, pt2.X, pt2.Y);
       }
@@ -870,7 +890,7 @@ internal sealed class NativeGraphics : IDisposable
       {
             return SetStatus(GdiplusNative.GdipDrawPath(Handle,
                                                pen != null ? pen.penHandle : default(PenHandle),
-                                               path != null ? path.nativePath : default(PathHandle)));
+                                               path != null ? path.Handle : default(PathHandle)));
       }
 
       public GdiplusStatus DrawPie(NativePen pen,
@@ -997,13 +1017,13 @@ internal sealed class NativeGraphics : IDisposable
             path.Dispose();
       }
 
-      public void DrawRoundedRect(NativePen p, System.Drawing.RectangleF r, float radius)
+      public void DrawRoundedRectangle(NativePen p, System.Drawing.RectangleF r, float radius)
       {
-            this.DrawRoundedRect(p, r.X, r.Y, r.Width,
+            this.DrawRoundedRectangle(p, r.X, r.Y, r.Width,
                                r.Height, radius);
       }
 
-      public void DrawRoundedRect(NativePen p, float x, float y, float width,
+      public void DrawRoundedRectangle(NativePen p, float x, float y, float width,
                                        float height, float radius)
       {
             GraphicsPath path = CreateRoundedRectPath(x, y, width, height, radius);
@@ -1059,17 +1079,17 @@ internal sealed class NativeGraphics : IDisposable
 
       #endregion
 
-      public void FillRectangle(BrushBase brush, IntBounds rect)
+      public void FillEllipse(BrushBase brush, IntBounds rect)
       {
-            this.FillRectangle(brush, rect.X, rect.Y, rect.Width, rect.Height);
+            this.FillEllipse(brush, rect.X, rect.Y, rect.Width, rect.Height);
       }
 
-      public void FillRectangle(BrushBase brush, FloatBounds rect)
+      public void FillEllipse(BrushBase brush, FloatBounds rect)
       {
-            this.FillRectangle(brush, rect.X, rect.Y, rect.Width, rect.Height);
+            this.FillEllipse(brush, rect.X, rect.Y, rect.Width, rect.Height);
       }
 
-      public void FillRectangle(BrushBase brush, int x, int y, int width, int height)
+      public void FillEllipse(BrushBase brush, int x, int y, int width, int height)
       {
             GraphicsPath path = new GraphicsPath();
             path.AddEllipse(x, y, width, height);
@@ -1077,7 +1097,7 @@ internal sealed class NativeGraphics : IDisposable
             path.Dispose();
       }
 
-      public void FillRectangle(BrushBase brush, float x, float y, float width, float height)
+      public void FillEllipse(BrushBase brush, float x, float y, float width, float height)
       {
             GraphicsPath path = new GraphicsPath();
             path.AddEllipse(x, y, width, height);
@@ -1090,7 +1110,7 @@ internal sealed class NativeGraphics : IDisposable
       {
             return SetStatus(GdiplusNative.GdipFillPath(Handle,
                                                brush.nativeBrush,
-                                               path.nativePath));
+                                               path.Handle));
       }
 
       public GdiplusStatus FillPie(BrushBase brush,
@@ -1249,7 +1269,7 @@ internal sealed class NativeGraphics : IDisposable
       {
             return SetStatus(GdiplusNative.GdipFillRegion(Handle,
                                                  brush.nativeBrush,
-                                                 region.nativeRegion));
+                                                 region.Handle));
       }
 
       public void FillRoundedRect(BrushBase brush, int x, int y, int width,
@@ -1276,7 +1296,7 @@ internal sealed class NativeGraphics : IDisposable
             path.Dispose();
       }
 
-      public void FillGradientRect(InkPalette palette, System.Drawing.RectangleF r, float radius)
+      public void FillRoundedRectangle(InkPalette palette, System.Drawing.RectangleF r, float radius)
       {
             this.FillGradientRect(palette, r.X, r.Y, r.Width, r.Height, radius);
       }
@@ -1298,7 +1318,7 @@ internal sealed class NativeGraphics : IDisposable
                   FillSimpleGradient(palette, rect, extents, radius);
                   return;
             }
-            if (palette.Mode == InkMode.Horizontal)
+            if (palette.Mode == InkMode.LeftToRight)
             {
                   FillHorizontalGradient(palette, rect, extents, radius);
                   return;
@@ -1348,7 +1368,7 @@ internal sealed class NativeGraphics : IDisposable
             path.Dispose();
       }
 
-      public void FillGradientRectRoundedRight(System.Drawing.RectangleF r, System.Drawing.Color color, System.Drawing.Color colorLight, float radius)
+      public void FillShadedRoundedRectangle(System.Drawing.RectangleF r, System.Drawing.Color color, System.Drawing.Color colorLight, float radius)
       {
             // The gradient runs top to bottom even though the rounding is on one side.
             FloatPoint pStart = new FloatPoint(r.X, r.Y);  // start point for gradient
@@ -1372,7 +1392,7 @@ internal sealed class NativeGraphics : IDisposable
             path.Dispose();
       }
 
-      public void FillGradientRectRoundedLeft(System.Drawing.RectangleF r, System.Drawing.Color color, System.Drawing.Color colorLight, float radius)
+      public void FillGradientRoundedRectangle(System.Drawing.RectangleF r, System.Drawing.Color color, System.Drawing.Color colorLight, float radius)
       {
             FloatPoint pStart = new FloatPoint(r.X, r.Y);  // start point for gradient
             FloatPoint pEnd = new FloatPoint(r.X, r.Bottom); // end point for gradient
@@ -1419,7 +1439,7 @@ internal sealed class NativeGraphics : IDisposable
       /// Handle to a device context.
       /// </param>
       /// <returns>A Graphics object.</returns>
-      public static NativeGraphics FromDeviceContext(DeviceContext hdc)
+      public static NativeGraphics FromHdc(DeviceContext hdc)
       {
             return new NativeGraphics(hdc);
       }
@@ -1919,7 +1939,7 @@ internal sealed class NativeGraphics : IDisposable
             return SetStatus(GdiplusNative.GdipSetRenderingOrigin(Handle, x, y));
       }
 
-      public GdiplusStatus SetSmoothingMode(GraphicsState smoothingMode)
+      public GdiplusStatus SetGraphicsState(GraphicsState smoothingMode)
       {
             return SetStatus(GdiplusNative.GdipSetSmoothingMode(Handle,
                                                        smoothingMode));
@@ -2104,11 +2124,11 @@ internal sealed class NativeGraphics : IDisposable
             FloatPoint p1 = new FloatPoint(rect.X, rect.Y);
             FloatPoint p2;
 
-            if (palette.Mode == InkMode.Vertical)
+            if (palette.Mode == InkMode.TopToBottom)
             {
                   p2 = new FloatPoint(rect.X, rect.Bottom);
             }
-            else if (palette.Mode == InkMode.Horizontal)
+            else if (palette.Mode == InkMode.LeftToRight)
             {
                   p2 = new FloatPoint(rect.Right, rect.Y);
             }
@@ -2141,7 +2161,7 @@ internal sealed class NativeGraphics : IDisposable
             // the resource manager set up in the constructor.
             if (palette == null || palette.Count < 2)
             {
-                  throw new ArgumentException(resources.GetString(ResourceStrings.LookupString(445985884)));
+                  throw new ArgumentException(resources.GetString(Messages.GetString(445985884)));
             }
 
             // Example: stops at 20, 60 and 100 give 2 intervals plus a leading band, so 3 slots.
@@ -2167,14 +2187,14 @@ internal sealed class NativeGraphics : IDisposable
             // index.
             if (palette.GetEntry(j).Position > 0)
             {
-                  if (palette.Mode == InkMode.Vertical)
+                  if (palette.Mode == InkMode.TopToBottom)
                   {
                         // Example: height 50 with a first stop at 20 gives round(50 * 20 / 100) =
                         // 10. i keeps the running total of pixels handed out so far.
                         extents[j] = (int)Math.Round((double)rect.Height * (double)palette.GetEntry(j).Position / 100d);
                         i += extents[j];
                   }
-                  else if (palette.Mode == InkMode.Horizontal)
+                  else if (palette.Mode == InkMode.LeftToRight)
                   {
                         extents[j] = (int)Math.Round((double)rect.Width * (double)palette.GetEntry(j).Position / 100d);
                         i += extents[j];
@@ -2188,14 +2208,14 @@ internal sealed class NativeGraphics : IDisposable
             // loops step over without drawing.
             while (temp < palette.Count - 1)
             {
-                  if (palette.Mode == InkMode.Vertical)
+                  if (palette.Mode == InkMode.TopToBottom)
                   {
                         // Math.Round rounds halves to even. Height 33 with stops 0, 50, 100 gives
                         // round(16.5) = 16 for both intervals, which leaves one pixel for the
                         // remainder step below.
                         extents[j] = (int)Math.Round((double)rect.Height * (double)(palette.GetEntry(temp + 1).Position - palette.GetEntry(temp).Position) / 100d);
                   }
-                  else if (palette.Mode == InkMode.Horizontal)
+                  else if (palette.Mode == InkMode.LeftToRight)
                   {
                         extents[j] = (int)Math.Round((double)rect.Width * (double)(palette.GetEntry(temp + 1).Position - palette.GetEntry(temp).Position) / 100d);
                   }
@@ -2212,11 +2232,11 @@ internal sealed class NativeGraphics : IDisposable
             if (palette.GetEntry(palette.Count - 1).Position < 100)
             {
                   int index = extents.Length - 1;
-                  if (palette.Mode == InkMode.Vertical)
+                  if (palette.Mode == InkMode.TopToBottom)
                   {
                         extents[index] = (int)(rect.Height - i);
                   }
-                  else if (palette.Mode == InkMode.Horizontal)
+                  else if (palette.Mode == InkMode.LeftToRight)
                   {
                         extents[index] = (int)(rect.Width - i);
                   }
@@ -2226,11 +2246,11 @@ internal sealed class NativeGraphics : IDisposable
                   // When the last stop is at 100, the remainder is added to the final interval
                   // instead. In the 33-pixel example, 16 + 1 gives the result [16, 17].
                   int index = extents.Length - 1;
-                  if (palette.Mode == InkMode.Vertical)
+                  if (palette.Mode == InkMode.TopToBottom)
                   {
                         extents[index] += (int)(rect.Height - i);
                   }
-                  else if (palette.Mode == InkMode.Horizontal)
+                  else if (palette.Mode == InkMode.LeftToRight)
                   {
                         extents[index] += (int)(rect.Width - i);
                   }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using EvreRex.SearchBox;
+using CornerFlags = RoundedInkPainter.RoundedCorners;
 
 internal static partial class RoundedBorderPainter
 {
@@ -13,7 +14,7 @@ internal static partial class RoundedBorderPainter
                                               float lineWidth)
     {
         // All four flags set, so every corner is rounded.
-        RoundedBorderPainter.CornerFlags cp = CornerFlags.TopLeft
+        CornerFlags cp = CornerFlags.TopLeft
                                               | CornerFlags.TopRight
                                               | CornerFlags.BottomRight
                                               | CornerFlags.BottomLeft;
@@ -119,13 +120,13 @@ internal static partial class RoundedBorderPainter
                                                  Color color,
                                                  float lineWidth)
     {
-        RoundedBorderPainter.CornerFlags cp = CornerFlags.TopLeft
+        CornerFlags cp = CornerFlags.TopLeft
                                               | CornerFlags.TopRight
                                               | CornerFlags.BottomRight
                                               | CornerFlags.BottomLeft;
 
         FillInkBorder(graphics, rect, cornerRadius, cp, cr, color, lineWidth,
-                      GradientPainter.GradientMode.Vertical);
+                      GradientPainter.DitherMode.Vertical);
     }
 
     /// <summary>
@@ -140,9 +141,9 @@ internal static partial class RoundedBorderPainter
                                                          InkColor cr,
                                                          Color color,
                                                          float lineWidth,
-                                                         GradientPainter.GradientMode mode)
+                                                         GradientPainter.DitherMode mode)
     {
-        RoundedBorderPainter.CornerFlags cp = CornerFlags.TopLeft
+        CornerFlags cp = CornerFlags.TopLeft
                                               | CornerFlags.TopRight
                                               | CornerFlags.BottomRight
                                               | CornerFlags.BottomLeft;
@@ -163,11 +164,11 @@ internal static partial class RoundedBorderPainter
                                        InkColor cr,
                                        Color color, 
                                        float lineWidth,
-                                       GradientPainter.GradientMode mode)
+                                       GradientPainter.DitherMode mode)
     {
         // 依漸層方向建立背景紋理
-        int textureWidth = mode == GradientPainter.GradientMode.Vertical ? 1 : rect.Width;
-        int textureHeight = mode == GradientPainter.GradientMode.Horizontal ? 1 : rect.Height;
+        int textureWidth = mode == GradientPainter.DitherMode.Vertical ? 1 : rect.Width;
+        int textureHeight = mode == GradientPainter.DitherMode.Horizontal ? 1 : rect.Height;
         // Bitmap throws on a zero or negative size, so rect needs positive width and height.
         using (Bitmap bitmap = new Bitmap(textureWidth, textureHeight))
         using (Graphics userDrawImage = Graphics.FromImage(bitmap))
@@ -374,11 +375,11 @@ internal static partial class RoundedBorderPainter
                                                 InkColor cr,
                                                 Color color, 
                                                 float lineWidth,
-                                                GradientPainter.GradientMode mode)
+                                                GradientPainter.DitherMode mode)
     {
         // 依漸層方向建立背景紋理
-        int textureWidth = mode == GradientPainter.GradientMode.Vertical ? 1 : rect.Width;
-        int textureHeight = mode == GradientPainter.GradientMode.Horizontal ? 1 : rect.Height;
+        int textureWidth = mode == GradientPainter.DitherMode.Vertical ? 1 : rect.Width;
+        int textureHeight = mode == GradientPainter.DitherMode.Horizontal ? 1 : rect.Height;
         using (Bitmap bitmap = new Bitmap(textureWidth, textureHeight))
         using (Graphics userDrawImage = Graphics.FromImage(bitmap))
         {
@@ -475,11 +476,11 @@ internal static partial class RoundedBorderPainter
                                             InkColor cr,
                                             Color color,
                                             float lineWidth,
-                                            GradientPainter.GradientMode mode)
+                                            GradientPainter.DitherMode mode)
     {
         // 依漸層方向建立背景紋理
-        int textureWidth = mode == GradientPainter.GradientMode.Vertical ? 1 : rect.Width;
-        int textureHeight = mode == GradientPainter.GradientMode.Horizontal ? 1 : rect.Height;
+        int textureWidth = mode == GradientPainter.DitherMode.Vertical ? 1 : rect.Width;
+        int textureHeight = mode == GradientPainter.DitherMode.Horizontal ? 1 : rect.Height;
         using (Bitmap bitmap = new Bitmap(textureWidth, textureHeight))
         using (Graphics userDrawImage = Graphics.FromImage(bitmap))
         {
@@ -550,11 +551,11 @@ internal static partial class RoundedBorderPainter
     private static void FillTwoColorBackground(Graphics graphics,
                                                Rectangle rect,
                                                InkColor cr,
-                                               GradientPainter.GradientMode mode)
+                                               GradientPainter.DitherMode mode)
     {
         //align 
         Rectangle destRect;
-        if (mode == GradientPainter.GradientMode.Vertical)
+        if (mode == GradientPainter.DitherMode.Vertical)
         {
             // Shifts the gradient by the rect's offset within a tile so texture and rect line up;
             // for Y = 25, Height = 20 the first copy starts at y = -15 and the second at 5,
@@ -568,8 +569,8 @@ internal static partial class RoundedBorderPainter
             destRect = new Rectangle(-rect.Width + offsetX, 0, rect.Width, rect.Height);
         }
 
-        GradientPainter.FillGradient(graphics, destRect, cr.Color1, cr.Color4, mode);
-        if (mode == GradientPainter.GradientMode.Vertical)
+        GradientPainter.PaintGradient(graphics, destRect, cr.Color1, cr.Color4, mode);
+        if (mode == GradientPainter.DitherMode.Vertical)
         {
             // The second copy sits one full period below, so the seam falls where the rect's own
             // gradient wraps.
@@ -579,16 +580,16 @@ internal static partial class RoundedBorderPainter
         {
             destRect.Offset(rect.Width, 0);
         }
-        GradientPainter.FillGradient(graphics, destRect, cr.Color1, cr.Color4, mode);
+        GradientPainter.PaintGradient(graphics, destRect, cr.Color1, cr.Color4, mode);
     }
 
     private static void FillFourColorBackground(Graphics graphics,
                                                 Rectangle rect,
                                                 InkColor cr,
-                                                GradientPainter.GradientMode mode)
+                                                GradientPainter.DitherMode mode)
     {
         // Only Vertical picks the vertical layout; any other mode goes to the horizontal bands.
-        if (mode == GradientPainter.GradientMode.Vertical)
+        if (mode == GradientPainter.DitherMode.Vertical)
         {
             FillFourColorVertical(graphics, rect, cr, mode);
             return;
@@ -599,7 +600,7 @@ internal static partial class RoundedBorderPainter
     private static void FillFourColorHorizontal(Graphics graphics,
                                                 Rectangle rect,
                                                 InkColor cr,
-                                                GradientPainter.GradientMode mode)
+                                                GradientPainter.DitherMode mode)
     {
         int offsetX = rect.X % rect.Width;
         // An odd size gives the extra pixel to the second band; for Width 21 the bands are 10 and
@@ -608,38 +609,38 @@ internal static partial class RoundedBorderPainter
         int secondHalf = rect.Width - firstHalf;
         Rectangle band = new Rectangle(-rect.Width + offsetX, 0, firstHalf, rect.Height);
         // Color1 to Color2 fills the first half of each period and Color3 to Color4 the second.
-        GradientPainter.FillGradient(graphics, band, cr.Color1, cr.Color2, mode);
+        GradientPainter.PaintGradient(graphics, band, cr.Color1, cr.Color2, mode);
         band.Offset(firstHalf, 0);
         band.Width = secondHalf;
-        GradientPainter.FillGradient(graphics, band, cr.Color3, cr.Color4, mode);
+        GradientPainter.PaintGradient(graphics, band, cr.Color3, cr.Color4, mode);
         band.Offset(secondHalf, 0);
         band.Width = firstHalf;
-        GradientPainter.FillGradient(graphics, band, cr.Color1, cr.Color2, mode);
+        GradientPainter.PaintGradient(graphics, band, cr.Color1, cr.Color2, mode);
         band.Offset(firstHalf, 0);
         band.Width = secondHalf;
-        GradientPainter.FillGradient(graphics, band, cr.Color3, cr.Color4, mode);
+        GradientPainter.PaintGradient(graphics, band, cr.Color3, cr.Color4, mode);
     }
 
     private static void FillFourColorVertical(Graphics graphics,
                                               Rectangle rect,
                                               InkColor cr,
-                                              GradientPainter.GradientMode mode)
+                                              GradientPainter.DitherMode mode)
     {
         int offsetY = rect.Y % rect.Height;
         int firstHalf = rect.Height / 2;
         int secondHalf = rect.Height - firstHalf;
         // Same layout as the horizontal version, with Y and Height.
         Rectangle band = new Rectangle(0, -rect.Height + offsetY, rect.Width, firstHalf);
-        GradientPainter.FillGradient(graphics, band, cr.Color1, cr.Color2, mode);
+        GradientPainter.PaintGradient(graphics, band, cr.Color1, cr.Color2, mode);
         band.Offset(0, firstHalf);
         band.Height = secondHalf;
-        GradientPainter.FillGradient(graphics, band, cr.Color3, cr.Color4, mode);
+        GradientPainter.PaintGradient(graphics, band, cr.Color3, cr.Color4, mode);
         band.Offset(0, secondHalf);
         band.Height = firstHalf;
-        GradientPainter.FillGradient(graphics, band, cr.Color1, cr.Color2, mode);
+        GradientPainter.PaintGradient(graphics, band, cr.Color1, cr.Color2, mode);
         band.Offset(0, firstHalf);
         band.Height = secondHalf;
-        GradientPainter.FillGradient(graphics, band, cr.Color3, cr.Color4, mode);
+        GradientPainter.PaintGradient(graphics, band, cr.Color3, cr.Color4, mode);
     }
 
     private static List<Point> GetQuarterCirclePoint(Point point, int r)

@@ -46,19 +46,6 @@ internal struct CustomLineCapHandle
 }
 
 /// <summary>
-/// GDI+ 筆刷的原生控制代碼。
-/// </summary>
-internal struct BrushHandle
-{
-    private IntPtr handle;
-
-    public static implicit operator IntPtr(BrushHandle value)
-    {
-        return value.handle;
-    }
-}
-
-/// <summary>
 /// GDI+ 原生指標。
 /// </summary>
 internal struct NativePointer2
@@ -80,45 +67,6 @@ internal struct NativePointer2
         NativePointer2 result = new NativePointer2();
         result.handle = value.Value;
         return result;
-    }
-}
-
-/// <summary>
-/// GDI+ 線條端點的原生控制代碼。
-/// </summary>
-internal struct LineCapHandle
-{
-    private IntPtr handle;
-
-    public static implicit operator IntPtr(LineCapHandle value)
-    {
-        return value.handle;
-    }
-}
-
-/// <summary>
-/// 可由null字串建立的空原生控制代碼。
-/// </summary>
-internal struct NullableHandle
-{
-    private IntPtr handle;
-
-    public static implicit operator IntPtr(NullableHandle value)
-    {
-        return value.handle;
-    }
-
-    /// <summary>
-    /// Lets a literal null stand for an empty handle. Any non-null string throws ArgumentException.
-    /// </summary>
-    public static implicit operator NullableHandle(string value)
-    {
-        if (value != null)
-        {
-            throw new ArgumentException();
-        }
-        // The default holds IntPtr.Zero.
-        return default(NullableHandle);
     }
 }
 

@@ -9,17 +9,6 @@ internal enum GestureEvent
 	FlickFinished = 2
 }
 
-internal struct NativeHandle2
-{
-	private IntPtr handle;
-}
-
-internal struct NativeHandlePair
-{
-	private IntPtr first;
-	private IntPtr second;
-}
-
 /// <summary>
 /// Mirrors the native locked-bitmap layout, so field order and types must stay as they are for
 /// LockBits to marshal correctly. Stride can be negative for bottom-up bitmaps.

@@ -17,22 +17,22 @@ internal static class RoundedInkPainter
         /// <summary>
         /// Отрисовывается левая и верхняя сторона
         /// </summary>
-        LeftAndTop = 1,
+        TopLeft = 1,
 
         /// <summary>
         /// Отрисовывается правая и верхняя сторона
         /// </summary>
-        RightAndTop = 2,
+        TopRight = 2,
 
         /// <summary>
         /// Отрисовывается правая и нижняя сторона
         /// </summary>
-        RightAndBottom = 8,
+        BottomRight = 8,
 
         /// <summary>
         /// Отрисовывается левая и нижняя сторона
         /// </summary>
-        LeftAndBottom = 4
+        BottomLeft = 4
     }
 
     #region DrawBorder: Отрисовка прямоугольника с закругленными углами
@@ -48,10 +48,10 @@ internal static class RoundedInkPainter
     {
         // The four RoundedCorners values are distinct bits, so OR-ing all of them rounds every
         // corner of the border.
-        RoundedCorners side = RoundedCorners.LeftAndBottom |
-                            RoundedCorners.LeftAndTop |
-                            RoundedCorners.RightAndBottom |
-                            RoundedCorners.RightAndTop;
+        RoundedCorners side = RoundedCorners.BottomLeft |
+                            RoundedCorners.TopLeft |
+                            RoundedCorners.BottomRight |
+                            RoundedCorners.TopRight;
         DrawCornerBorder(graphics, rectangle, radius, side, penColor, penThickness);
     }
 
@@ -73,7 +73,7 @@ internal static class RoundedInkPainter
 
         #region Выбор сторон для отрисовки
         // LeftAndTop
-        if ((side & RoundedCorners.LeftAndTop) == RoundedCorners.LeftAndTop)
+        if ((side & RoundedCorners.TopLeft) == RoundedCorners.TopLeft)
         {
             pTemp = GetLeftTopPoints(new Point(rectangle.X, rectangle.Y), radius);
             points.AddRange(pTemp);
@@ -82,7 +82,7 @@ internal static class RoundedInkPainter
             points.Add(new Point(rectangle.X, rectangle.Y));
 
         // RightAndTop
-        if ((side & RoundedCorners.RightAndTop) == RoundedCorners.RightAndTop)
+        if ((side & RoundedCorners.TopRight) == RoundedCorners.TopRight)
         {
             // Each arc helper takes the top-left of that corner's radius-sized box. For X=10,
             // Width=100, radius=8 this box starts at x=102, and the arc runs from 102 to 110.
@@ -93,7 +93,7 @@ internal static class RoundedInkPainter
             points.Add(new Point(rectangle.X + rectangle.Width, rectangle.Y));
 
         // RightAndBottom
-        if ((side & RoundedCorners.RightAndBottom) == RoundedCorners.RightAndBottom)
+        if ((side & RoundedCorners.BottomRight) == RoundedCorners.BottomRight)
         {
             pTemp = GetRightBottomPoints(new Point(rectangle.X + (rectangle.Width - radius), rectangle.Y + (rectangle.Height - radius)), radius);
             points.AddRange(pTemp);
@@ -102,7 +102,7 @@ internal static class RoundedInkPainter
             points.Add(new Point(rectangle.X + rectangle.Width, rectangle.Y + rectangle.Height));
 
         // LeftAndBottom
-        if ((side & RoundedCorners.LeftAndBottom) == RoundedCorners.LeftAndBottom)
+        if ((side & RoundedCorners.BottomLeft) == RoundedCorners.BottomLeft)
         {
             pTemp = GetLeftBottomPoints(new Point(rectangle.X, rectangle.Y + (rectangle.Height - radius)), radius);
             points.AddRange(pTemp);
@@ -132,11 +132,11 @@ internal static class RoundedInkPainter
     /// <param name="penColor">Цвет линий</param>
     internal static void FillAllCorners(Graphics graphics, Rectangle rectangle, int radius, InkColor style, Color penColor)
     {
-        RoundedCorners side = RoundedCorners.LeftAndBottom |
-                            RoundedCorners.LeftAndTop |
-                            RoundedCorners.RightAndBottom |
-                            RoundedCorners.RightAndTop;
-        GradientRenderer.GradientOrientation policy = GradientRenderer.GradientOrientation.Vertical;
+        RoundedCorners side = RoundedCorners.BottomLeft |
+                            RoundedCorners.TopLeft |
+                            RoundedCorners.BottomRight |
+                            RoundedCorners.TopRight;
+        GradientPainter.DitherMode policy = GradientPainter.DitherMode.Vertical;
         FillRoundedInk(graphics, rectangle, radius, side, style, penColor, policy);
     }
 
@@ -150,12 +150,12 @@ internal static class RoundedInkPainter
     /// <param name="penColor">Цвет линий</param>
     /// <param name="policy">Политика отрисовки нижней плоскости</param>
     internal static void FillCorners(Graphics graphics, Rectangle rectangle, int radius, InkColor style, Color penColor,
-                                                   GradientRenderer.GradientOrientation policy)
+                                                   GradientPainter.DitherMode policy)
     {
-        RoundedCorners side = RoundedCorners.LeftAndBottom |
-                            RoundedCorners.LeftAndTop |
-                            RoundedCorners.RightAndBottom |
-                            RoundedCorners.RightAndTop;
+        RoundedCorners side = RoundedCorners.BottomLeft |
+                            RoundedCorners.TopLeft |
+                            RoundedCorners.BottomRight |
+                            RoundedCorners.TopRight;
         FillRoundedInk(graphics, rectangle, radius, side, style, penColor, policy);
     }
 
@@ -171,13 +171,13 @@ internal static class RoundedInkPainter
     /// <param name="penColor">Цвет линий</param>
     /// <param name="policy">Политика отрисовки нижней плоскости</param>
     internal static void FillRoundedInk(Graphics graphics, Rectangle rectangle, int radius, RoundedCorners side, InkColor style,
-                                                   Color penColor, GradientRenderer.GradientOrientation policy)
+                                                   Color penColor, GradientPainter.DitherMode policy)
     {
         // Only one axis of the texture varies and TextureBrush tiles it along the other. A 200x40
         // row with a vertical policy gets a 1x40 bitmap. Width and height must be positive, or the
         // Bitmap constructor throws.
-        int width = (policy == GradientRenderer.GradientOrientation.Vertical) ? 1 : rectangle.Width;
-        int height = (policy == GradientRenderer.GradientOrientation.Horizontal) ? 1 : rectangle.Height;
+        int width = (policy == GradientPainter.DitherMode.Vertical) ? 1 : rectangle.Width;
+        int height = (policy == GradientPainter.DitherMode.Horizontal) ? 1 : rectangle.Height;
         Bitmap texture = new Bitmap(width, height);
         Graphics gr = Graphics.FromImage(texture);
 
@@ -207,7 +207,7 @@ internal static class RoundedInkPainter
 
         #region Выбор сторон для отрисовки
         // LeftAndTop
-        if ((side & RoundedCorners.LeftAndTop) == RoundedCorners.LeftAndTop)
+        if ((side & RoundedCorners.TopLeft) == RoundedCorners.TopLeft)
         {
             List<Point> pTemp = GetLeftTopPoints(new Point(rectangle.X, rectangle.Y), radius);
             points.AddRange(pTemp);
@@ -216,7 +216,7 @@ internal static class RoundedInkPainter
             points.Add(new Point(rectangle.X, rectangle.Y));
 
         // RightAndTop
-        if ((side & RoundedCorners.RightAndTop) == RoundedCorners.RightAndTop)
+        if ((side & RoundedCorners.TopRight) == RoundedCorners.TopRight)
         {
             List<Point> pTemp = GetRightTopPoints(new Point(rectangle.X + (rectangle.Width - radius), rectangle.Y), radius);
             points.AddRange(pTemp);
@@ -225,7 +225,7 @@ internal static class RoundedInkPainter
             points.Add(new Point(rectangle.X + rectangle.Width, rectangle.Y));
 
         // RightAndBottom
-        if ((side & RoundedCorners.RightAndBottom) == RoundedCorners.RightAndBottom)
+        if ((side & RoundedCorners.BottomRight) == RoundedCorners.BottomRight)
         {
             List<Point> pTemp = GetRightBottomPoints(new Point(rectangle.X + (rectangle.Width - radius),
                                                       rectangle.Y + (rectangle.Height - radius)), radius);
@@ -235,7 +235,7 @@ internal static class RoundedInkPainter
             points.Add(new Point(rectangle.X + rectangle.Width, rectangle.Y + rectangle.Height));
 
         // LeftAndBottom
-        if ((side & RoundedCorners.LeftAndBottom) == RoundedCorners.LeftAndBottom)
+        if ((side & RoundedCorners.BottomLeft) == RoundedCorners.BottomLeft)
         {
             List<Point> pTemp = GetLeftBottomPoints(new Point(rectangle.X, rectangle.Y + (rectangle.Height - radius)), radius);
             points.AddRange(pTemp);
@@ -265,11 +265,11 @@ internal static class RoundedInkPainter
 
     }
 
-    private static void DrawRadialGradient(Graphics gr, Rectangle rectangle, InkColor style, GradientRenderer.GradientOrientation policy)
+    private static void DrawRadialGradient(Graphics gr, Rectangle rectangle, InkColor style, GradientPainter.DitherMode policy)
     {
         Rectangle r;
 
-        if (policy == GradientRenderer.GradientOrientation.Vertical)
+        if (policy == GradientPainter.DitherMode.Vertical)
         {
             // The brush tiles the texture from the surface origin in steps of the row height. The
             // offset moves the gradient so that it starts at the row's own top. The band is drawn
@@ -283,20 +283,20 @@ internal static class RoundedInkPainter
             int offset = rectangle.X % rectangle.Width;
             r = new Rectangle(-(rectangle.Width) + offset, 0, rectangle.Width, rectangle.Height);
         }
-        GradientRenderer.FillGradientRect(gr, r, style.Color1, style.Color4, policy);
+        GradientPainter.PaintGradient(gr, r, style.Color1, style.Color4, policy);
 
-        if (policy == GradientRenderer.GradientOrientation.Vertical)
+        if (policy == GradientPainter.DitherMode.Vertical)
             r.Offset(0, rectangle.Height);
         else
             r.Offset(rectangle.Width, 0);
 
-        GradientRenderer.FillGradientRect(gr, r, style.Color1, style.Color4, policy);
+        GradientPainter.PaintGradient(gr, r, style.Color1, style.Color4, policy);
 
     }
 
-    private static void DrawLinearGradient(Graphics gr, Rectangle rectangle, InkColor style, GradientRenderer.GradientOrientation policy)
+    private static void DrawLinearGradient(Graphics gr, Rectangle rectangle, InkColor style, GradientPainter.DitherMode policy)
     {
-        if (policy == GradientRenderer.GradientOrientation.Vertical)
+        if (policy == GradientPainter.DitherMode.Vertical)
             DrawVerticalLinearGradient(gr, rectangle, style, policy);
         else
             DrawHorizontalLinearGradient(gr, rectangle, style, policy);
@@ -306,7 +306,7 @@ internal static class RoundedInkPainter
     /// Horizontal counterpart of the vertical band layout. The phase comes from rectangle.X and the
     /// bands step along X.
     /// </summary>
-    private static void DrawHorizontalLinearGradient(Graphics gr, Rectangle rectangle, InkColor style, GradientRenderer.GradientOrientation policy)
+    private static void DrawHorizontalLinearGradient(Graphics gr, Rectangle rectangle, InkColor style, GradientPainter.DitherMode policy)
     {
         int offset = rectangle.X % rectangle.Width;
         int halfSize = rectangle.Width / 2;           // полдлины текстуры
@@ -314,19 +314,19 @@ internal static class RoundedInkPainter
 
         Rectangle r = new Rectangle(-rectangle.Width + offset, 0, halfSize, rectangle.Height);
 
-        GradientRenderer.FillGradientRect(gr, r, style.Color1, style.Color2, policy);
+        GradientPainter.PaintGradient(gr, r, style.Color1, style.Color2, policy);
         r.Offset(halfSize, 0);
         r.Height = holeSize;
-        GradientRenderer.FillGradientRect(gr, r, style.Color3, style.Color4, policy);
+        GradientPainter.PaintGradient(gr, r, style.Color3, style.Color4, policy);
         r.Offset(holeSize, 0);
         r.Height = halfSize;
-        GradientRenderer.FillGradientRect(gr, r, style.Color1, style.Color2, policy);
+        GradientPainter.PaintGradient(gr, r, style.Color1, style.Color2, policy);
         r.Offset(halfSize, 0);
         r.Height = holeSize;
-        GradientRenderer.FillGradientRect(gr, r, style.Color3, style.Color4, policy);
+        GradientPainter.PaintGradient(gr, r, style.Color3, style.Color4, policy);
     }
 
-    private static void DrawVerticalLinearGradient(Graphics gr, Rectangle rectangle, InkColor style, GradientRenderer.GradientOrientation policy)
+    private static void DrawVerticalLinearGradient(Graphics gr, Rectangle rectangle, InkColor style, GradientPainter.DitherMode policy)
     {
         // Same phase alignment as the radial case. Two Color1→Color2 / Color3→Color4 pairs are
         // laid out from one texture height above, so every texture row is covered.
@@ -338,16 +338,16 @@ internal static class RoundedInkPainter
 
         Rectangle r = new Rectangle(0, -rectangle.Height + offset, rectangle.Width, halfSize);
 
-        GradientRenderer.FillGradientRect(gr, r, style.Color1, style.Color2, policy);
+        GradientPainter.PaintGradient(gr, r, style.Color1, style.Color2, policy);
         r.Offset(0, halfSize);
         r.Height = holeSize;
-        GradientRenderer.FillGradientRect(gr, r, style.Color3, style.Color4, policy);
+        GradientPainter.PaintGradient(gr, r, style.Color3, style.Color4, policy);
         r.Offset(0, holeSize);
         r.Height = halfSize;
-        GradientRenderer.FillGradientRect(gr, r, style.Color1, style.Color2, policy);
+        GradientPainter.PaintGradient(gr, r, style.Color1, style.Color2, policy);
         r.Offset(0, halfSize);
         r.Height = holeSize;
-        GradientRenderer.FillGradientRect(gr, r, style.Color3, style.Color4, policy);
+        GradientPainter.PaintGradient(gr, r, style.Color3, style.Color4, policy);
     }
 
 

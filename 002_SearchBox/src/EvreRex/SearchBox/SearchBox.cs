@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
+using GraphicsState = RenderQuality;
 
 namespace EvreRex.SearchBox
 {
@@ -411,17 +412,10 @@ namespace EvreRex.SearchBox
         protected override void OnClick(EventArgs e)
         {
             base.OnClick(e);
-            // ClearClick is raised on any click while text is shown, before the hit test; a
-            // handler can cancel the clear.
+            // ClearClick is raised on a click in the X while text is shown; a handler can cancel
+            // the clear.
             if (IsActivated())
             {
-                System.ComponentModel.CancelEventArgs CancelEventArgs = new System.ComponentModel.CancelEventArgs();
-                OnClearClick(CancelEventArgs);
-                if (CancelEventArgs.Cancel)
-                {
-                    return;
-                }
-
                 // Uses the current cursor position, converted to client coordinates.
                 Point position = MousePosition;
                 position = this.PointToClient(position);
@@ -432,6 +426,13 @@ namespace EvreRex.SearchBox
                     geoImage.Y <= position.Y &&
                     geoImage.Bottom >= position.Y)
                 {
+                    System.ComponentModel.CancelEventArgs CancelEventArgs = new System.ComponentModel.CancelEventArgs();
+                    OnClearClick(CancelEventArgs);
+                    if (CancelEventArgs.Cancel)
+                    {
+                        return;
+                    }
+
                     m_textBox.Text = string.Empty;
                     // With focus kept, the box stays empty for typing; without focus, the hint
                     // comes back.
@@ -513,7 +514,7 @@ namespace EvreRex.SearchBox
             // One pixel of antialiasing at 96 DPI, scaled to the current DPI.
             int antiAliasingSize = (int)(1.0f * currentScale.Height);
             Rectangle useableWidth = new Rectangle(0, 0, this.Width, this.Height); 
-            geoBreadth.DrawInk(gxOff, useableWidth, 0, BackgroundColors, Color.Transparent, antiAliasingSize, GradientPainter.GradientMode.InnerOnly);
+            geoBreadth.DrawInk(gxOff, useableWidth, 0, BackgroundColors, Color.Transparent, antiAliasingSize, GradientPainter.DitherMode.InnerOnly);
         }
 
         private void DrawTextBoxArea(Graphics gxOff)
@@ -531,7 +532,7 @@ namespace EvreRex.SearchBox
             inkTextBackColor.Color4 = this.BackColor;
 
             // Corner radius is BorderArch scaled by DPI; the fill is a flat gradient of BackColor.
-            geoBreadth.DrawInk(gxOff, new Rectangle(x, y, width, height), BorderArch * currentScale.Height, inkTextBackColor, this.BorderColor, 1, GradientPainter.GradientMode.InnerOnly);
+            geoBreadth.DrawInk(gxOff, new Rectangle(x, y, width, height), BorderArch * currentScale.Height, inkTextBackColor, this.BorderColor, 1, GradientPainter.DitherMode.InnerOnly);
         }
 
         private void RedrawSearchIcon(Graphics gxOff)
@@ -763,6 +764,12 @@ namespace EvreRex.SearchBox
 
         private void textBox_KeyPress(object sender, KeyPressEventArgs e)
         {
+            // Return ends the input and types nothing, as in a Windows multiline box without
+            // AcceptsReturn; Mono's box would add a line break.
+            if (e.KeyChar == (char)Keys.Return)
+            {
+                e.Handled = true;
+            }
             this.OnKeyPress(e);
         }
 

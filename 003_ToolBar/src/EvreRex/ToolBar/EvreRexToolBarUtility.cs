@@ -11,18 +11,6 @@ internal struct PaletteHandle
     private IntPtr handle;
 }
 
-internal struct HandlePair
-{
-    private IntPtr first;
-    private IntPtr second;
-}
-
-internal struct IntPoint
-{
-    public int X;
-    public int Y;
-}
-
 internal struct ResourceHandle
 {
     private IntPtr handle;

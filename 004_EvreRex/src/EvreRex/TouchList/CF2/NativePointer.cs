@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace EvreRex.TouchList.CF2
-{
 	[StructLayout(LayoutKind.Sequential)]
 	internal struct NativePointer
 	{
@@ -30,4 +28,3 @@ namespace EvreRex.TouchList.CF2
 
 		public IntPtr Handle;
 	}
-}
