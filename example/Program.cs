@@ -3,6 +3,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using EvreRex;
+using RowStyle = EvreRex.RowStyle;
 
 internal static class Program
 {
@@ -20,10 +22,99 @@ internal static class Program
 				form.Controls.Add(search);
 				form.Controls.Add(new Button { Text = "Other", Location = new Point(10, 60) });
 				break;
+			case "TouchList":
+				form.Controls.Add(Friends(form));
+				break;
+			case "TouchListLite":
+				TouchListLite lite = new TouchListLite { Dock = DockStyle.Fill };
+				lite.ImageList.Images.Add(new TImage { ImageInDesigner = Picture(Color.SteelBlue, false) });
+				lite.ImageList.Images.Add(new TImage { ImageInDesigner = Picture(Color.OrangeRed, true) });
+				lite.Items = new string[] { "0|Anna|online|1", "0|Bruno|away|-1", "0|Carla|online|1", "0|Dario|busy|-1" };
+				lite.SelectedItemChanged += (s, e) => form.Text = "Selected " + lite.SelectedItemIndex;
+				lite.SelectedItemPressed += (s, e) => form.Text = "Pressed " + lite.SelectedItemIndex;
+				form.Controls.Add(lite);
+				break;
 			default:
-				Console.Error.WriteLine("usage: Example.exe SearchBox");
+				Console.Error.WriteLine("usage: Example.exe SearchBox|TouchList|TouchListLite");
 				return;
 		}
 		Application.Run(form);
+	}
+
+	// A TouchList of friends: a picture, a name and a check box in each row, the selected row
+	// taller, over a rounded frame.
+	private static TouchList Friends(Form form)
+	{
+		TImageList images = new TImageList();
+		images.Images.Add(new TImage { ImageInDesigner = Picture(Color.SteelBlue, false) });
+		images.Images.Add(new TImage { ImageInDesigner = Box(false) });
+		images.Images.Add(new TImage { ImageInDesigner = Box(true) });
+		TouchList list = new TouchList { Dock = DockStyle.Fill };
+		foreach (bool selected in new bool[] { false, true })
+		{
+			RowStyle style = new RowStyle { Name = selected ? "selected" : "normal", RowHeight = selected ? 48 : 36 };
+			style.ItemStyles.Add(new ItemStyleRectangle { Name = "frame", DataType = RowItemType.RowItemRectangle, FillColor = Color.Transparent, BorderColor = Color.LightSteelBlue, Radius = 6 });
+			style.ItemStyles.Add(new ItemStyleImage { Name = "picture", DataType = RowItemType.RowItemImage, Alignment = Alignment.MiddleLeft, MarginLeft = 6, MarginRight = 200 });
+			style.ItemStyles.Add(new ItemStyleText { Name = "name", Alignment = Alignment.MiddleLeft, MarginLeft = 40, MarginRight = 40, ForeColor = selected ? Color.White : Color.Black });
+			style.ItemStyles.Add(new ItemStyleCheckBox { Name = "check", DataType = RowItemType.RowItemCheckBox, Alignment = Alignment.MiddleRight, MarginLeft = 200, MarginRight = 8, TImageList = images, ImageIndexUnChecked = 1, ImageIndexChecked = 2 });
+			list.RowStyles.Add(style);
+		}
+		bool[] checks = new bool[30];
+		list.GatheringItemEvent += (s, e) =>
+		{
+			switch (e.RowItemStyle.Name)
+			{
+				case "picture": e.Item = new RowItemImage(images, 0); break;
+				case "name": e.Item = new RowItemText("Friend " + (e.RowIndex + 1)); break;
+				case "check": e.Item = new RowItemCheckBox(checks[e.RowIndex]); break;
+				default: e.Item = new RowItemRectangle(); break;
+			}
+		};
+		list.AllRowsCount = 30;
+		list.SelectedIndexChanged += (s, e) => form.Text = "Selected " + list.SelectedIndex;
+		list.SelectedItemPressed += (s, e) => form.Text = "Pressed " + list.SelectedIndex;
+		list.EnterKeyPressed += (s, e) => form.Text = "Enter " + list.SelectedIndex;
+		list.RowItemClicked += (s, e) =>
+		{
+			form.Text = "Clicked " + e.Name + " " + e.RowIndex;
+			if (e.Name == "check")
+			{
+				checks[e.RowIndex] = ((RowItemCheckBox)list.Rows[e.RowIndex].Items["check"]).Checked;
+			}
+		};
+		return list;
+	}
+
+	private static Bitmap Picture(Color color, bool round)
+	{
+		Bitmap bitmap = new Bitmap(24, 24);
+		using (Graphics g = Graphics.FromImage(bitmap))
+		using (Brush brush = new SolidBrush(color))
+		{
+			if (round)
+			{
+				g.FillEllipse(brush, 2, 2, 20, 20);
+			}
+			else
+			{
+				g.FillRectangle(brush, 2, 2, 20, 20);
+			}
+		}
+		return bitmap;
+	}
+
+	private static Bitmap Box(bool ticked)
+	{
+		Bitmap bitmap = new Bitmap(20, 20);
+		using (Graphics g = Graphics.FromImage(bitmap))
+		{
+			g.FillRectangle(Brushes.White, 1, 1, 17, 17);
+			g.DrawRectangle(Pens.DimGray, 1, 1, 17, 17);
+			if (ticked)
+			{
+				g.DrawLines(new Pen(Color.Green, 3), new Point[] { new Point(4, 10), new Point(8, 14), new Point(15, 4) });
+			}
+		}
+		return bitmap;
 	}
 }

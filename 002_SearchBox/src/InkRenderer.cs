@@ -8,7 +8,7 @@ using InkPalette = ItemCollection;
 using InkMode = EvreRex.MessageBox.GradientFillDirection;
 using CornerFlags = RoundedInkPainter.RoundedCorners;
 using DeviceContext = PointerHandle;
-using SolidBrushHandle = SolidBrush;
+using SolidBrushHandle = SolidFillBrush;
 
 /// <summary>
 /// Draws through native anti-aliased GDI+ on the device context when it can. It falls back to

@@ -4,7 +4,7 @@ using System.Resources;
 using System.Reflection;
 using GdiplusNative = GdiPlus;
 using BrushBase = Brush2;
-using SolidBrushHandle = SolidBrush;
+using SolidBrushHandle = SolidFillBrush;
 using FloatBounds = Bounds;
 using IntBounds = IntRect;
 using GdiplusImage = NativeImage;

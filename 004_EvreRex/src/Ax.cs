@@ -168,12 +168,12 @@ internal sealed class GatheringManager : IGatheringItem
             RowItemText itm = new RowItemText();
             if (index < items.Count)
             {
-                // Only the names "Caption" and "Hint" map to row data. Any other name gives empty
+                // Only the names "Text" and "SubText" map to row data. Any other name gives empty
                 // text.
-                if (settings.Name.Equals("Caption"))
+                if (settings.Name.Equals("Text"))
                     itm.Text = items[index].Caption;
                 else
-                    if (settings.Name.Equals("Hint"))
+                    if (settings.Name.Equals("SubText"))
                         itm.Text = items[index].Description;
                     else
                         itm.Text = string.Empty;
@@ -189,12 +189,12 @@ internal sealed class GatheringManager : IGatheringItem
             itm.TImageList = imageList;
             if (index < items.Count)
             {
-                // "Image" and "Note" map to the primary and secondary indexes, and a row's -1 is
-                // passed on unchanged. Any other name gives index 0.
-                if (settings.Name.Equals("Image"))
+                // "LeftImage" and "RightImage" map to the primary and secondary indexes, and a
+                // row's -1 is passed on unchanged. Any other name gives index 0.
+                if (settings.Name.Equals("LeftImage"))
                     itm.ImageIndex = items[index].PrimaryImageIndex;
                 else
-                    if (settings.Name.Equals("Note"))
+                    if (settings.Name.Equals("RightImage"))
                         itm.ImageIndex = items[index].SecondaryImageIndex;
                     else
                         itm.ImageIndex = 0;

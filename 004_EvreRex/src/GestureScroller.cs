@@ -311,7 +311,7 @@ internal sealed class GestureScroller
 		flickThread = new Thread(new ThreadStart(RunFlick));
 		flickThread.Priority = ThreadPriority.Normal;
 		flickThread.IsBackground = true;
-		flickThread.Name = Messages.up(1082320330);
+		flickThread.Name = Messages.GetString(1082320330);
 		flickThread.Start();
 	}
 

@@ -1,11 +1,21 @@
 using System;
 using System.Drawing;
 using EvreRex;
+using GpStatus = GdiplusStatus;
+using NativeHandlePair = GdiplusStartupOutput;
+using GdiPlusState = GdiplusLoader;
+using GdiPlusCallback = InteropHeader;
+using InkGradient = ItemCollection;
+using GradientStop = IndexedColor;
+using RoundedCorners = RoundedInkPainter.RoundedCorners;
+using GradientMode = EvreRex.MessageBox.GradientFillDirection;
+using GradientOrientation = GradientPainter.DitherMode;
+using Offset = FloatPoint;
 
 /// <summary>
 /// 以GDI+繪製墨跡外觀圖形，無法使用GDI+時改以一般繪圖方式繪製。
 /// </summary>
-internal sealed class InkRenderer
+internal sealed class RectangleRenderer
 {
     private static NativeHandlePair startupOutput;
     private RenderQuality renderQuality;
@@ -22,7 +32,7 @@ internal sealed class InkRenderer
     /// <summary>
     /// InkRenderer的建構式，必要時啟動GDI+。
     /// </summary>
-    public InkRenderer()
+    public RectangleRenderer()
     {
         if (UseGdiFallback)
         {
@@ -31,7 +41,7 @@ internal sealed class InkRenderer
         // Started only by the first instance; later instances reuse the token.
         if (gdiPlusToken == IntPtr.Zero)
         {
-            GdiPlusState.Startup(out gdiPlusToken, new GdiPlusCallback(), out startupOutput);
+            GdiPlusState.StartupGdiplus(out gdiPlusToken, new GdiPlusCallback(), out startupOutput);
         }
     }
 
@@ -48,7 +58,7 @@ internal sealed class InkRenderer
         // starts a new one.
         if (gdiPlusToken != IntPtr.Zero)
         {
-            GdiPlusState.Shutdown(gdiPlusToken);
+            GdiPlusState.ShutdownGdiplus(gdiPlusToken);
             gdiPlusToken = IntPtr.Zero;
         }
     }
@@ -60,7 +70,7 @@ internal sealed class InkRenderer
     public void SetRenderMode(RenderQuality quality)
     {
         // When GDI+ is unsupported, the quality stays at its default.
-        if (GdiPlusState.IsUnsupported)
+        if (GdiPlusState.GdiplusUnavailable)
         {
             return;
         }
@@ -72,7 +82,7 @@ internal sealed class InkRenderer
     /// </summary>
     public void DrawBorder(Graphics graphics, Rectangle rect, float radius, Color color, float width)
     {
-        if (UseGdiFallback || GdiPlusState.IsUnsupported)
+        if (UseGdiFallback || GdiPlusState.GdiplusUnavailable)
         {
             DrawBorderGdi(graphics, rect, radius, color, width);
             return;
@@ -91,10 +101,10 @@ internal sealed class InkRenderer
         RectangleF bounds = rect;
         // The Graphics must not be used between GetHdc and ReleaseHdc.
         IntPtr hdc = graphics.GetHdc();
-        using (GraphicsHandle nativeGraphics = new GraphicsHandle((NativeBrushHandle)hdc))
+        using (NativeGraphics nativeGraphics = new NativeGraphics((PointerHandle)hdc))
         {
-            nativeGraphics.SetRenderQuality(renderQuality);
-            using (PenHandle pen = new PenHandle(color, width))
+            nativeGraphics.SetGraphicsState(renderQuality);
+            using (NativePen pen = new NativePen(color, width))
             {
                 nativeGraphics.DrawRoundedRectangle(pen, bounds.X, bounds.Y, bounds.Width, bounds.Height, radius);
             }
@@ -107,7 +117,7 @@ internal sealed class InkRenderer
     /// </summary>
     public void DrawInkOutline(Graphics graphics, Rectangle rect, float radius, InkColor inkColor, Color borderColor)
     {
-        if (UseGdiFallback || GdiPlusState.IsUnsupported)
+        if (UseGdiFallback || GdiPlusState.GdiplusUnavailable)
         {
             DrawInkOutlineGdi(graphics, rect, radius, inkColor, borderColor);
             return;
@@ -126,12 +136,12 @@ internal sealed class InkRenderer
     {
         RectangleF bounds = rect;
         IntPtr hdc = graphics.GetHdc();
-        using (GraphicsHandle nativeGraphics = new GraphicsHandle((NativeBrushHandle)hdc))
+        using (NativeGraphics nativeGraphics = new NativeGraphics((PointerHandle)hdc))
         {
-            nativeGraphics.SetRenderQuality(renderQuality);
+            nativeGraphics.SetGraphicsState(renderQuality);
             // Only Color1 and Color4 are used on this path; the middle colours and border colour
             // are ignored.
-            nativeGraphics.FillLeftRoundedGradient(bounds, inkColor.Color1, inkColor.Color4, radius);
+            nativeGraphics.FillShadedRoundedRectangle(bounds, inkColor.Color1, inkColor.Color4, radius);
         }
         graphics.ReleaseHdc(hdc);
     }
@@ -141,7 +151,7 @@ internal sealed class InkRenderer
     /// </summary>
     public void DrawInkBevel(Graphics graphics, Rectangle rect, float radius, InkColor inkColor, Color borderColor)
     {
-        if (UseGdiFallback || GdiPlusState.IsUnsupported)
+        if (UseGdiFallback || GdiPlusState.GdiplusUnavailable)
         {
             DrawInkBevelGdi(graphics, rect, radius, inkColor, borderColor);
             return;
@@ -160,10 +170,10 @@ internal sealed class InkRenderer
     {
         RectangleF bounds = rect;
         IntPtr hdc = graphics.GetHdc();
-        using (GraphicsHandle nativeGraphics = new GraphicsHandle((NativeBrushHandle)hdc))
+        using (NativeGraphics nativeGraphics = new NativeGraphics((PointerHandle)hdc))
         {
-            nativeGraphics.SetRenderQuality(renderQuality);
-            nativeGraphics.FillRightRoundedGradient(bounds, inkColor.Color1, inkColor.Color4, radius);
+            nativeGraphics.SetGraphicsState(renderQuality);
+            nativeGraphics.FillGradientRoundedRectangle(bounds, inkColor.Color1, inkColor.Color4, radius);
         }
         graphics.ReleaseHdc(hdc);
     }
@@ -173,7 +183,7 @@ internal sealed class InkRenderer
     /// </summary>
     public void DrawInkStroke(Graphics graphics, Rectangle rect, float radius, InkColor inkColor, Color borderColor)
     {
-        if (UseGdiFallback || GdiPlusState.IsUnsupported)
+        if (UseGdiFallback || GdiPlusState.GdiplusUnavailable)
         {
             DrawInkStrokeGdi(graphics, rect, radius, inkColor, borderColor);
             return;
@@ -191,17 +201,17 @@ internal sealed class InkRenderer
         float penWidth = 1f;
         RectangleF bounds = rect;
         IntPtr hdc = graphics.GetHdc();
-        using (GraphicsHandle nativeGraphics = new GraphicsHandle((NativeBrushHandle)hdc))
+        using (NativeGraphics nativeGraphics = new NativeGraphics((PointerHandle)hdc))
         {
             // On Windows CE the fill is drawn without smoothing and only the outline is
             // antialiased.
             if (Environment.OSVersion.Platform == PlatformID.WinCE)
             {
-                nativeGraphics.SetRenderQuality(RenderQuality.None);
+                nativeGraphics.SetGraphicsState(RenderQuality.None);
             }
             else
             {
-                nativeGraphics.SetRenderQuality(renderQuality);
+                nativeGraphics.SetGraphicsState(renderQuality);
             }
 
             InkGradient gradient = CreateGradient(inkColor);
@@ -209,13 +219,13 @@ internal sealed class InkRenderer
 
             if (Environment.OSVersion.Platform == PlatformID.WinCE)
             {
-                nativeGraphics.SetRenderQuality(RenderQuality.AntiAlias);
+                nativeGraphics.SetGraphicsState(RenderQuality.AntiAlias);
             }
 
             // A transparent border colour skips the outline entirely.
             if (!Color.Transparent.Equals(borderColor))
             {
-                using (PenHandle pen = new PenHandle(borderColor, penWidth))
+                using (NativePen pen = new NativePen(borderColor, penWidth))
                 {
                     nativeGraphics.DrawRoundedRectangle(pen, bounds.X, bounds.Y, bounds.Width, bounds.Height, radius);
                 }
@@ -230,19 +240,19 @@ internal sealed class InkRenderer
     private InkGradient CreateGradient(InkColor inkColor)
     {
         InkGradient gradient = new InkGradient();
-        gradient.Mode = GradientMode.Horizontal;
-        gradient.AddStop(new GradientStop(0, inkColor.Color1));
+        gradient.Mode = GradientMode.LeftToRight;
+        gradient.Add(new GradientStop(0, inkColor.Color1));
         if (!inkColor.Color2.Equals(Color.Empty))
         {
             // Stops at 49 and 50 one unit apart give a sharp change at the middle when both middle
             // colours are set. An empty colour drops its stop, leaving a plain two-colour blend.
-            gradient.AddStop(new GradientStop(49, inkColor.Color2));
+            gradient.Add(new GradientStop(49, inkColor.Color2));
         }
         if (!inkColor.Color3.Equals(Color.Empty))
         {
-            gradient.AddStop(new GradientStop(50, inkColor.Color3));
+            gradient.Add(new GradientStop(50, inkColor.Color3));
         }
-        gradient.AddStop(new GradientStop(100, inkColor.Color4));
+        gradient.Add(new GradientStop(100, inkColor.Color4));
         return gradient;
     }
 
@@ -251,7 +261,7 @@ internal sealed class InkRenderer
     /// </summary>
     public void DrawLine(Graphics graphics, Color color, float x1, float y1, float x2, float y2, float width)
     {
-        if (UseGdiFallback || GdiPlusState.IsUnsupported)
+        if (UseGdiFallback || GdiPlusState.GdiplusUnavailable)
         {
             using (Pen pen = new Pen(color, width))
             {
@@ -268,11 +278,11 @@ internal sealed class InkRenderer
     private void DrawLineGdiPlus(Graphics graphics, Color color, float x1, float y1, float x2, float y2, float width)
     {
         IntPtr hdc = graphics.GetHdc();
-        using (GraphicsHandle nativeGraphics = GraphicsHandle.FromHdc((NativeBrushHandle)hdc))
+        using (NativeGraphics nativeGraphics = NativeGraphics.FromHdc((PointerHandle)hdc))
         {
             // Lines are always antialiased, whatever renderQuality holds.
-            nativeGraphics.SetRenderQuality(RenderQuality.AntiAlias);
-            using (PenHandle pen = new PenHandle(color, width))
+            nativeGraphics.SetGraphicsState(RenderQuality.AntiAlias);
+            using (NativePen pen = new NativePen(color, width))
             {
                 nativeGraphics.DrawLine(pen, new IntPoint((int)x1, (int)y1), new IntPoint((int)x2, (int)y2));
             }
@@ -285,7 +295,7 @@ internal sealed class InkRenderer
     /// </summary>
     public void FillPolygon(Graphics graphics, Color color, Point[] points)
     {
-        if (UseGdiFallback || GdiPlusState.IsUnsupported)
+        if (UseGdiFallback || GdiPlusState.GdiplusUnavailable)
         {
             using (SolidBrush brush = new SolidBrush(color))
             {
@@ -295,7 +305,7 @@ internal sealed class InkRenderer
         else
         {
             IntPtr hdc = graphics.GetHdc();
-            using (GraphicsHandle nativeGraphics = GraphicsHandle.FromHdc((NativeBrushHandle)hdc))
+            using (NativeGraphics nativeGraphics = NativeGraphics.FromHdc((PointerHandle)hdc))
             {
                 // Points are copied to Offsets in the same order, keeping the polygon's winding.
                 Offset[] offsets = new Offset[points.Length];
@@ -303,7 +313,7 @@ internal sealed class InkRenderer
                 {
                     offsets[i] = new Offset(points[i].X, points[i].Y);
                 }
-                nativeGraphics.SetRenderQuality(renderQuality);
+                nativeGraphics.SetGraphicsState(renderQuality);
                 using (SolidFillBrush brush = new SolidFillBrush(color))
                 {
                     nativeGraphics.FillPolygon(brush, offsets);

@@ -9,7 +9,7 @@ using EvreRex.TransparentControls;
 /// <summary>
 /// Класс для работы с изображениями
 /// </summary>
-internal sealed class NativeImage : IDisposable
+internal sealed class StyledImage : IDisposable
 {
     /// <summary>
     /// The COM image is owned by this object. It is released in Dispose and whenever SetImage
@@ -22,7 +22,7 @@ internal sealed class NativeImage : IDisposable
 	/// <summary>
 	/// Конструктор по умолчанию. 
 	/// </summary>
-    public NativeImage()
+    public StyledImage()
     { 
     }
 
@@ -45,10 +45,10 @@ internal sealed class NativeImage : IDisposable
     /// Метод создает класс изображения из файла изображения
     /// </summary>
     /// <param name="file">Путь к файлу с изображением</param>
-    /// <returns>Объект NativeImage</returns>
-    public static NativeImage FromFile(string file)
+    /// <returns>Объект StyledImage</returns>
+    public static StyledImage FromFile(string file)
     {
-        NativeImage image = new NativeImage();
+        StyledImage image = new StyledImage();
         IImage iimage = iImageFromFile(file);
         image.SetImage(iimage);
 
@@ -61,11 +61,11 @@ internal sealed class NativeImage : IDisposable
     /// </summary>
     /// <param name="asm">Сборка из которой получается ресурс</param>
     /// <param name="file">Пкть к имени ресурса из которого будет создано изображение</param>
-    /// <returns>Объект NativeImage</returns>
-    public static NativeImage FromResource(Assembly asm, string file)
+    /// <returns>Объект StyledImage</returns>
+    public static StyledImage FromResource(Assembly asm, string file)
     {
         string fileName = FindResourceName(asm, file);
-        NativeImage image = new NativeImage();
+        StyledImage image = new StyledImage();
         IImage iimage = iImageFromAssembly(asm, fileName);
         image.SetImage(iimage);
         return image;
@@ -100,10 +100,10 @@ internal sealed class NativeImage : IDisposable
     /// Метод создает класс изображения из нативного изображения GDI+
     /// </summary>
     /// <param name="bitmap">Изображение GDI+</param>
-    /// <returns>Объект NativeImage</returns>
-    public static NativeImage FromBitmap(Bitmap bitmap)
+    /// <returns>Объект StyledImage</returns>
+    public static StyledImage FromBitmap(Bitmap bitmap)
     {
-        NativeImage image = new NativeImage();
+        StyledImage image = new StyledImage();
         IImage iimage = iImageFromGdiPlusImage(bitmap);
         image.SetImage(iimage);
 

@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
+using PixelFormatId = System.Drawing.Imaging.PixelFormat;
+using ItemEventArgs = EvreRex.IndexEventArgs;
 
 internal enum GestureEvent
 {

@@ -7,6 +7,10 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using EvreRex;
+using InkGradient = ItemCollection;
+using GradientStop = IndexedColor;
+using GradientMode = EvreRex.MessageBox.GradientFillDirection;
+using RowStyle = EvreRex.RowStyle;
 
 /// <summary>
 /// Scrolling list surface hosted by a TouchList. Rows are fetched lazily from the parent, drawn
@@ -15,12 +19,12 @@ using EvreRex;
 /// </summary>
 internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 {
-	private static string DefaultMessage = Messages.up(1082319201);
+	private static string DefaultMessage = Messages.GetString(1082319201);
 
 	public RowPanel(TouchList owner)
 	{
 		this.InitializeComponent();
-		inkRenderer = new InkRenderer();
+		inkRenderer = new RectangleRenderer();
 		inkColor = new InkColor();
 		inkColor.Color1 = Color.FromArgb(177, 216, 233);
 		inkColor.Color2 = Color.FromArgb(57, 99, 175);
@@ -355,7 +359,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 		this.Invalidate();
 	}
 
-	InkRenderer inkRenderer;
+	RectangleRenderer inkRenderer;
 	InkColor inkColor;
 	int contentHeight, minScrollPosition;
 	int bottomRowOffset;
@@ -877,7 +881,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 		for (var i = itemStyles.Count - 1; i >= 0; i--)
 		{
 			var itemStyle = itemStyles[i];
-			if (itemStyle.aqt().Contains(x, y))
+			if (itemStyle.GetBounds().Contains(x, y))
 			{
 				return itemStyle.Name;
 			}
@@ -1062,6 +1066,14 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 		}
 
 		return true;
+	}
+
+	/// <summary>
+	/// Up and Down move the selection (OnKeyDown) instead of the focus.
+	/// </summary>
+	protected override bool IsInputKey(Keys keyData)
+	{
+		return keyData == Keys.Up || keyData == Keys.Down || base.IsInputKey(keyData);
 	}
 
 	protected override void OnKeyDown(KeyEventArgs e)
@@ -1333,7 +1345,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 		#region Paramater_Check
 
 		if (RowStyleList == null || RowStyleList.Count==0)
-			throw new NullReferenceException(Messages.up(1082318891));
+			throw new NullReferenceException(Messages.GetString(1082318891));
 		#endregion
 
 		// Drawing starts at the top row, moved up by the hidden offset and down by the top
@@ -1346,7 +1358,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 				break;
 
 			var hitObject = this.GetRow(index);
-			if (hitObject == null || hitObject.asv)
+			if (hitObject == null || hitObject.isDetached)
 				break;
 			RowStyle rowStyle;
 			var selected = index == GetSelectedIndex();	// check whether index been selected 
@@ -1526,10 +1538,10 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 			{
 				var area = new Rectangle(0, 0, bounds.Width - 1, bounds.Height - 1);
 				cacheGraphics.Clear(transparentKey);
-				InkRenderer.tk = true;
-				inkRenderer.tp(RenderQuality.Eraser);
-				inkRenderer.tz(cacheGraphics, area, this.GetScale(), colors, edgeColor);
-				InkRenderer.tk = false;
+				RectangleRenderer.UseGdiFallback = true;
+				inkRenderer.SetRenderMode(RenderQuality.AntiAlias);
+				inkRenderer.DrawInkStroke(cacheGraphics, area, this.GetScale(), colors, edgeColor);
+				RectangleRenderer.UseGdiFallback = false;
 			}
 		}
 		g.DrawImage(cursorCache, bounds, 0, 0, cursorCache.Width, cursorCache.Height,GraphicsUnit.Pixel,cursorAttributes);
@@ -1542,13 +1554,13 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 	private InkGradient CreateCursorGradient(InkColor colors)
 	{
 		var gradient = new InkGradient();
-		gradient.vi = GradientMode.Surface;
-		gradient.vj(new GradientStop(0, colors.Color1));
+		gradient.Mode = GradientMode.TopToBottom;
+		gradient.Add(new GradientStop(0, colors.Color1));
 		if (!colors.Color2.Equals(Color.Empty))
-			gradient.vj(new GradientStop(49, colors.Color2));
+			gradient.Add(new GradientStop(49, colors.Color2));
 		if (!colors.Color3.Equals(Color.Empty))
-			gradient.vj(new GradientStop(50, colors.Color3));
-		gradient.vj(new GradientStop(100, colors.Color4));
+			gradient.Add(new GradientStop(50, colors.Color3));
+		gradient.Add(new GradientStop(100, colors.Color4));
 		return gradient;
 	}
 
@@ -1614,7 +1626,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 			return;
 		}
 
-		Type type = Type.GetType(Messages.up(1082318933));
+		Type type = Type.GetType(Messages.GetString(1082318933));
 
 		if (type == null || this.Parent == null || !type.IsInstanceOfType(this.Parent.Parent))
 		{
@@ -1681,7 +1693,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 	
 	private void DrawParentBackground(Graphics g)
 	{
-		var type = Type.GetType(Messages.up(1082318933));
+		var type = Type.GetType(Messages.GetString(1082318933));
 		if (type == null || this.Parent == null || !type.IsInstanceOfType(this.Parent.Parent))
 		{
 			ClearBackground(g);
@@ -1737,7 +1749,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 		Control vParentParent = this.Parent.Parent;
 		Control vParent = this.Parent;
 
-		PropertyInfo pInfo = canvasType.GetProperty(Messages.up(1082319306));
+		PropertyInfo pInfo = canvasType.GetProperty(Messages.GetString(1082319306));
 
 		if (pInfo != null)
 		{
@@ -1749,7 +1761,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 			g.DrawImage(baseCanvas, destRect, srcRect, GraphicsUnit.Pixel);
 		}
 		else
-			throw new MissingMethodException(Messages.up(1082319141));
+			throw new MissingMethodException(Messages.GetString(1082319141));
 	}
 
 	private void FillGradient(Graphics g)
@@ -1757,7 +1769,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 		if (!useGradientBackground)
 			return;
 
-		GradientFill.aps(g, this.ClientRectangle, gradientStartColor, gradientEndColor, gradientDirection);
+		GradientFill.FillGradient(g, this.ClientRectangle, gradientStartColor, gradientEndColor, gradientDirection);
 	}
 
 	private Color GetCornerColor(Bitmap image)
@@ -1789,7 +1801,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 		var hitItem = HitTest(e.X, e.Y,out hitPoint);
 		tapTolerance = this.GetRowHeight(hitItem) / 3;
 
-		if(ContextMenu !=null && ContextMenuHelper.vq(e,this.Handle))
+		if(ContextMenu !=null && ContextMenuHelper.IsContextMenuGesture(e,this.Handle))
 		{
 			ContextMenu.Show(this,new Point(e.X,e.Y));
 			return;
@@ -1853,7 +1865,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 						if (fieldName != null && fieldName.Length > 0)
 						{
 							var temp = this.GetRows()[hitPoint].Items[fieldName];
-							if (temp.atf())
+							if (temp.HandleClick())
 							{
 								this.RedrawNow();
 							}
@@ -1907,7 +1919,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 			if (index < 0 || index >= this.GetRowCount())
 				return -1;
 			var row = this.GetRow(index);
-			if (row == null || row.asv)
+			if (row == null || row.isDetached)
 				break;
 			RowStyle rowStyle;
 			if (index == this.GetSelectedIndex())
@@ -1964,7 +1976,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 		gestureScroller.SetTarget(null);
 		if (inkRenderer != null)
 		{
-			inkRenderer.to();
+			inkRenderer.Release();
 		}
 		if(messageFont != null)
 		{
@@ -2044,7 +2056,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 			{
 				for (x = 0; x < RowStyleList.Count; x++)
 				{
-					RowStyleList[x].aun(aZizeWidth);
+					RowStyleList[x].SetHeightLimit(aZizeWidth);
 				}
 			}
 
@@ -2095,7 +2107,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 	{
 		if (rowIndex < 0 || rowIndex >= this.GetRowCount())
 			return -1;
-		if (rowIndex >= GetRows().Count || GetRows()[rowIndex].asv)
+		if (rowIndex >= GetRows().Count || GetRows()[rowIndex].isDetached)
 			return Row.DefaultNormalRowStyle;
 		return GetRows()[rowIndex].NormalRowStyle;
 	}
@@ -2104,7 +2116,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 	{
 		if (rowIndex < 0 || rowIndex >= this.GetRowCount())
 			return -1;
-		if (rowIndex >= GetRows().Count || GetRows()[rowIndex].asv)
+		if (rowIndex >= GetRows().Count || GetRows()[rowIndex].isDetached)
 			return Row.DefaultSelectedRowStyle;
 		return GetRows()[rowIndex].SelectedRowStyle;
 	}
@@ -2113,15 +2125,15 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 	{
 		if (rowIndex < 0 || rowIndex >= this.GetRowCount())
 			return null;
-		// Rows not yet loaded, or marked with asv, are fetched from the parent TouchList and
+		// Rows not yet loaded, or marked detached, are fetched from the parent TouchList and
 		// cached. A null fetch leaves the slot unchanged.
-		if (rowIndex >= GetRows().Count || GetRows()[rowIndex].asv)
+		if (rowIndex >= GetRows().Count || GetRows()[rowIndex].isDetached)
 		{
 			var temp = this.FetchRow(rowIndex);
 			if (temp != null)
 			{
 				GetRows()[rowIndex] = temp;
-				GetRows()[rowIndex].asv = false;
+				GetRows()[rowIndex].isDetached = false;
 			}
 			return temp;
 		}

@@ -1,4 +1,7 @@
 using System.Drawing;
+using GpStatus = GdiplusStatus;
+using GdiPlusNativeMethods = GdiPlus;
+using BrushBase = Brush2;
 
 /// <summary>
 /// GDI+ 單色筆刷。
@@ -13,7 +16,7 @@ internal sealed class SolidFillBrush : BrushBase
 
     public SolidFillBrush(Color color)
     {
-        NativePointer2 handle;
+        NativeBrushHandle handle;
         // The colour is passed packed as ARGB; the returned status is stored rather than thrown.
         lastStatus = GdiPlusNativeMethods.GdipCreateSolidFill(color.ToArgb(), out handle);
         SetNativeBrush(handle);
@@ -23,7 +26,7 @@ internal sealed class SolidFillBrush : BrushBase
     private GpStatus GetColor(out Color color)
     {
         int argb;
-        SetStatus(GdiPlusNativeMethods.GdipGetSolidFillColor((NativePointer2)nativeBrush, out argb));
+        UpdateStatus(GdiPlusNativeMethods.GdipGetSolidFillColor((NativeBrushHandle)nativeBrush, out argb));
         color = Color.FromArgb(argb);
         // Refreshes the cached colour from the native brush.
         this.color = color;
@@ -38,6 +41,6 @@ internal sealed class SolidFillBrush : BrushBase
 
     private GpStatus SetColor(Color color)
     {
-        return SetStatus(GdiPlusNativeMethods.GdipSetSolidFillColor((NativePointer2)nativeBrush, color.ToArgb()));
+        return UpdateStatus(GdiPlusNativeMethods.GdipSetSolidFillColor((NativeBrushHandle)nativeBrush, color.ToArgb()));
     }
 }

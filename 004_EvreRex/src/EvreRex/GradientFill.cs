@@ -37,18 +37,18 @@ namespace EvreRex
         /// </summary>
         internal static bool FillGradient(Graphics grfx, Rectangle rectangle, Color startColor, Color endColor, FillDirection fillDir)
         {
-            NativeGdi.TriVertex[] tvx = new NativeGdi.TriVertex[2];
-            tvx[0] = new NativeGdi.TriVertex(rectangle.X, rectangle.Y, startColor);
-            tvx[1] = new NativeGdi.TriVertex(rectangle.Right, rectangle.Bottom, endColor);
+            GradientFiller.GradientVertex[] tvx = new GradientFiller.GradientVertex[2];
+            tvx[0] = new GradientFiller.GradientVertex(rectangle.X, rectangle.Y, startColor);
+            tvx[1] = new GradientFiller.GradientVertex(rectangle.Right, rectangle.Bottom, endColor);
 
 			// One rectangle spanning vertex 0 and vertex 1.
-			NativeGdi.GradientRect[]	grect =
-			new NativeGdi.GradientRect[1]{new NativeGdi.GradientRect (0,1)};
+			GradientFiller.GradientRect[]	grect =
+			new GradientFiller.GradientRect[1]{new GradientFiller.GradientRect (0,1)};
 		
             IntPtr hdc = grfx.GetHdc();
 			// FillDirection values 0 and 1 are passed through as the GDI horizontal and vertical
 			// rectangle modes. The checked cast throws on a negative value.
-			bool fRet	=	NativeGdi.FillGradient(hdc,tvx,(uint)tvx.Length,grect,checked((uint)grect.Length),checked((uint)fillDir));
+			bool fRet	=	GradientFiller.FillGradient(hdc,tvx,(uint)tvx.Length,grect,checked((uint)grect.Length),checked((uint)fillDir));
 
             // The device context must be handed back before this Graphics is used again.
             grfx.ReleaseHdc (hdc);

@@ -134,7 +134,7 @@ namespace EvreRex
 		{
 			// The getter scales and truncates. For example, 3 at a factor of 1.5 reads as 4, while
 			// the setter stores the raw value.
-			get { return (int)(this.m_nMarginLeft * ListCanvas.ScaleFactor.Width); }
+			get { return (int)(this.m_nMarginLeft * RowPanel.ScaleFactor.Width); }
 			set	
 			{ 
 				m_nMarginLeft = value;
@@ -147,7 +147,7 @@ namespace EvreRex
 		{
 			get 
 			{ 
-				return (int)(this.m_nMarginRight * ListCanvas.ScaleFactor.Width); 
+				return (int)(this.m_nMarginRight * RowPanel.ScaleFactor.Width); 
 			}
 			set 
 			{ 
@@ -159,7 +159,7 @@ namespace EvreRex
 		//**********************************************************************
 		public int MarginTop
 		{
-			get { return (int)(this.m_nMarginTop * ListCanvas.ScaleFactor.Height); }
+			get { return (int)(this.m_nMarginTop * RowPanel.ScaleFactor.Height); }
 			set	
 			{ 
 				m_nMarginTop = value;
@@ -170,7 +170,7 @@ namespace EvreRex
 		//**********************************************************************
 		public int MarginBottom
 		{
-			get { return (int)(this.m_nMarginBottom * ListCanvas.ScaleFactor.Height); }
+			get { return (int)(this.m_nMarginBottom * RowPanel.ScaleFactor.Height); }
 			set	
 			{ 
 				m_nMarginBottom = value;

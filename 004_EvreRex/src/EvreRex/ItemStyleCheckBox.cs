@@ -213,7 +213,7 @@ namespace EvreRex
                 return;
 
             // A styled icon takes precedence. The bitmap is drawn only when GetIco returns null.
-            StyledImage ico = this.TImageList.Images[iImageIndex].GetIco();
+            StyledImage ico = this.TImageList.Images[iImageIndex].GetImage();
             if (ico == null)
             {
                 Bitmap imageToDraw = this.TImageList.Images[iImageIndex].ImageInDesigner;
@@ -281,7 +281,7 @@ namespace EvreRex
 			if (this.TImageList == null || iImageIndex >= this.TImageList.Images.Count)
 				return;
 
-			StyledImage ico = this.TImageList.Images[iImageIndex].GetIco();
+			StyledImage ico = this.TImageList.Images[iImageIndex].GetImage();
 			if (ico == null)
 			{
 				Bitmap imageToDraw = this.TImageList.Images[iImageIndex].ImageInDesigner;

@@ -160,7 +160,7 @@ namespace EvreRex
 				return;
 
 			// A styled icon wins over the bitmap.
-			StyledImage ico = aData.TImageList.Images[aData.ImageIndex].GetIco();
+			StyledImage ico = aData.TImageList.Images[aData.ImageIndex].GetImage();
 			if (ico == null)
 			{
 				Bitmap imageToDraw = aData.TImageList.Images[aData.ImageIndex].ImageInDesigner;

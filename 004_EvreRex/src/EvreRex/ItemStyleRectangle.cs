@@ -86,7 +86,7 @@ namespace EvreRex
         {
             // The field holds the unscaled radius, and the getter scales it. At a height factor of
             // 1.5, a stored 4 reads back as 6.
-            get { return this.aRadius * ListCanvas.ScaleFactor.Height; }
+            get { return this.aRadius * RowPanel.ScaleFactor.Height; }
             set
             {
                 this.aRadius = value; DisposeBuffer();
@@ -315,7 +315,7 @@ namespace EvreRex
                     // Clearing to the color key first leaves everything the stroke does not touch
                     // transparent when drawn.
                     buffer.Clear(aColorKey);
-                    aGDraw.SetRenderMode(RenderStyle.LeftTop);
+                    aGDraw.SetRenderMode(RenderQuality.AntiAlias);
                     aGDraw.DrawInkStroke(buffer, nr, aRadius, anInkColors, aBorderColor);
                 }
             }

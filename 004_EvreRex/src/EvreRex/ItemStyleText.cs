@@ -177,7 +177,7 @@ namespace EvreRex
             }
             // The brush comes from BrushFactory and is not disposed here. The wrapped path creates
             // and disposes its own.
-            SolidBrush myBrush = BrushFactory.GetBrush(this.aForeColor);
+            SolidBrush myBrush = BrushPenCache.GetBrush(this.aForeColor);
             e.DrawString(s, this.aFont, myBrush, r, sf);
         }
 

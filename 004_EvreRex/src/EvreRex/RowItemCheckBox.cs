@@ -27,7 +27,7 @@ namespace EvreRex
             set
             {
                 aChecked = value;
-                base.OnPropertyChanged(this, new PropertyChangedEventArgs("ckecked"));
+                base.OnPropertyChanged(this, new PropertyChangedEventArgs("Checked"));
             }
         }
 

@@ -85,7 +85,7 @@ namespace EvreRex
         public int RowHeight
         {
             // Truncated after scaling: 30 at a factor of 1.25 gives 37.
-            get { return (int)((float)aRowHeight * ListCanvas.ScaleFactor.Height); }
+            get { return (int)((float)aRowHeight * RowPanel.ScaleFactor.Height); }
             set {
                 this.aRowHeight = value;
                 RaiseContentChanged();

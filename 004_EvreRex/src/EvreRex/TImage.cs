@@ -42,7 +42,7 @@ namespace EvreRex {
 			set { 
 				if (m_UseColorKey != value) { 
 					m_UseColorKey = value; 
-					OnPropertyChanged(new PropertyChangedEventArgs(LocalizedText.up(1082319543))); 
+					OnPropertyChanged(new PropertyChangedEventArgs(Messages.GetString(1082319543))); 
 				} 
 			} 
 		} 
@@ -56,13 +56,13 @@ namespace EvreRex {
   
 		#region Image Property 
   
-		private ai m_Image;
+		private StyledImage m_Image;
   
-		internal virtual ai GetImage() {
+		internal virtual StyledImage GetImage() {
 			return m_Image;
 		}
 
-		internal virtual void SetImage(ai value) {
+		internal virtual void SetImage(StyledImage value) {
 			m_Image = value;
 		}
   
@@ -85,9 +85,9 @@ namespace EvreRex {
 					string app = Path.GetDirectoryName( 
 						Assembly.GetExecutingAssembly().GetName().CodeBase
 					); 
-					string path = app + LocalizedText.up(1082319493) + value;
+					string path = app + Messages.GetString(1082319493) + value;
  
-					SetImage(ai.mm(path));
+					SetImage(StyledImage.FromFile(path));
 				}
 			}
 		}
@@ -115,12 +115,12 @@ namespace EvreRex {
 				if (!IsDesignMode && value != null) {
 					try {
 						Assembly asm = Assembly.GetCallingAssembly();
-						SetImage(ai.mn(asm, m_ImageFromResx));
+						SetImage(StyledImage.FromResource(asm, m_ImageFromResx));
 					} 
 					catch (Exception) {
 						// Show an error dialog
-						MessageBox.Show(LocalizedText.up(1082319501),
-										LocalizedText.up(1082319576),
+						System.Windows.Forms.MessageBox.Show(Messages.GetString(1082319501),
+										Messages.GetString(1082319576),
 									  System.Windows.Forms.MessageBoxButtons.OK,          
 									  System.Windows.Forms.MessageBoxIcon.Exclamation, 
 									  System.Windows.Forms.MessageBoxDefaultButton.Button1); 
@@ -220,12 +220,12 @@ namespace EvreRex {
 			// Load the image from a resource file
 			if (!IsDesignMode) {   
 				try {
-					SetImage(ai.mn(anAssembly, aResourceName));
+					SetImage(StyledImage.FromResource(anAssembly, aResourceName));
 				}
 				catch (Exception) {
 					// Show an error dialog
-					MessageBox.Show(LocalizedText.up(1082319404),
-						LocalizedText.up(1082319576),   
+					System.Windows.Forms.MessageBox.Show(Messages.GetString(1082319404),
+						Messages.GetString(1082319576),   
 						System.Windows.Forms.MessageBoxButtons.OK,          
 						System.Windows.Forms.MessageBoxIcon.Exclamation, 
 						System.Windows.Forms.MessageBoxDefaultButton.Button1); 

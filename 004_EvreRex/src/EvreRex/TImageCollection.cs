@@ -81,7 +81,7 @@ namespace EvreRex {
 			base.OnClear();
 
 			PropertyChangedEventArgs pEvent = 
-				new PropertyChangedEventArgs(LocalizedText.up(1082319219));
+				new PropertyChangedEventArgs(Messages.GetString(1082319219));
 			Child_PropertyChanged(this, pEvent);
 
 		}  
@@ -97,7 +97,7 @@ namespace EvreRex {
 				ti.PropertyChanged += new PropertyChangedEventHandler(this.Child_PropertyChanged);
 				
 				PropertyChangedEventArgs pEvent = 
-					new PropertyChangedEventArgs(LocalizedText.up(1082319173));
+					new PropertyChangedEventArgs(Messages.GetString(1082319173));
 				Child_PropertyChanged(this, pEvent);
 			}
 			
@@ -118,7 +118,7 @@ namespace EvreRex {
 				if (ti != null) ti.Dispose();
 				
 				PropertyChangedEventArgs pEvent = 
-					new PropertyChangedEventArgs(LocalizedText.up(1082319198));
+					new PropertyChangedEventArgs(Messages.GetString(1082319198));
 				Child_PropertyChanged(this, pEvent);
 			}
 			

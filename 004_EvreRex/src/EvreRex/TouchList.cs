@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using ListCanvas = RowPanel;
 
 namespace EvreRex
 {
@@ -27,7 +28,7 @@ namespace EvreRex
             _rowStyles = new RowStyles(this);
             // On Windows CE the style-change handler does not invalidate, and repaints come from
             // explicit ForceRefresh calls instead.
-            _rowStyles.AddRefreshHandler(new RefreshHandler((sender, e) =>
+            _rowStyles.AddChangedHandler(new RefreshHandler((sender, e) =>
             {
                 if (Environment.OSVersion.Platform != System.PlatformID.WinCE)
                 {
@@ -589,8 +590,8 @@ namespace EvreRex
                 for (int i = this.Rows.Count; i <= rowIndex; i++)
                 {
                     row = new Row();
-                    row.ThisRowIndex = i;
-                    this.Rows.Add(row);
+                    row.SetRowIndex(i);
+                    this.Rows.AddInternal(row);
                 }
             }
             else
@@ -707,7 +708,7 @@ namespace EvreRex
 
             // The index is set again here because a row taken from the cache may have been shifted
             // by addRow or deleteRow since it was created.
-            row.ThisRowIndex = rowIndex;
+            row.SetRowIndex(rowIndex);
 
             return row;
         }
@@ -756,7 +757,7 @@ namespace EvreRex
                 return;
             }
 
-            newItem.ItemStyle = _iStyle;
+            newItem.SetItemStyle(_iStyle);
             if (_iStyle.DataType == RowItemType.RowItemCheckBox)
             {
 
@@ -792,7 +793,7 @@ namespace EvreRex
                 RowItemCheckBox rico = sender as RowItemCheckBox;
                 if (rico != null)
                 {
-                    ItemStyleCheckBox itsc = rico.ItemStyle as ItemStyleCheckBox;
+                    ItemStyleCheckBox itsc = rico.GetItemStyle() as ItemStyleCheckBox;
                     if (itsc != null)
                     {
                         int index = this.getRowIndex(rico, itsc);
@@ -1080,7 +1081,7 @@ namespace EvreRex
                 Row row = this.CreateRow(rowIndex);
                 if (row != null)
                 {
-                    row.NeedsReload = false;
+                    row.isDetached = false;
                     listCore.GetRows().Insert(rowIndex, row);
                     listCore.TotalRows = this.DataManager.Count;
                     this.ForceRefresh();
@@ -1089,7 +1090,7 @@ namespace EvreRex
         }
 
         /// <summary>
-        /// Clearing the items and setting NeedsReload marks the row so its items are built again
+        /// Clearing the items and marking the row detached makes its items be built again
         /// from the changed data on the next draw.
         /// </summary>
         private void refreshRow(int rowIndex)
@@ -1097,7 +1098,7 @@ namespace EvreRex
             if (rowIndex >= 0 && rowIndex < listCore.GetRows().Count)
             {
                 listCore.GetRows()[rowIndex].Items.Clear();
-                listCore.GetRows()[rowIndex].NeedsReload = true;
+                listCore.GetRows()[rowIndex].isDetached = true;
                 this.ForceRefresh();
             }
         }

@@ -26,13 +26,15 @@ namespace EvreRex
 			InitializeComponent();
 			// The scale factor must be set before InitializeTouchList, because InitializeRowStyles
 			// multiplies the row height by it.
-			ListCanvas.ScaleFactor = CurrentScaleFactor;
+			RowPanel.ScaleFactor = CurrentScaleFactor;
 			// Items and tags start as empty arrays, so Length checks never see null until a caller
 			// assigns null.
 			m_items = new string[] { };
 			m_tags = new object[] { };
 
 			InitializeTouchList();
+			// The default image list is handed to the rows like one that is set.
+			ImageList = m_ImageList;
 		}
 		#endregion
 
@@ -352,7 +354,7 @@ namespace EvreRex
 				// Cached rows are cleared before the gatherer gets the new array, so the list does
 				// not keep showing rows built from the old items.
 				m_list.Rows.Clear();
-				m_gatheringManager.SetItems(m_items);
+				m_gatheringManager.SetLines(m_items);
 				m_list.AllRowsCount = m_items.Length;
 				m_list.ForceRefresh();
 			}
@@ -392,7 +394,7 @@ namespace EvreRex
 					m_ImageList.PropertyChanged -= new PropertyChangedEventHandler(TImageList_PropertyChanged);
 				}
 				m_ImageList = value;
-				m_gatheringManager.ImageList = m_ImageList;
+				m_gatheringManager.imageList = m_ImageList;
 				m_ImageList.PropertyChanged += new PropertyChangedEventHandler(TImageList_PropertyChanged);
 				Invalidate();
 			}
@@ -449,7 +451,7 @@ namespace EvreRex
 			Row.DefaultSelectedRowStyle = 1;
 			m_list = new TouchList();
 			m_list.Dock = DockStyle.Fill;
-			m_gatheringManager.SetItems(m_items);
+			m_gatheringManager.SetLines(m_items);
 			m_list.GatheringManager = m_gatheringManager;
 
 			m_list.UseGradientCursor = true;
@@ -948,10 +950,10 @@ namespace EvreRex
 			itmyStRightImage.Name = "RightImage";
 			m_rowNormalStyle.ItemStyles.Add(itmyStRightImage);
 
-			m_rowNormalStyle.Name = LocalizedText.up(1082319103);
+			m_rowNormalStyle.Name = Messages.GetString(1082319103);
 			// The 36-pixel base is scaled by the DPI factor. For example, at 192 DPI the factor is
 			// 2.0, so the row height becomes 72.
-			m_rowNormalStyle.RowHeight = (int)(36 * ListCanvas.ScaleFactor.Height);
+			m_rowNormalStyle.RowHeight = (int)(36 * RowPanel.ScaleFactor.Height);
 
 			RowStyle rowSelectedStyle = new RowStyle();
 
@@ -997,9 +999,9 @@ namespace EvreRex
 			itmySelRightImage.Name = "RightImage";
 			rowSelectedStyle.ItemStyles.Add(itmySelRightImage);
 
-			rowSelectedStyle.Name = LocalizedText.up(1082319062);
+			rowSelectedStyle.Name = Messages.GetString(1082319062);
 			rowSelectedStyle.ShowCursorInDesigner = true;
-			rowSelectedStyle.RowHeight = (int)(36 * ListCanvas.ScaleFactor.Height);
+			rowSelectedStyle.RowHeight = (int)(36 * RowPanel.ScaleFactor.Height);
 
 			// The order defines the indices: normal is style 0 and selected is style 1, matching
 			// Row.DefaultNormalRowStyle and Row.DefaultSelectedRowStyle.

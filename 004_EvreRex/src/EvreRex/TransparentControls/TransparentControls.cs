@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
+using PixelFormatId = System.Drawing.Imaging.PixelFormat;
 
 namespace EvreRex.TransparentControls
 {
