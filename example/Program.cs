@@ -4,6 +4,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using EvreRex;
+using EvreRex.TransparentControls;
 using RowStyle = EvreRex.RowStyle;
 
 internal static class Program
@@ -11,8 +12,11 @@ internal static class Program
 	[STAThread]
 	private static void Main(string[] args)
 	{
-		Form form = new Form { Text = args.Length > 0 ? args[0] : "EvreRex", ClientSize = new Size(320, 240) };
-		switch (args.Length > 0 ? args[0] : "")
+		string name = args.Length > 0 ? args[0] : "";
+		Form form = name == "TransparentControls" ? new TForm() : new Form();
+		form.Text = name;
+		form.ClientSize = new Size(320, 240);
+		switch (name)
 		{
 			case "SearchBox":
 				EvreRex.SearchBox.SearchBox search = new EvreRex.SearchBox.SearchBox { Location = new Point(10, 10), ShadowText = "Find a friend" };
@@ -34,8 +38,11 @@ internal static class Program
 				lite.SelectedItemPressed += (s, e) => form.Text = "Pressed " + lite.SelectedItemIndex;
 				form.Controls.Add(lite);
 				break;
+			case "TransparentControls":
+				Transparent((TForm)form);
+				break;
 			default:
-				Console.Error.WriteLine("usage: Example.exe SearchBox|TouchList|TouchListLite");
+				Console.Error.WriteLine("usage: Example.exe SearchBox|TouchList|TouchListLite|TransparentControls");
 				return;
 		}
 		Application.Run(form);
@@ -113,6 +120,49 @@ internal static class Program
 			if (ticked)
 			{
 				g.DrawLines(new Pen(Color.Green, 3), new Point[] { new Point(4, 10), new Point(8, 14), new Point(15, 4) });
+			}
+		}
+		return bitmap;
+	}
+
+	// Transparent controls over a striped form: a panel with a label, a rounded glass panel, an
+	// image button, a rounded button, a picture, a check box and two radio buttons.
+	private static void Transparent(TForm form)
+	{
+		form.BackgroundImage = Stripes(160, 120);
+		TPanel panel = new TPanel { Location = new Point(10, 10), Size = new Size(140, 70), BackgroundImage = Picture(Color.Khaki, false) };
+		panel.Controls.Add(new TLabel { Location = new Point(10, 10), Size = new Size(120, 50), Text = "A label over the panel", ForeColor = Color.Navy, BackColor = Color.White });
+		form.Controls.Add(panel);
+		InkColor glass = new InkColor { Color1 = Color.LightSkyBlue, Color4 = Color.SteelBlue };
+		form.Controls.Add(new TPanelVista { Location = new Point(170, 10), Size = new Size(140, 70), GradientBackground = glass, BorderColor = Color.Navy, Radius = 10, Opacity = 180 });
+		TImageButton image = new TImageButton { Location = new Point(10, 90), Size = new Size(60, 40), ImageDesignerNormal = Picture(Color.SeaGreen, false), ImageDesignerIcon = Picture(Color.Gold, true) };
+		image.Click += (s, e) => form.Text = "Image button";
+		form.Controls.Add(image);
+		TVistaButton vista = new TVistaButton { Location = new Point(80, 90), Size = new Size(90, 40), Text = "Vista", GradientBackground = glass };
+		vista.Pressed += (s, e) => form.Text = "Vista button";
+		form.Controls.Add(vista);
+		form.Controls.Add(new TPictureBox { Location = new Point(180, 90), Size = new Size(40, 40), ImageInDesignTime = Picture(Color.OrangeRed, true) });
+		TCheckBox check = new TCheckBox { Location = new Point(10, 150), Size = new Size(90, 24), Text = "Online", ImageUnchecked = Box(false), ImageChecked = Box(true) };
+		check.CheckStateChanged += (s, e) => form.Text = "Checked " + check.Checked;
+		form.Controls.Add(check);
+		for (int i = 0; i < 2; i++)
+		{
+			TRadioButton radio = new TRadioButton { Location = new Point(110 + 100 * i, 150), Size = new Size(90, 24), Text = i == 0 ? "Near" : "Far", ImageUnchecked = Picture(Color.Silver, true), ImageChecked = Picture(Color.Crimson, true), Checked = i == 0 };
+			radio.CheckStateChanged += (s, e) => form.Text = "Radio " + radio.Location.X + " " + radio.Checked;
+			form.Controls.Add(radio);
+		}
+	}
+
+	private static Bitmap Stripes(int width, int height)
+	{
+		Bitmap bitmap = new Bitmap(width, height);
+		using (Graphics g = Graphics.FromImage(bitmap))
+		using (Pen pen = new Pen(Color.LightSlateGray, 6))
+		{
+			g.Clear(Color.Lavender);
+			for (int x = -height; x < width; x += 16)
+			{
+				g.DrawLine(pen, x, height, x + height, 0);
 			}
 		}
 		return bitmap;

@@ -9,8 +9,8 @@ public class TouchListLiteTests
 	public void ShowsItsItemsWithImagesAndSelectsAndPressesOnClick()
 	{
 		TouchListLite lite = new TouchListLite { Dock = System.Windows.Forms.DockStyle.Fill };
-		lite.ImageList.Images.Add(new TImage { ImageInDesigner = TouchListTests.Filled(Color.Blue) });
-		lite.ImageList.Images.Add(new TImage { ImageInDesigner = TouchListTests.Filled(Color.Red) });
+		lite.ImageList.Images.Add(new TImage { ImageInDesigner = Pixels.Filled(Color.Blue) });
+		lite.ImageList.Images.Add(new TImage { ImageInDesigner = Pixels.Filled(Color.Red) });
 		lite.Items = new string[] { "0|Anna|online|1", "0|Bruno|away|-1" };
 		List<string> events = new List<string>();
 		lite.SelectedItemChanged += (s, e) => events.Add("changed " + lite.SelectedItemIndex);

@@ -13,9 +13,9 @@ public class TouchListTests
 	private static TouchList Friends(int count, out TImageList images)
 	{
 		TImageList list = images = new TImageList();
-		images.Images.Add(new TImage { ImageInDesigner = Filled(Color.Blue) });
-		images.Images.Add(new TImage { ImageInDesigner = Filled(Color.Red) });
-		images.Images.Add(new TImage { ImageInDesigner = Filled(Color.Green) });
+		images.Images.Add(new TImage { ImageInDesigner = Pixels.Filled(Color.Blue) });
+		images.Images.Add(new TImage { ImageInDesigner = Pixels.Filled(Color.Red) });
+		images.Images.Add(new TImage { ImageInDesigner = Pixels.Filled(Color.Green) });
 		TouchList touch = new TouchList { Dock = DockStyle.Fill };
 		foreach (bool selected in new bool[] { false, true })
 		{
@@ -38,16 +38,6 @@ public class TouchListTests
 		};
 		touch.AllRowsCount = count;
 		return touch;
-	}
-
-	internal static Bitmap Filled(Color color)
-	{
-		Bitmap bitmap = new Bitmap(20, 20);
-		using (Graphics g = Graphics.FromImage(bitmap))
-		{
-			g.Clear(color);
-		}
-		return bitmap;
 	}
 
 	[Fact]

@@ -5,6 +5,7 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.IO;
+using System.Media;
 
 namespace EvreRex.TransparentControls
 {
@@ -46,12 +47,12 @@ namespace EvreRex.TransparentControls
     private Bitmap _offscreenImage = null; // Background image of the control.
 
     // Skins of the button states.
-    private ImageLoader _normalBackground = null;
-    private ImageLoader _downBackground = null;
-    private ImageLoader _iconBackground = null;
-    private ImageLoader _disabledBackground = null;
-    private ImageLoader _focusedBackground = null;
-    private ImageLoader _downFocusedBackground = null;
+    private StyledImage _normalBackground = null;
+    private StyledImage _downBackground = null;
+    private StyledImage _iconBackground = null;
+    private StyledImage _disabledBackground = null;
+    private StyledImage _focusedBackground = null;
+    private StyledImage _downFocusedBackground = null;
 
     // Resource names.
     internal string pressedSoundResource = string.Empty;
@@ -251,7 +252,7 @@ namespace EvreRex.TransparentControls
     /// Gets the graphical background of the pressed state image.
     /// </summary>
     /// <returns>Graphical background of the pressed state image.</returns>
-    internal virtual ImageLoader GetPressedSkin()
+    internal virtual StyledImage GetPressedSkin()
     {
       return _downBackground;
     }
@@ -260,9 +261,9 @@ namespace EvreRex.TransparentControls
     /// Sets the graphical background of the pressed state image.
     /// </summary>
     /// <param name="aSource">Graphical background of the pressed state image.</param>
-    internal virtual void SetPressedSkin(ImageLoader aSource)
+    internal virtual void SetPressedSkin(StyledImage aSource)
     {
-      // The previous skin is disposed here, so a caller must not keep using an ImageLoader after
+      // The previous skin is disposed here, so a caller must not keep using an StyledImage after
       // replacing it. Passing null clears the skin.
       if (_downBackground != null)
       {
@@ -279,7 +280,7 @@ namespace EvreRex.TransparentControls
     /// Gets the graphical background of the hovered pressed state image.
     /// </summary>
     /// <returns>Graphical background of the hovered pressed state image.</returns>
-    internal virtual ImageLoader GetHoverPressedSkin()
+    internal virtual StyledImage GetHoverPressedSkin()
     {
       return _downFocusedBackground;
     }
@@ -288,7 +289,7 @@ namespace EvreRex.TransparentControls
     /// Sets the graphical background of the hovered pressed state image.
     /// </summary>
     /// <param name="aSource">Graphical background of the hovered pressed state image.</param>
-    internal virtual void SetHoverPressedSkin(ImageLoader aSource)
+    internal virtual void SetHoverPressedSkin(StyledImage aSource)
     {
       if (_downFocusedBackground != null)
       {
@@ -306,7 +307,7 @@ namespace EvreRex.TransparentControls
     /// Gets the graphical icon image.
     /// </summary>
     /// <returns>Graphical icon image.</returns>
-    internal virtual ImageLoader GetIconSkin()
+    internal virtual StyledImage GetIconSkin()
     {
       return _iconBackground;
     }
@@ -315,7 +316,7 @@ namespace EvreRex.TransparentControls
     /// Sets the graphical icon image.
     /// </summary>
     /// <param name="aSource">Graphical icon image.</param>
-    internal virtual void SetIconSkin(ImageLoader aSource)
+    internal virtual void SetIconSkin(StyledImage aSource)
     {
       if (_iconBackground != null)
       {
@@ -333,7 +334,7 @@ namespace EvreRex.TransparentControls
     /// Gets the graphical background of the disabled state image.
     /// </summary>
     /// <returns>Graphical background of the disabled state image.</returns>
-    internal virtual ImageLoader GetDisabledSkin()
+    internal virtual StyledImage GetDisabledSkin()
     {
       return _disabledBackground;
     }
@@ -342,7 +343,7 @@ namespace EvreRex.TransparentControls
     /// Sets the graphical background of the disabled state image.
     /// </summary>
     /// <param name="aSource">Graphical background of the disabled state image.</param>
-    internal virtual void SetDisabledSkin(ImageLoader aSource)
+    internal virtual void SetDisabledSkin(StyledImage aSource)
     {
       if (_disabledBackground != null)
       {
@@ -360,7 +361,7 @@ namespace EvreRex.TransparentControls
     /// Gets the graphical background of the hovered state image.
     /// </summary>
     /// <returns>Graphical background of the hovered state image.</returns>
-    internal virtual ImageLoader GetHoverSkin()
+    internal virtual StyledImage GetHoverSkin()
     {
       return _focusedBackground;
     }
@@ -369,7 +370,7 @@ namespace EvreRex.TransparentControls
     /// Sets the graphical background of the hovered state image.
     /// </summary>
     /// <param name="aSource">Graphical background of the hovered state image.</param>
-    internal virtual void SetHoverSkin(ImageLoader aSource)
+    internal virtual void SetHoverSkin(StyledImage aSource)
     {
       if (_focusedBackground != null)
       {
@@ -387,7 +388,7 @@ namespace EvreRex.TransparentControls
     /// Gets the graphical background of the normal state image.
     /// </summary>
     /// <returns>Graphical background of the normal state image.</returns>
-    internal virtual ImageLoader GetNormalSkin()
+    internal virtual StyledImage GetNormalSkin()
     {
       return _normalBackground;
     }
@@ -396,7 +397,7 @@ namespace EvreRex.TransparentControls
     /// Sets the graphical background of the normal state image.
     /// </summary>
     /// <param name="aSource">Graphical background of the normal state image.</param>
-    internal virtual void SetNormalSkin(ImageLoader aSource)
+    internal virtual void SetNormalSkin(StyledImage aSource)
     {
       if (_normalBackground != null)
       {
@@ -993,7 +994,7 @@ namespace EvreRex.TransparentControls
 
       DrawBackground(gr, aLocation);
 
-      ImageLoader back = null;
+      StyledImage back = null;
       Bitmap image = null;
       // The disabled image is used only when a disabled skin exists. A disabled button without one
       // falls through to the enabled-state choice below.
@@ -1056,9 +1057,9 @@ namespace EvreRex.TransparentControls
         }
         else
         {
-          Size imageSize = back.GetImageSize();
+          Size imageSize = back.GetSize();
           width = (int)(imageSize.Width * scaleFactor.Width);
-          Size imageSize1 = back.GetImageSize();
+          Size imageSize1 = back.GetSize();
           height = (int)(imageSize1.Height * scaleFactor.Height);
         }
         imageBounds = this.GetImageRectangle(aLocation, width, height);
@@ -1145,7 +1146,7 @@ namespace EvreRex.TransparentControls
         int y = aLocation.Y + (int)(iconOffset.Y * scaleFactor.Height);
         // The size argument adds x and y, following the edge-style rectangle used by
         // GetImageRectangle.
-        Rectangle rect = new Rectangle(x, y, (int)(_iconBackground.GetImageSize().Width * scaleFactor.Width) + x, (int)(_iconBackground.GetImageSize().Height * scaleFactor.Height) + y);
+        Rectangle rect = new Rectangle(x, y, (int)(_iconBackground.GetSize().Width * scaleFactor.Width) + x, (int)(_iconBackground.GetSize().Height * scaleFactor.Height) + y);
         _iconBackground.DrawTo(gr, rect);
       }
     }
@@ -1542,7 +1543,7 @@ namespace EvreRex.TransparentControls
     /// <param name="resourceAssembly">The assembly holding the resource.</param>
     /// <param name="resourceId">The resource id identyfing the image.</param>
     /// <param name="failedAssignationMessage">The message shown when loading fails.</param>
-    internal static void LoadSkin(ImageLoader currentSkin, System.Reflection.Assembly resourceAssembly, string resourceId, string failedAssignationMessage)
+    internal static void LoadSkin(StyledImage currentSkin, System.Reflection.Assembly resourceAssembly, string resourceId, string failedAssignationMessage)
     {
       // A missing assembly or an empty id leaves the skin untouched. Loading happens only on the
       // device, and a failure is reported with a message box instead of an exception.
@@ -1559,11 +1560,11 @@ namespace EvreRex.TransparentControls
       {
         try
         {
-          currentSkin = ImageLoader.LoadResourceImage(resourceAssembly, resourceId);
+          currentSkin = StyledImage.FromResource(resourceAssembly, resourceId);
         }
         catch (Exception)
         {
-          MessageBox.Show(failedAssignationMessage, "Transparency Controls", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+          System.Windows.Forms.MessageBox.Show(failedAssignationMessage, "Transparency Controls", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
         }
       }
     }

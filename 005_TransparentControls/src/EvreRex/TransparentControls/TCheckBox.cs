@@ -150,7 +150,7 @@ namespace EvreRex.TransparentControls
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
-          this.SetNormalSkin (ImageLoader.BitmapFromFile (pathToBitmap));
+          this.SetNormalSkin (StyledImage.FromFile (pathToBitmap));
         }
       }
     }
@@ -187,7 +187,7 @@ namespace EvreRex.TransparentControls
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
-          this.SetHoverSkin (ImageLoader.BitmapFromFile (pathToBitmap));
+          this.SetHoverSkin (StyledImage.FromFile (pathToBitmap));
         }
       }
     }
@@ -224,7 +224,7 @@ namespace EvreRex.TransparentControls
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
-          this.SetPressedSkin (ImageLoader.BitmapFromFile (pathToBitmap));
+          this.SetPressedSkin (StyledImage.FromFile (pathToBitmap));
         }
       }
     }
@@ -260,7 +260,7 @@ namespace EvreRex.TransparentControls
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
-          this.SetHoverPressedSkin (ImageLoader.BitmapFromFile (pathToBitmap));
+          this.SetHoverPressedSkin (StyledImage.FromFile (pathToBitmap));
         }
       }
     }
@@ -307,11 +307,11 @@ namespace EvreRex.TransparentControls
               // GetCallingAssembly is the assembly whose code assigned the property, so the
               // resource must live in that project; use the FromAssembly method otherwise.
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetNormalSkin (ImageLoader.BitmapFromResource (assembly, this.releasedSoundResource));
+              this.SetNormalSkin (StyledImage.FromResource (assembly, this.releasedSoundResource));
             }
             catch (Exception)
             {
-              MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+              System.Windows.Forms.MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
             }
           }
         }
@@ -365,11 +365,11 @@ namespace EvreRex.TransparentControls
             try
             {
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetHoverSkin (ImageLoader.BitmapFromResource (assembly, this.iconCFResourceName));
+              this.SetHoverSkin (StyledImage.FromResource (assembly, this.iconCFResourceName));
             }
             catch (Exception)
             {
-              MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+              System.Windows.Forms.MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
             }
           }
         }
@@ -423,11 +423,11 @@ namespace EvreRex.TransparentControls
             try
             {
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetPressedSkin (ImageLoader.BitmapFromResource (assembly, this.clickSoundResource));
+              this.SetPressedSkin (StyledImage.FromResource (assembly, this.clickSoundResource));
             }
             catch (Exception)
             {
-              MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+              System.Windows.Forms.MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
             }
           }
         }
@@ -482,11 +482,11 @@ namespace EvreRex.TransparentControls
             {
               Assembly assembly = Assembly.GetCallingAssembly();
 
-              this.SetHoverPressedSkin (ImageLoader.BitmapFromResource (assembly, this.backgroundResourceName));
+              this.SetHoverPressedSkin (StyledImage.FromResource (assembly, this.backgroundResourceName));
             }
             catch (Exception)
             {
-              MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+              System.Windows.Forms.MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
             }
           }
         }

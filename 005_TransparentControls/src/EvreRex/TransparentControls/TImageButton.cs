@@ -105,7 +105,7 @@ namespace EvreRex.TransparentControls
           // File names are relative to the folder holding this library's assembly.
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
-          this.SetNormalSkin (ImageLoader.BitmapFromFile (pathToBitmap));
+          this.SetNormalSkin (StyledImage.FromFile (pathToBitmap));
         }
       }
     }
@@ -140,7 +140,7 @@ namespace EvreRex.TransparentControls
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
-          this.SetPressedSkin (ImageLoader.BitmapFromFile (pathToBitmap));
+          this.SetPressedSkin (StyledImage.FromFile (pathToBitmap));
         }
       }
     }
@@ -176,7 +176,7 @@ namespace EvreRex.TransparentControls
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
-          this.SetIconSkin (ImageLoader.BitmapFromFile (pathToBitmap));
+          this.SetIconSkin (StyledImage.FromFile (pathToBitmap));
         }
       }
     }
@@ -211,7 +211,7 @@ namespace EvreRex.TransparentControls
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
-          this.SetDisabledSkin (ImageLoader.BitmapFromFile (pathToBitmap));
+          this.SetDisabledSkin (StyledImage.FromFile (pathToBitmap));
         }
       }
     }
@@ -249,7 +249,7 @@ namespace EvreRex.TransparentControls
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
-          this.SetHoverSkin (ImageLoader.BitmapFromFile (pathToBitmap));
+          this.SetHoverSkin (StyledImage.FromFile (pathToBitmap));
         }
       }
     }
@@ -297,11 +297,11 @@ namespace EvreRex.TransparentControls
               // The calling assembly is whichever assembly assigned the property; resources in
               // another project need the FromAssembly method.
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetNormalSkin (ImageLoader.BitmapFromResource (assembly, this.releasedSoundResource));
+              this.SetNormalSkin (StyledImage.FromResource (assembly, this.releasedSoundResource));
             }
             catch (Exception)
             {
-              MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+              System.Windows.Forms.MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
             }
           }
         }
@@ -357,11 +357,11 @@ namespace EvreRex.TransparentControls
             try
             {
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetPressedSkin (ImageLoader.BitmapFromResource (assembly, this.clickSoundResource));
+              this.SetPressedSkin (StyledImage.FromResource (assembly, this.clickSoundResource));
             }
             catch (Exception)
             {
-              MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+              System.Windows.Forms.MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
             }
           }
         }
@@ -415,11 +415,11 @@ namespace EvreRex.TransparentControls
             try
             {
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetDisabledSkin (ImageLoader.BitmapFromResource (assembly, this.leaveSoundResource));
+              this.SetDisabledSkin (StyledImage.FromResource (assembly, this.leaveSoundResource));
             }
             catch (Exception)
             {
-              MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+              System.Windows.Forms.MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
             }
           }
         }
@@ -473,11 +473,11 @@ namespace EvreRex.TransparentControls
             try
             {
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetHoverSkin (ImageLoader.BitmapFromResource (assembly, this.iconCFResourceName));
+              this.SetHoverSkin (StyledImage.FromResource (assembly, this.iconCFResourceName));
             }
             catch (Exception)
             {
-              MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+              System.Windows.Forms.MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
             }
           }
         }
@@ -530,11 +530,11 @@ namespace EvreRex.TransparentControls
             try
             {
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetIconSkin (ImageLoader.BitmapFromResource (assembly, this.disabledSoundResource));
+              this.SetIconSkin (StyledImage.FromResource (assembly, this.disabledSoundResource));
             }
             catch (Exception)
             {
-              MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+              System.Windows.Forms.MessageBox.Show("Add the .resx file to the project before assigning this property.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
             }
           }
         }

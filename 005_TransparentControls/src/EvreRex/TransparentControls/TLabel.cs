@@ -367,7 +367,7 @@ namespace EvreRex.TransparentControls
 
             // A solid bitmap filled with BackColor is blended over the parent background at
             // m_Opacity.
-            AlphaImageRenderer.UpdateImage(gr, btempControlImage, m_Opacity, rect.X, rect.Y);
+            GdiHelper.DrawAlphaBitmapPlatform(gr, btempControlImage, m_Opacity, rect.X, rect.Y);
 
             btempControlImage.Dispose();
             btempControlImage = null;

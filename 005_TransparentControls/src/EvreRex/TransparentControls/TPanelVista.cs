@@ -2,6 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using RoundedButtonPainter = RectangleRenderer;
+using PaintStep = RenderQuality;
 
 namespace EvreRex.TransparentControls
 {
@@ -241,7 +243,7 @@ namespace EvreRex.TransparentControls
                 {
                     if (m_GPath != null)
                     {
-                        m_GPath.Dispose();
+                        m_GPath.Release();
                     }
                     
                     // m_BackColor must be non-null here; a null GradientBackground makes this line
@@ -322,9 +324,11 @@ namespace EvreRex.TransparentControls
 
             if (m_mybmp == null)
             {
-                m_mybmp = new Bitmap(rect.Width, rect.Height);
+                // Drawn into a local first: reading the parent's image can make the parent notify,
+                // which drops and redraws this cache while it is being drawn.
+                Bitmap bitmap = new Bitmap(rect.Width, rect.Height);
 
-                using (Graphics tmpGr = Graphics.FromImage(m_mybmp))
+                using (Graphics tmpGr = Graphics.FromImage(bitmap))
                 {
                     // The rectangle is one pixel smaller so the rounded border's right and bottom
                     // edges stay inside the bitmap.
@@ -332,6 +336,7 @@ namespace EvreRex.TransparentControls
                     DrawBackNativeCall(tmpGr, new Point(0, 0));
                     DrawBackgroundInternal(tmpGr, newRect, iColor, borderColor);
                 }
+                m_mybmp = bitmap;
             }
 
             //Finally draw the bitmap image on the control
@@ -340,7 +345,7 @@ namespace EvreRex.TransparentControls
             if (m_Opacity >= 250)
                 gr.DrawImage(m_mybmp, rect.X, rect.Y);
             else
-                AlphaImageRenderer.UpdateImage(gr, m_mybmp, m_Opacity, rect.X, rect.Y);
+                GdiHelper.DrawAlphaBitmapPlatform(gr, m_mybmp, m_Opacity, rect.X, rect.Y);
         }
 
 
@@ -382,7 +387,7 @@ namespace EvreRex.TransparentControls
                     else
                     {
                         DrawBackNativeCall(tmpGr, new Point(0, 0));
-                        AlphaImageRenderer.UpdateImage(tmpGr, btempControlImage, m_Opacity, 0, 0);
+                        GdiHelper.DrawAlphaBitmapPlatform(tmpGr, btempControlImage, m_Opacity, 0, 0);
                     }
                 }
 
@@ -414,9 +419,9 @@ namespace EvreRex.TransparentControls
         private void DrawBackgroundInternal(Graphics gr, Rectangle rect, InkColor iColor, Color borderColor)
         {
             if (Environment.OSVersion.Platform == PlatformID.WinCE)
-                m_GPath.ControlInitialize(PaintStep.WINCE_WINMO);
+                m_GPath.SetRenderMode(PaintStep.AntiAlias);
 
-            m_GPath.DrawInternal(gr, rect, m_MyRadius, iColor, borderColor);
+            m_GPath.DrawInkStroke(gr, rect, m_MyRadius, iColor, borderColor);
         }
 
         #endregion Draw Stuff

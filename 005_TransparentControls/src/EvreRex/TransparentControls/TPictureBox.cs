@@ -55,7 +55,7 @@ namespace EvreRex.TransparentControls
                     // The path is relative to the directory of the executing assembly's CodeBase.
                     string TempStr = currentDir + "\\" + value;
 
-                    SetNormalSkin(ImageLoader.LoadImageFromFile(TempStr));
+                    SetNormalSkin(StyledImage.FromFile(TempStr));
                 }
             }
         }
@@ -117,13 +117,13 @@ namespace EvreRex.TransparentControls
                         // GetCallingAssembly is the assembly that called this setter, so the
                         // resource must live in the caller's assembly.
                         Assembly MyAssembly = Assembly.GetCallingAssembly();
-                        SetNormalSkin(ImageLoader.LoadImageFromEmbeddedResource(MyAssembly, releasedSoundResource));
+                        SetNormalSkin(StyledImage.FromResource(MyAssembly, releasedSoundResource));
                     }
                     catch (Exception)
                     {
                         // A failed load is reported in a message box rather than thrown, and the
                         // previous skin is kept.
-                        MessageBox.Show(EvreRex.TransparentControls.Properties.Resources.MSG_ERROR_ASSEMBLY_RESX, EvreRex.TransparentControls.Properties.Resources.ERROR_LOADING_RESX, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                        System.Windows.Forms.MessageBox.Show(EvreRex.TransparentControls.Properties.Resources.MSG_ERROR_ASSEMBLY_RESX, EvreRex.TransparentControls.Properties.Resources.ERROR_LOADING_RESX, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                     }
                 }
 
@@ -164,11 +164,11 @@ namespace EvreRex.TransparentControls
 					try
 					{
 						Assembly MyAssembly = Assembly.GetCallingAssembly();
-						SetNormalSkin(ImageLoader.LoadImageFromEmbeddedResource(MyAssembly, releasedSoundResource));
+						SetNormalSkin(StyledImage.FromResource(MyAssembly, releasedSoundResource));
 					}
 					catch (Exception)
 					{
-						MessageBox.Show(EvreRex.TransparentControls.Properties.Resources.MSG_ERROR_ASSEMBLY_RESX, EvreRex.TransparentControls.Properties.Resources.ERROR_LOADING_RESX, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+						System.Windows.Forms.MessageBox.Show(EvreRex.TransparentControls.Properties.Resources.MSG_ERROR_ASSEMBLY_RESX, EvreRex.TransparentControls.Properties.Resources.ERROR_LOADING_RESX, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
 					}
 				}
 			}
@@ -191,7 +191,7 @@ namespace EvreRex.TransparentControls
 				if (GetNormalSkin() == null)
 					return new Size(0, 0);
 
-				return GetNormalSkin().GetImageSize();
+				return GetNormalSkin().GetSize();
 			}
 		}
 

@@ -125,7 +125,7 @@ namespace EvreRex.TransparentControls
 					// CodeBase.
 					string dir = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
 					string path = dir + @"\" + value;
-					SetNormalSkin(ImageLoader.GetBitmapFromFile(path));
+					SetNormalSkin(StyledImage.FromFile(path));
 				}
 			}
 		}
@@ -157,7 +157,7 @@ namespace EvreRex.TransparentControls
 				{
 					string dir = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
 					string path = dir + @"\" + value;
-					SetHoverSkin(ImageLoader.GetBitmapFromFile(path));
+					SetHoverSkin(StyledImage.FromFile(path));
 				}
 			}
 		}
@@ -189,7 +189,7 @@ namespace EvreRex.TransparentControls
 				{
 					string dir = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
 					string path = dir + @"\" + value;
-					SetPressedSkin(ImageLoader.GetBitmapFromFile(path));
+					SetPressedSkin(StyledImage.FromFile(path));
 				}
 			}
 		}
@@ -221,7 +221,7 @@ namespace EvreRex.TransparentControls
 				{
 					string dir = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
 					string path = dir + @"\" + value;
-					SetHoverPressedSkin(ImageLoader.GetBitmapFromFile(path));
+					SetHoverPressedSkin(StyledImage.FromFile(path));
 				}
 			}
 		}
@@ -255,11 +255,11 @@ namespace EvreRex.TransparentControls
 					try
 					{
 						Assembly assem = System.Reflection.Assembly.GetCallingAssembly();
-						SetNormalSkin(ImageLoader.GetBitmapFromAssembly(assem, releasedSoundResource));
+						SetNormalSkin(StyledImage.FromResource(assem, releasedSoundResource));
 					}
 					catch (Exception)
 					{
-						MessageBox.Show("Die Image kann nicht geladen werden.\nBitte stellen Sie sicher, dass die Image\nals eingebettete Ressource die *.resx Datei mit\nder Buildaktion \"Eingebettete Ressource\" aufgenommen wurde.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1 );
+						System.Windows.Forms.MessageBox.Show("Die Image kann nicht geladen werden.\nBitte stellen Sie sicher, dass die Image\nals eingebettete Ressource die *.resx Datei mit\nder Buildaktion \"Eingebettete Ressource\" aufgenommen wurde.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1 );
 					}
 				}
 			}
@@ -300,11 +300,11 @@ namespace EvreRex.TransparentControls
 					try
 					{
 						Assembly assem = System.Reflection.Assembly.GetCallingAssembly();
-						SetHoverSkin(ImageLoader.GetBitmapFromAssembly(assem, iconCFResourceName));
+						SetHoverSkin(StyledImage.FromResource(assem, iconCFResourceName));
 					}
 					catch (Exception)
 					{
-						MessageBox.Show("Die Image kann nicht geladen werden.\nBitte stellen Sie sicher, dass die Image\nals eingebettete Ressource die *.resx Datei mit\nder Buildaktion \"Eingebettete Ressource\" aufgenommen wurde.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1 );
+						System.Windows.Forms.MessageBox.Show("Die Image kann nicht geladen werden.\nBitte stellen Sie sicher, dass die Image\nals eingebettete Ressource die *.resx Datei mit\nder Buildaktion \"Eingebettete Ressource\" aufgenommen wurde.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1 );
 					}
 				}
 			}
@@ -341,11 +341,11 @@ namespace EvreRex.TransparentControls
 					try
 					{
 						Assembly assem = System.Reflection.Assembly.GetCallingAssembly();
-						SetPressedSkin(ImageLoader.GetBitmapFromAssembly(assem, clickSoundResource));
+						SetPressedSkin(StyledImage.FromResource(assem, clickSoundResource));
 					}
 					catch (Exception)
 					{
-						MessageBox.Show("Die Image kann nicht geladen werden.\nBitte stellen Sie sicher, dass die Image\nals eingebettete Ressource die *.resx Datei mit\nder Buildaktion \"Eingebettete Ressource\" aufgenommen wurde.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1 );
+						System.Windows.Forms.MessageBox.Show("Die Image kann nicht geladen werden.\nBitte stellen Sie sicher, dass die Image\nals eingebettete Ressource die *.resx Datei mit\nder Buildaktion \"Eingebettete Ressource\" aufgenommen wurde.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1 );
 					}
 				}
 			}
@@ -383,11 +383,11 @@ namespace EvreRex.TransparentControls
 					try
 					{
 						Assembly assem = System.Reflection.Assembly.GetCallingAssembly();
-						SetHoverPressedSkin(ImageLoader.GetBitmapFromAssembly(assem, backgroundResourceName));
+						SetHoverPressedSkin(StyledImage.FromResource(assem, backgroundResourceName));
 					}
 					catch (Exception)
 					{
-						MessageBox.Show("Die Image kann nicht geladen werden.\nBitte stellen Sie sicher, dass die Image\nals eingebettete Ressource die *.resx Datei mit\nder Buildaktion \"Eingebettete Ressource\" aufgenommen wurde.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1 );
+						System.Windows.Forms.MessageBox.Show("Die Image kann nicht geladen werden.\nBitte stellen Sie sicher, dass die Image\nals eingebettete Ressource die *.resx Datei mit\nder Buildaktion \"Eingebettete Ressource\" aufgenommen wurde.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1 );
 					}
 				}
 			}

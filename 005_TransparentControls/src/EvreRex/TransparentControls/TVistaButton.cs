@@ -4,6 +4,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
 using System.ComponentModel;
+using RoundedButtonPainter = RectangleRenderer;
+using PaintStep = RenderQuality;
 
 namespace EvreRex.TransparentControls
 {
@@ -355,7 +357,7 @@ namespace EvreRex.TransparentControls
 				{
 					string dir = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
 					string path = dir + @"\" + value;
-					SetIconSkin(ImageLoader.GetBitmapFromFile(path));
+					SetIconSkin(StyledImage.FromFile(path));
 				}
 			}
 		}
@@ -386,11 +388,11 @@ namespace EvreRex.TransparentControls
 					try
 					{
 						Assembly assem = System.Reflection.Assembly.GetCallingAssembly();
-						SetIconSkin(ImageLoader.GetBitmapFromAssembly(assem, disabledSoundResource));
+						SetIconSkin(StyledImage.FromResource(assem, disabledSoundResource));
 					}
 					catch (Exception)
 					{
-						MessageBox.Show("Die Image kann nicht geladen werden.\nBitte stellen Sie sicher, dass die Image\nals eingebettete Ressource die *.resx Datei mit\nder Buildaktion \"Eingebettete Ressource\" aufgenommen wurde.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1 );
+						System.Windows.Forms.MessageBox.Show("Die Image kann nicht geladen werden.\nBitte stellen Sie sicher, dass die Image\nals eingebettete Ressource die *.resx Datei mit\nder Buildaktion \"Eingebettete Ressource\" aufgenommen wurde.", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1 );
 					}
 				}
 			}
@@ -700,7 +702,7 @@ namespace EvreRex.TransparentControls
 				{
 
 					if (this.painter != null) 
-						this.painter.Dispose();
+						this.painter.Release();
 
 					//unsubscribe event handler
 					this.gradientBackground.PropertyChanged -= new PropertyChangedEventHandler(GradientBackground_PropertyChanged);
@@ -924,7 +926,7 @@ namespace EvreRex.TransparentControls
 
 			// Opacity 250 or more draws directly; lower values go through alpha blending.
 			if (opacity >= 250) canvas.DrawImage(target, r.X, r.Y);
-			else AlphaImageRenderer.TransparentDrawImage(canvas, target, opacity, r.X, r.Y);
+			else GdiHelper.DrawAlphaBitmapPlatform(canvas, target, opacity, r.X, r.Y);
 		}
 
 		RoundedButtonPainter painter;
@@ -933,9 +935,9 @@ namespace EvreRex.TransparentControls
 		{
 			// Anti-aliasing is switched on only on Windows CE.
 			if (System.Environment.OSVersion.Platform == PlatformID.WinCE)
-				painter.SetSmoothingMode(PaintStep.AntiAlias);
+				painter.SetRenderMode(PaintStep.AntiAlias);
 
-			painter.CreateRoundRectPath(canvas, r, radius, gr, color);
+			painter.DrawInkStroke(canvas, r, radius, gr, color);
 		}
 		#endregion
 	}
