@@ -41,8 +41,21 @@ internal static class Program
 			case "TransparentControls":
 				Transparent((TForm)form);
 				break;
+			case "ToolBar":
+				EvreRex.ToolBar.ToolBar bar = new EvreRex.ToolBar.ToolBar { Dock = DockStyle.Bottom, Height = 60, ToolsPerPage = 4 };
+				string[] names = { "Home", "Mail", "Chat", "Photos", "Music", "Setup" };
+				Color[] colors = { Color.SteelBlue, Color.OrangeRed, Color.SeaGreen, Color.Gold, Color.Orchid, Color.Gray };
+				for (int i = 0; i < names.Length; i++)
+				{
+					bar.Images.Add(new EvreRex.ToolBar.TImage { ImageInDesigner = Picture(colors[i], i % 2 == 1) });
+					bar.Tools.Add(new EvreRex.ToolBar.Tool { Text = names[i], ImageIndex = i, ImageSelectedIndex = i, StretchImage = false, ForeColor = Color.White, ForeColorSelected = Color.Yellow });
+				}
+				bar.SelectedToolIndexChanged += (s, e) => form.Text = "Selected " + bar.SelectedToolIndex;
+				bar.SelectedToolPressedAgain += (s, e) => form.Text = "Again " + bar.SelectedToolIndex;
+				form.Controls.Add(bar);
+				break;
 			default:
-				Console.Error.WriteLine("usage: Example.exe SearchBox|TouchList|TouchListLite|TransparentControls");
+				Console.Error.WriteLine("usage: Example.exe SearchBox|TouchList|TouchListLite|TransparentControls|ToolBar");
 				return;
 		}
 		Application.Run(form);

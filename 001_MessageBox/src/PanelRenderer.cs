@@ -1,4 +1,10 @@
 using System;
+using ColorSettings = EvreRex.ToolBar.InkColor;
+using ShadowKind = RenderQuality;
+using Graphics2 = NativeGraphics;
+using Pen2 = NativePen;
+using SolidBrush = SolidFillBrush;
+using RoundedCorners = RoundedInkPainter.RoundedCorners;
 
 #region Panel renderer on native GDI+ or managed drawing
 /// <summary>
@@ -62,16 +68,16 @@ internal sealed class PanelRenderer {
 	/// </summary>
 	private ItemCollection CreateGradient(ColorSettings colors, EvreRex.MessageBox.GradientFillDirection direction) {
 		ItemCollection gradient = new ItemCollection();
-		gradient.Direction = direction;
-		gradient.Add(new IndexedColor(0, colors.GetColorOne()));
-		System.Drawing.Color colorTwo = colors.GetColorTwo();
+		gradient.Mode = direction;
+		gradient.Add(new IndexedColor(0, colors.Color1));
+		System.Drawing.Color colorTwo = colors.Color2;
 		if (!colorTwo.Equals(System.Drawing.Color.Empty)) {
-			gradient.Add(new IndexedColor(49, colors.GetColorTwo()));
+			gradient.Add(new IndexedColor(49, colors.Color2));
 		}
-		if (!colors.GetColorThree().Equals(System.Drawing.Color.Empty)) {
-			gradient.Add(new IndexedColor(50, colors.GetColorThree()));
+		if (!colors.Color3.Equals(System.Drawing.Color.Empty)) {
+			gradient.Add(new IndexedColor(50, colors.Color3));
 		}
-		gradient.Add(new IndexedColor(100, colors.GetColorFour()));
+		gradient.Add(new IndexedColor(100, colors.Color4));
 		return gradient;
 	}
 
@@ -87,8 +93,8 @@ internal sealed class PanelRenderer {
 		// The native DrawLines takes float points, so the integer points are copied over.
 		FloatPoint[] pt = new FloatPoint[points.Length];
 		for (int i = 0; i < points.Length; i++) {
-			pt[i].PositionX = points[i].X;
-			pt[i].PositionY = points[i].Y;
+			pt[i].X = points[i].X;
+			pt[i].Y = points[i].Y;
 		}
 		// The Graphics may not be used while its HDC is held. ReleaseHdc comes after the native
 		// writer is disposed, so native drawing ends before the handle is returned.
@@ -146,7 +152,7 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetShadowKind(shadowKind);
+			writer.SetGraphicsState(shadowKind);
 			ItemCollection gradient;
 			if (mode == GradientPainter.DitherMode.Horizontal) {
 				gradient = CreateGradient(colors, EvreRex.MessageBox.GradientFillDirection.LeftToRight);
@@ -159,12 +165,12 @@ internal sealed class PanelRenderer {
 			if (corner > rect.Width / 2) {
 				c = rect.Width / 2;
 			}
-			writer.FillRoundedPath(gradient, rect.X, rect.Y, rect.Width, rect.Height, RoundedCorners.Left, c);
+			writer.FillGradientRoundedRectangle(gradient, rect.X, rect.Y, rect.Width, rect.Height, RoundedCorners.Left, c);
 
 			// Only a color equal to Color.Transparent skips the border; any other color is drawn.
 			if (!System.Drawing.Color.Transparent.Equals(borderColor)) {
 				using (Pen2 pen = new Pen2(borderColor, borderWidth)) {
-					writer.DrawRoundedPath(pen, rectF.X, rectF.Y, rectF.Width, rectF.Height, RoundedCorners.Left, c);
+					writer.DrawRoundedRectangle(pen, rectF.X, rectF.Y, rectF.Width, rectF.Height, RoundedCorners.Left, c);
 				}
 			}
 		}
@@ -172,7 +178,7 @@ internal sealed class PanelRenderer {
 	}
 
 	private void FillGradientRectBlendedManaged(System.Drawing.Graphics graphics, System.Drawing.Rectangle rect, float corner, ColorSettings colors, System.Drawing.Color borderColor, float borderWidth, GradientPainter.DitherMode mode) {
-		RoundedRectanglePainter.CornerFlags corners = RoundedRectanglePainter.CornerFlags.Left;
+		RoundedCorners corners = RoundedCorners.Left;
 		// The managed painter takes an integer corner, so a corner of 7.8 becomes 7.
 		RoundedRectanglePainter.DrawTexturedRoundedBorder(graphics, rect, (int)corner, corners, colors, borderColor, borderWidth, mode);
 	}
@@ -192,7 +198,7 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetShadowKind(shadowKind);
+			writer.SetGraphicsState(shadowKind);
 			ItemCollection gradient;
 			if (mode == GradientPainter.DitherMode.Horizontal) {
 				gradient = CreateGradient(colors, EvreRex.MessageBox.GradientFillDirection.LeftToRight);
@@ -203,11 +209,11 @@ internal sealed class PanelRenderer {
 			if (corner > rect.Width / 2) {
 				c = rect.Width / 2;
 			}
-			writer.FillRoundedPath(gradient, rect.X, rect.Y, rect.Width, rect.Height, RoundedCorners.Right, c);
+			writer.FillGradientRoundedRectangle(gradient, rect.X, rect.Y, rect.Width, rect.Height, RoundedCorners.Right, c);
 
 			if (!System.Drawing.Color.Transparent.Equals(borderColor)) {
 				using (Pen2 pen = new Pen2(borderColor, borderWidth)) {
-					writer.DrawRoundedPath(pen, rectF.X, rectF.Y, rectF.Width, rectF.Height, RoundedCorners.Right, c);
+					writer.DrawRoundedRectangle(pen, rectF.X, rectF.Y, rectF.Width, rectF.Height, RoundedCorners.Right, c);
 				}
 			}
 		}
@@ -215,7 +221,7 @@ internal sealed class PanelRenderer {
 	}
 
 	private void FillGradientRoundRectManaged(System.Drawing.Graphics graphics, System.Drawing.Rectangle rect, float corner, ColorSettings colors, System.Drawing.Color borderColor, float borderWidth, GradientPainter.DitherMode mode) {
-		RoundedRectanglePainter.CornerFlags corners = RoundedRectanglePainter.CornerFlags.Right;
+		RoundedCorners corners = RoundedCorners.Right;
 		RoundedRectanglePainter.DrawTexturedRoundedBorder(graphics, rect, (int)corner, corners, colors, borderColor, borderWidth, mode);
 	}
 
@@ -231,14 +237,14 @@ internal sealed class PanelRenderer {
 	}
 
 	private void FillGradientRectDirectedManaged(System.Drawing.Graphics graphics, System.Drawing.Rectangle rect, float corner, ColorSettings colors, System.Drawing.Color borderColor, float borderWidth, GradientPainter.DitherMode mode) {
-		RoundedRectanglePainter.CornerFlags corners = RoundedRectanglePainter.CornerFlags.Bottom;
+		RoundedCorners corners = RoundedCorners.Bottom;
 		// The managed border width here is fixed at 1. borderWidth applies only on the native
 		// path.
 		RoundedRectanglePainter.DrawTexturedRoundedBorder(graphics, rect, (int)corner, corners, colors, borderColor, 1f, mode);
 	}
 
 	private void FillGradientRectManaged(System.Drawing.Graphics graphics, System.Drawing.Rectangle rect, float corner, ColorSettings colors, System.Drawing.Color borderColor, float borderWidth, GradientPainter.DitherMode mode) {
-		RoundedRectanglePainter.CornerFlags corners = RoundedRectanglePainter.CornerFlags.Top;
+		RoundedCorners corners = RoundedCorners.Top;
 		RoundedRectanglePainter.DrawTexturedRoundedBorder(graphics, rect, (int)corner, corners, colors, borderColor, 1f, mode);
 	}
 
@@ -246,18 +252,18 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetShadowKind(shadowKind);
+			writer.SetGraphicsState(shadowKind);
 			ItemCollection gradient;
 			if (mode == GradientPainter.DitherMode.Horizontal) {
 				gradient = CreateGradient(colors, EvreRex.MessageBox.GradientFillDirection.LeftToRight);
 			} else {
 				gradient = CreateGradient(colors, EvreRex.MessageBox.GradientFillDirection.TopToBottom);
 			}
-			writer.FillRoundedPath(gradient, rect.X, rect.Y, rect.Width, rect.Height, RoundedCorners.Bottom, corner);
+			writer.FillGradientRoundedRectangle(gradient, rect.X, rect.Y, rect.Width, rect.Height, RoundedCorners.Bottom, corner);
 
 			if (!System.Drawing.Color.Transparent.Equals(borderColor)) {
 				using (Pen2 pen = new Pen2(borderColor, borderWidth)) {
-					writer.DrawRoundedPath(pen, rectF.X, rectF.Y, rectF.Width, rectF.Height, RoundedCorners.Bottom, corner);
+					writer.DrawRoundedRectangle(pen, rectF.X, rectF.Y, rectF.Width, rectF.Height, RoundedCorners.Bottom, corner);
 				}
 			}
 		}
@@ -268,7 +274,7 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetShadowKind(shadowKind);
+			writer.SetGraphicsState(shadowKind);
 			ItemCollection gradient;
 			if (mode == GradientPainter.DitherMode.Horizontal) {
 				gradient = CreateGradient(colors, EvreRex.MessageBox.GradientFillDirection.LeftToRight);
@@ -281,11 +287,11 @@ internal sealed class PanelRenderer {
 				// height of 31 caps the corner at 15.
 				c = rect.Height / 2;
 			}
-			writer.FillRoundedPath(gradient, rect.X, rect.Y, rect.Width, rect.Height, RoundedCorners.Top, c);
+			writer.FillGradientRoundedRectangle(gradient, rect.X, rect.Y, rect.Width, rect.Height, RoundedCorners.Top, c);
 
 			if (!System.Drawing.Color.Transparent.Equals(borderColor)) {
 				using (Pen2 pen = new Pen2(borderColor, borderWidth)) {
-					writer.DrawRoundedPath(pen, rectF.X, rectF.Y, rectF.Width, rectF.Height, RoundedCorners.Top, c);
+					writer.DrawRoundedRectangle(pen, rectF.X, rectF.Y, rectF.Width, rectF.Height, RoundedCorners.Top, c);
 				}
 			}
 		}
@@ -304,7 +310,7 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetShadowKind(shadowKind);
+			writer.SetGraphicsState(shadowKind);
 			ItemCollection gradient;
 			if (mode == GradientPainter.DitherMode.Horizontal) {
 				gradient = CreateGradient(colors, EvreRex.MessageBox.GradientFillDirection.LeftToRight);
@@ -341,7 +347,7 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetShadowKind(shadowKind);
+			writer.SetGraphicsState(shadowKind);
 			using (Pen2 pen = new Pen2(color, width)) {
 				writer.DrawRoundedRectangle(pen, rectF.X, rectF.Y, rectF.Width, rectF.Height, corner);
 			}
@@ -363,7 +369,7 @@ internal sealed class PanelRenderer {
 	}
 
 	private void FillGradientStripManaged(System.Drawing.Graphics graphics, System.Drawing.Rectangle rect, float corner, ColorSettings colors, System.Drawing.Color borderColor) {
-		RoundedRectanglePainter.CornerFlags corners = RoundedRectanglePainter.CornerFlags.Left;
+		RoundedCorners corners = RoundedCorners.Left;
 		GradientPainter.DitherMode mode = GradientPainter.DitherMode.Vertical;
 		RoundedRectanglePainter.DrawTexturedRoundedBorder(graphics, rect, (int)corner, corners, colors, borderColor, 1f, mode);
 	}
@@ -372,8 +378,8 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetShadowKind(shadowKind);
-			writer.FillGradientStrip(rectF, colors.GetColorOne(), colors.GetColorFour(), corner);
+			writer.SetGraphicsState(shadowKind);
+			writer.FillShadedRoundedRectangle(rectF, colors.Color1, colors.Color4, corner);
 		}
 		graphics.ReleaseHdc(hdc);
 	}
@@ -390,7 +396,7 @@ internal sealed class PanelRenderer {
 	}
 
 	private void FillGradientStripAltManaged(System.Drawing.Graphics graphics, System.Drawing.Rectangle rect, float corner, ColorSettings colors, System.Drawing.Color borderColor) {
-		RoundedRectanglePainter.CornerFlags corners = RoundedRectanglePainter.CornerFlags.Right;
+		RoundedCorners corners = RoundedCorners.Right;
 		GradientPainter.DitherMode mode = GradientPainter.DitherMode.Vertical;
 		RoundedRectanglePainter.DrawTexturedRoundedBorder(graphics, rect, (int)corner, corners, colors, borderColor, 1f, mode);
 	}
@@ -399,8 +405,8 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetShadowKind(shadowKind);
-			writer.FillGradientStripAlt(rectF, colors.GetColorOne(), colors.GetColorFour(), corner);
+			writer.SetGraphicsState(shadowKind);
+			writer.FillGradientRoundedRectangle(rectF, colors.Color1, colors.Color4, corner);
 		}
 		graphics.ReleaseHdc(hdc);
 	}
@@ -419,7 +425,7 @@ internal sealed class PanelRenderer {
 	private void DrawLineNative(System.Drawing.Graphics graphics, System.Drawing.Color color, float x1, float y1, float x2, float y2, float width) {
 		IntPtr hdc = graphics.GetHdc();
 		Graphics2 writer = Graphics2.FromHdc((PointerHandle)hdc);
-		writer.SetShadowKind(shadowKind);
+		writer.SetGraphicsState(shadowKind);
 		using (Pen2 pen = new Pen2(color, width)) {
 			writer.DrawLine(pen, new IntPoint((int)x1, (int)y1), new IntPoint((int)x2, (int)y2));
 		}
@@ -450,7 +456,7 @@ internal sealed class PanelRenderer {
 		IntPtr hdc = graphics.GetHdc();
 		Graphics2 writer = Graphics2.FromHdc((PointerHandle)hdc);
 		// Ellipses and circles are always antialiased natively, whatever SetTarget was given.
-		writer.SetShadowKind(ShadowKind.AntiAlias);
+		writer.SetGraphicsState(ShadowKind.AntiAlias);
 		using (Pen2 pen = new Pen2(color, width)) {
 			writer.DrawEllipse(pen, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
 		}
@@ -460,7 +466,7 @@ internal sealed class PanelRenderer {
 	private void FillEllipseNative(System.Drawing.Graphics graphics, System.Drawing.Color color, System.Drawing.Rectangle rectangle) {
 		IntPtr hdc = graphics.GetHdc();
 		Graphics2 writer = Graphics2.FromHdc((PointerHandle)hdc);
-		writer.SetShadowKind(ShadowKind.AntiAlias);
+		writer.SetGraphicsState(ShadowKind.AntiAlias);
 		using (SolidBrush brush = new SolidBrush(color)) {
 			writer.FillEllipse(brush, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
 		}
@@ -490,7 +496,7 @@ internal sealed class PanelRenderer {
 	private void FillCircleNative(System.Drawing.Graphics graphics, System.Drawing.Color color, System.Drawing.Rectangle rect, float width) {
 		IntPtr hdc = graphics.GetHdc();
 		Graphics2 writer = Graphics2.FromHdc((PointerHandle)hdc);
-		writer.SetShadowKind(ShadowKind.AntiAlias);
+		writer.SetGraphicsState(ShadowKind.AntiAlias);
 		using (Pen2 pen = new Pen2(color, width)) {
 			// The diameter is the shorter side, anchored at the top-left. A 40x30 rectangle gives
 			// a 30-pixel circle at rect.X, rect.Y, the same as the managed path.
@@ -539,7 +545,7 @@ internal sealed class PanelRenderer {
 				for (int i = 0; i < points.Length; i++) {
 					converted[i] = new FloatPoint(points[i].X, points[i].Y);
 				}
-				writer.SetShadowKind(shadowKind);
+				writer.SetGraphicsState(shadowKind);
 				using (SolidBrush brush = new SolidBrush(color)) {
 					writer.FillPolygon(brush, converted);
 				}

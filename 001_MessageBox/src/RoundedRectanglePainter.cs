@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using ColorSettings = EvreRex.ToolBar.InkColor;
+using RoundedCorners = RoundedInkPainter.RoundedCorners;
 
 internal static partial class RoundedRectanglePainter
 {
@@ -10,7 +12,7 @@ internal static partial class RoundedRectanglePainter
 	/// </summary>
 	internal static void DrawRoundedBorder(Graphics graphics, Rectangle bounds, int radius, Color borderColor, float borderWidth)
 	{
-		RoundedRectanglePainter.CornerFlags corners = RoundedRectanglePainter.CornerFlags.aCCWBM_All;
+		RoundedCorners corners = RoundedCorners.All;
 		RoundedRectanglePainter.DrawRoundedBorder(graphics, bounds, radius, corners, borderColor, borderWidth);
 	}
 
@@ -19,10 +21,10 @@ internal static partial class RoundedRectanglePainter
 	/// points and a square corner adds its single point. The radius is not clamped here, so a
 	/// radius over half the width or height makes the arcs overlap.
 	/// </summary>
-	internal static void DrawRoundedBorder(Graphics graphics, Rectangle bounds, int radius, RoundedRectanglePainter.CornerFlags corners, Color borderColor, float borderWidth)
+	internal static void DrawRoundedBorder(Graphics graphics, Rectangle bounds, int radius, RoundedCorners corners, Color borderColor, float borderWidth)
 	{
 		List<Point> list = new List<Point>();
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_LeftTop) == RoundedRectanglePainter.CornerFlags.aCCWBM_LeftTop)
+		if ((corners & RoundedCorners.TopLeft) == RoundedCorners.TopLeft)
 		{
 			List<Point> collection = RoundedRectanglePainter.GetLeftTopArcPoints(new Point(bounds.X, bounds.Y), radius);
 			list.AddRange(collection);
@@ -31,7 +33,7 @@ internal static partial class RoundedRectanglePainter
 		{
 			list.Add(new Point(bounds.X, bounds.Y));
 		}
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_RightTop) == RoundedRectanglePainter.CornerFlags.aCCWBM_RightTop)
+		if ((corners & RoundedCorners.TopRight) == RoundedCorners.TopRight)
 		{
 			List<Point> collection2 = RoundedRectanglePainter.GetRightTopArcPoints(new Point(bounds.X + bounds.Width - radius, bounds.Y), radius);
 			list.AddRange(collection2);
@@ -40,7 +42,7 @@ internal static partial class RoundedRectanglePainter
 		{
 			list.Add(new Point(bounds.X + bounds.Width, bounds.Y));
 		}
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_RightBottom) == RoundedRectanglePainter.CornerFlags.aCCWBM_RightBottom)
+		if ((corners & RoundedCorners.BottomRight) == RoundedCorners.BottomRight)
 		{
 			List<Point> collection3 = RoundedRectanglePainter.GetRightBottomArcPoints(new Point(bounds.X + bounds.Width - radius, bounds.Y + bounds.Height - radius), radius);
 			list.AddRange(collection3);
@@ -49,7 +51,7 @@ internal static partial class RoundedRectanglePainter
 		{
 			list.Add(new Point(bounds.X + bounds.Width, bounds.Y + bounds.Height));
 		}
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_LeftBottom) == RoundedRectanglePainter.CornerFlags.aCCWBM_LeftBottom)
+		if ((corners & RoundedCorners.BottomLeft) == RoundedCorners.BottomLeft)
 		{
 			List<Point> collection4 = RoundedRectanglePainter.GetLeftBottomArcPoints(new Point(bounds.X, bounds.Y + bounds.Height - radius), radius);
 			list.AddRange(collection4);
@@ -71,14 +73,14 @@ internal static partial class RoundedRectanglePainter
 	/// </summary>
 	internal static void DrawTexturedBorder(Graphics graphics, Rectangle bounds, int radius, ColorSettings colors, Color borderColor, float borderWidth)
 	{
-		RoundedRectanglePainter.CornerFlags corners = RoundedRectanglePainter.CornerFlags.aCCWBM_All;
-		GradientPainter.DitherMode direction = GradientPainter.DitherMode.aCC_enumDirection_Horizontal;
+		RoundedCorners corners = RoundedCorners.All;
+		GradientPainter.DitherMode direction = GradientPainter.DitherMode.Horizontal;
 		RoundedRectanglePainter.DrawTexturedRoundedBorder(graphics, bounds, radius, corners, colors, borderColor, borderWidth, direction);
 	}
 
 	internal static void DrawTexturedBorder(Graphics graphics, Rectangle bounds, int radius, ColorSettings colors, Color borderColor, float borderWidth, GradientPainter.DitherMode direction)
 	{
-		RoundedRectanglePainter.CornerFlags corners = RoundedRectanglePainter.CornerFlags.aCCWBM_All;
+		RoundedCorners corners = RoundedCorners.All;
 		RoundedRectanglePainter.DrawTexturedRoundedBorder(graphics, bounds, radius, corners, colors, borderColor, borderWidth, direction);
 	}
 
@@ -86,12 +88,12 @@ internal static partial class RoundedRectanglePainter
 	/// Fills a rounded rectangle with a gradient texture, then outlines it. The straight body and
 	/// the round corners are painted separately.
 	/// </summary>
-	internal static void DrawTexturedRoundedBorder(Graphics graphics, Rectangle bounds, int radius, RoundedRectanglePainter.CornerFlags corners, ColorSettings colors, Color borderColor, float borderWidth, GradientPainter.DitherMode direction)
+	internal static void DrawTexturedRoundedBorder(Graphics graphics, Rectangle bounds, int radius, RoundedCorners corners, ColorSettings colors, Color borderColor, float borderWidth, GradientPainter.DitherMode direction)
 	{
 		// For a horizontal gradient the texture is one pixel wide and the full height, and for a
 		// vertical one it is the reverse. TextureBrush repeats the strip across the fill.
-		int textureWidth = (direction == GradientPainter.DitherMode.aCC_enumDirection_Horizontal) ? 1 : bounds.Width;
-		int textureHeight = (direction == GradientPainter.DitherMode.aCC_enumDirection_Vertical) ? 1 : bounds.Height;
+		int textureWidth = (direction == GradientPainter.DitherMode.Horizontal) ? 1 : bounds.Width;
+		int textureHeight = (direction == GradientPainter.DitherMode.Vertical) ? 1 : bounds.Height;
 		// The corner is limited to half the smaller side it exceeds. For a radius of 10 and a
 		// height of 16, the diameter 20 is over 16, so the corner becomes 8.
 		int diameter = 2 * radius;
@@ -110,11 +112,11 @@ internal static partial class RoundedRectanglePainter
 		// Colours two and three both set select the four-colour texture. Otherwise colours one and
 		// four select the two-colour texture. If neither pair is set, nothing is filled but the
 		// border is still drawn.
-		if (!Color.Empty.Equals(colors.GetColorTwo()) && !Color.Empty.Equals(colors.GetColorThree()))
+		if (!Color.Empty.Equals(colors.Color2) && !Color.Empty.Equals(colors.Color3))
 		{
 			RoundedRectanglePainter.PaintFourColorTexture(textureGraphics, bounds, colors, direction);
 		}
-		else if (!Color.Empty.Equals(colors.GetColorOne()) && !Color.Empty.Equals(colors.GetColorFour()))
+		else if (!Color.Empty.Equals(colors.Color1) && !Color.Empty.Equals(colors.Color4))
 		{
 			RoundedRectanglePainter.PaintTwoColorTexture(textureGraphics, bounds, colors, direction);
 		}
@@ -127,7 +129,7 @@ internal static partial class RoundedRectanglePainter
 		// body polygon. The quarter discs drawn below cover those notches.
 		List<Point> list = new List<Point>();
 		Point point = default(Point);
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_LeftTop) == RoundedRectanglePainter.CornerFlags.aCCWBM_LeftTop)
+		if ((corners & RoundedCorners.TopLeft) == RoundedCorners.TopLeft)
 		{
 			point.X = bounds.X;
 			point.Y = bounds.Y + cornerSize;
@@ -143,7 +145,7 @@ internal static partial class RoundedRectanglePainter
 		{
 			list.Add(new Point(bounds.X, bounds.Y));
 		}
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_RightTop) == RoundedRectanglePainter.CornerFlags.aCCWBM_RightTop)
+		if ((corners & RoundedCorners.TopRight) == RoundedCorners.TopRight)
 		{
 			point.X = bounds.X + bounds.Width - cornerSize;
 			point.Y = bounds.Y;
@@ -159,7 +161,7 @@ internal static partial class RoundedRectanglePainter
 		{
 			list.Add(new Point(bounds.X + bounds.Width, bounds.Y));
 		}
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_RightBottom) == RoundedRectanglePainter.CornerFlags.aCCWBM_RightBottom)
+		if ((corners & RoundedCorners.BottomRight) == RoundedCorners.BottomRight)
 		{
 			point.X = bounds.X + bounds.Width;
 			point.Y = bounds.Y + bounds.Height - cornerSize;
@@ -175,7 +177,7 @@ internal static partial class RoundedRectanglePainter
 		{
 			list.Add(new Point(bounds.X + bounds.Width, bounds.Y + bounds.Height));
 		}
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_LeftBottom) == RoundedRectanglePainter.CornerFlags.aCCWBM_LeftBottom)
+		if ((corners & RoundedCorners.BottomLeft) == RoundedCorners.BottomLeft)
 		{
 			point.X = bounds.X + cornerSize;
 			point.Y = bounds.Y + bounds.Height;
@@ -198,19 +200,19 @@ internal static partial class RoundedRectanglePainter
 			graphics.FillPolygon(textureBrush, points);
 		}
 		// Each corner square has cornerSize sides and sits flush in its corner of bounds.
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_LeftTop) == RoundedRectanglePainter.CornerFlags.aCCWBM_LeftTop)
+		if ((corners & RoundedCorners.TopLeft) == RoundedCorners.TopLeft)
 		{
 			RoundedRectanglePainter.DrawLeftTopCorner(graphics, new Rectangle(bounds.X, bounds.Y, cornerSize, cornerSize), textureBrush, borderColor, borderWidth, skipFill);
 		}
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_RightTop) == RoundedRectanglePainter.CornerFlags.aCCWBM_RightTop)
+		if ((corners & RoundedCorners.TopRight) == RoundedCorners.TopRight)
 		{
 			RoundedRectanglePainter.DrawRightTopCorner(graphics, new Rectangle(bounds.X + bounds.Width - cornerSize, bounds.Y, cornerSize, cornerSize), textureBrush, borderColor, borderWidth, skipFill);
 		}
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_RightBottom) == RoundedRectanglePainter.CornerFlags.aCCWBM_RightBottom)
+		if ((corners & RoundedCorners.BottomRight) == RoundedCorners.BottomRight)
 		{
 			RoundedRectanglePainter.DrawRightBottomCorner(graphics, new Rectangle(bounds.X + bounds.Width - cornerSize, bounds.Y + bounds.Height - cornerSize, cornerSize, cornerSize), textureBrush, borderColor, borderWidth, skipFill);
 		}
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_LeftBottom) == RoundedRectanglePainter.CornerFlags.aCCWBM_LeftBottom)
+		if ((corners & RoundedCorners.BottomLeft) == RoundedCorners.BottomLeft)
 		{
 			RoundedRectanglePainter.DrawLeftBottomCorner(graphics, new Rectangle(bounds.X, bounds.Y + bounds.Height - cornerSize, cornerSize, cornerSize), textureBrush, borderColor, borderWidth, skipFill);
 		}
@@ -225,7 +227,7 @@ internal static partial class RoundedRectanglePainter
 				// aligned. It always ends with 8 points, giving 4 segments. The arcs themselves
 				// were already outlined by the corner helpers.
 				list.Clear();
-				if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_LeftTop) == RoundedRectanglePainter.CornerFlags.aCCWBM_LeftTop)
+				if ((corners & RoundedCorners.TopLeft) == RoundedCorners.TopLeft)
 				{
 					point.X = bounds.X + cornerSize;
 					point.Y = bounds.Y;
@@ -235,7 +237,7 @@ internal static partial class RoundedRectanglePainter
 				{
 					list.Add(new Point(bounds.X, bounds.Y));
 				}
-				if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_RightTop) == RoundedRectanglePainter.CornerFlags.aCCWBM_RightTop)
+				if ((corners & RoundedCorners.TopRight) == RoundedCorners.TopRight)
 				{
 					point.X = bounds.X + bounds.Width - cornerSize;
 					point.Y = bounds.Y;
@@ -249,7 +251,7 @@ internal static partial class RoundedRectanglePainter
 					list.Add(new Point(bounds.X + bounds.Width, bounds.Y));
 					list.Add(new Point(bounds.X + bounds.Width, bounds.Y));
 				}
-				if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_RightBottom) == RoundedRectanglePainter.CornerFlags.aCCWBM_RightBottom)
+				if ((corners & RoundedCorners.BottomRight) == RoundedCorners.BottomRight)
 				{
 					point.X = bounds.X + bounds.Width;
 					point.Y = bounds.Y + bounds.Height - cornerSize;
@@ -263,7 +265,7 @@ internal static partial class RoundedRectanglePainter
 					list.Add(new Point(bounds.X + bounds.Width, bounds.Y + bounds.Height));
 					list.Add(new Point(bounds.X + bounds.Width, bounds.Y + bounds.Height));
 				}
-				if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_LeftBottom) == RoundedRectanglePainter.CornerFlags.aCCWBM_LeftBottom)
+				if ((corners & RoundedCorners.BottomLeft) == RoundedCorners.BottomLeft)
 				{
 					point.X = bounds.X + cornerSize;
 					point.Y = bounds.Y + bounds.Height;
@@ -277,7 +279,7 @@ internal static partial class RoundedRectanglePainter
 					list.Add(new Point(bounds.X, bounds.Y + bounds.Height));
 					list.Add(new Point(bounds.X, bounds.Y + bounds.Height));
 				}
-				if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_LeftTop) == RoundedRectanglePainter.CornerFlags.aCCWBM_LeftTop)
+				if ((corners & RoundedCorners.TopLeft) == RoundedCorners.TopLeft)
 				{
 					point.X = bounds.X;
 					point.Y = bounds.Y + cornerSize;
@@ -311,18 +313,18 @@ internal static partial class RoundedRectanglePainter
 	/// Same fill as DrawTexturedRoundedBorder, but the outline is a single polygon of arc points
 	/// with the radius unclamped. The border is skipped only for Transparent, not for Empty.
 	/// </summary>
-	internal static void DrawFilledTexturedBorder(Graphics graphics, Rectangle bounds, int radius, RoundedRectanglePainter.CornerFlags corners, ColorSettings colors, Color borderColor, float borderWidth, GradientPainter.DitherMode direction)
+	internal static void DrawFilledTexturedBorder(Graphics graphics, Rectangle bounds, int radius, RoundedCorners corners, ColorSettings colors, Color borderColor, float borderWidth, GradientPainter.DitherMode direction)
 	{
-		int textureWidth = (direction == GradientPainter.DitherMode.aCC_enumDirection_Horizontal) ? 1 : bounds.Width;
-		int textureHeight = (direction == GradientPainter.DitherMode.aCC_enumDirection_Vertical) ? 1 : bounds.Height;
+		int textureWidth = (direction == GradientPainter.DitherMode.Horizontal) ? 1 : bounds.Width;
+		int textureHeight = (direction == GradientPainter.DitherMode.Vertical) ? 1 : bounds.Height;
 		Bitmap texture = new Bitmap(textureWidth, textureHeight);
 		Graphics textureGraphics = Graphics.FromImage(texture);
 		bool skipFill = false;
-		if (!Color.Empty.Equals(colors.GetColorTwo()) && !Color.Empty.Equals(colors.GetColorThree()))
+		if (!Color.Empty.Equals(colors.Color2) && !Color.Empty.Equals(colors.Color3))
 		{
 			RoundedRectanglePainter.PaintFourColorTexture(textureGraphics, bounds, colors, direction);
 		}
-		else if (!Color.Empty.Equals(colors.GetColorOne()) && !Color.Empty.Equals(colors.GetColorFour()))
+		else if (!Color.Empty.Equals(colors.Color1) && !Color.Empty.Equals(colors.Color4))
 		{
 			RoundedRectanglePainter.PaintTwoColorTexture(textureGraphics, bounds, colors, direction);
 		}
@@ -332,7 +334,7 @@ internal static partial class RoundedRectanglePainter
 		}
 		TextureBrush textureBrush = new TextureBrush(texture);
 		List<Point> list = new List<Point>();
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_LeftTop) == RoundedRectanglePainter.CornerFlags.aCCWBM_LeftTop)
+		if ((corners & RoundedCorners.TopLeft) == RoundedCorners.TopLeft)
 		{
 			List<Point> collection = RoundedRectanglePainter.GetLeftTopArcPoints(new Point(bounds.X, bounds.Y), radius);
 			list.AddRange(collection);
@@ -341,7 +343,7 @@ internal static partial class RoundedRectanglePainter
 		{
 			list.Add(new Point(bounds.X, bounds.Y));
 		}
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_RightTop) == RoundedRectanglePainter.CornerFlags.aCCWBM_RightTop)
+		if ((corners & RoundedCorners.TopRight) == RoundedCorners.TopRight)
 		{
 			List<Point> collection2 = RoundedRectanglePainter.GetRightTopArcPoints(new Point(bounds.X + bounds.Width - radius, bounds.Y), radius);
 			list.AddRange(collection2);
@@ -350,7 +352,7 @@ internal static partial class RoundedRectanglePainter
 		{
 			list.Add(new Point(bounds.X + bounds.Width, bounds.Y));
 		}
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_RightBottom) == RoundedRectanglePainter.CornerFlags.aCCWBM_RightBottom)
+		if ((corners & RoundedCorners.BottomRight) == RoundedCorners.BottomRight)
 		{
 			List<Point> collection3 = RoundedRectanglePainter.GetRightBottomArcPoints(new Point(bounds.X + bounds.Width - radius, bounds.Y + bounds.Height - radius), radius);
 			list.AddRange(collection3);
@@ -359,7 +361,7 @@ internal static partial class RoundedRectanglePainter
 		{
 			list.Add(new Point(bounds.X + bounds.Width, bounds.Y + bounds.Height));
 		}
-		if ((corners & RoundedRectanglePainter.CornerFlags.aCCWBM_LeftBottom) == RoundedRectanglePainter.CornerFlags.aCCWBM_LeftBottom)
+		if ((corners & RoundedCorners.BottomLeft) == RoundedCorners.BottomLeft)
 		{
 			List<Point> collection4 = RoundedRectanglePainter.GetLeftBottomArcPoints(new Point(bounds.X, bounds.Y + bounds.Height - radius), radius);
 			list.AddRange(collection4);
@@ -401,7 +403,7 @@ internal static partial class RoundedRectanglePainter
 	private static void PaintTwoColorTexture(Graphics graphics, Rectangle bounds, ColorSettings colors, GradientPainter.DitherMode direction)
 	{
 		Rectangle r;
-		if (direction == GradientPainter.DitherMode.aCC_enumDirection_Horizontal)
+		if (direction == GradientPainter.DitherMode.Horizontal)
 		{
 			int offset = bounds.Y % bounds.Height;
 			r = new Rectangle(0, -bounds.Height + offset, bounds.Width, bounds.Height);
@@ -411,8 +413,8 @@ internal static partial class RoundedRectanglePainter
 			int offset2 = bounds.X % bounds.Width;
 			r = new Rectangle(-bounds.Width + offset2, 0, bounds.Width, bounds.Height);
 		}
-		GradientPainter.PaintGradient(graphics, r, colors.GetColorOne(), colors.GetColorFour(), direction);
-		if (direction == GradientPainter.DitherMode.aCC_enumDirection_Horizontal)
+		GradientPainter.PaintGradient(graphics, r, colors.Color1, colors.Color4, direction);
+		if (direction == GradientPainter.DitherMode.Horizontal)
 		{
 			r.Offset(0, bounds.Height);
 		}
@@ -420,7 +422,7 @@ internal static partial class RoundedRectanglePainter
 		{
 			r.Offset(bounds.Width, 0);
 		}
-		GradientPainter.PaintGradient(graphics, r, colors.GetColorOne(), colors.GetColorFour(), direction);
+		GradientPainter.PaintGradient(graphics, r, colors.Color1, colors.Color4, direction);
 	}
 
 	/// <summary>
@@ -428,7 +430,7 @@ internal static partial class RoundedRectanglePainter
 	/// </summary>
 	private static void PaintFourColorTexture(Graphics graphics, Rectangle bounds, ColorSettings colors, GradientPainter.DitherMode direction)
 	{
-		if (direction == GradientPainter.DitherMode.aCC_enumDirection_Horizontal)
+		if (direction == GradientPainter.DitherMode.Horizontal)
 		{
 			RoundedRectanglePainter.PaintFourColorHorizontal(graphics, bounds, colors, direction);
 		}
@@ -449,16 +451,16 @@ internal static partial class RoundedRectanglePainter
 		int firstHalf = bounds.Width / 2;
 		int secondHalf = bounds.Width - firstHalf;
 		Rectangle r = new Rectangle(-bounds.Width + offset, 0, firstHalf, bounds.Height);
-		GradientPainter.PaintGradient(graphics, r, colors.GetColorOne(), colors.GetColorTwo(), direction);
+		GradientPainter.PaintGradient(graphics, r, colors.Color1, colors.Color2, direction);
 		r.Offset(firstHalf, 0);
 		r.Width = secondHalf;
-		GradientPainter.PaintGradient(graphics, r, colors.GetColorThree(), colors.GetColorFour(), direction);
+		GradientPainter.PaintGradient(graphics, r, colors.Color3, colors.Color4, direction);
 		r.Offset(secondHalf, 0);
 		r.Width = firstHalf;
-		GradientPainter.PaintGradient(graphics, r, colors.GetColorOne(), colors.GetColorTwo(), direction);
+		GradientPainter.PaintGradient(graphics, r, colors.Color1, colors.Color2, direction);
 		r.Offset(firstHalf, 0);
 		r.Width = secondHalf;
-		GradientPainter.PaintGradient(graphics, r, colors.GetColorThree(), colors.GetColorFour(), direction);
+		GradientPainter.PaintGradient(graphics, r, colors.Color3, colors.Color4, direction);
 	}
 
 	/// <summary>
@@ -470,16 +472,16 @@ internal static partial class RoundedRectanglePainter
 		int firstHalf = bounds.Height / 2;
 		int secondHalf = bounds.Height - firstHalf;
 		Rectangle r = new Rectangle(0, -bounds.Height + offset, bounds.Width, firstHalf);
-		GradientPainter.PaintGradient(graphics, r, colors.GetColorOne(), colors.GetColorTwo(), direction);
+		GradientPainter.PaintGradient(graphics, r, colors.Color1, colors.Color2, direction);
 		r.Offset(0, firstHalf);
 		r.Height = secondHalf;
-		GradientPainter.PaintGradient(graphics, r, colors.GetColorThree(), colors.GetColorFour(), direction);
+		GradientPainter.PaintGradient(graphics, r, colors.Color3, colors.Color4, direction);
 		r.Offset(0, secondHalf);
 		r.Height = firstHalf;
-		GradientPainter.PaintGradient(graphics, r, colors.GetColorOne(), colors.GetColorTwo(), direction);
+		GradientPainter.PaintGradient(graphics, r, colors.Color1, colors.Color2, direction);
 		r.Offset(0, firstHalf);
 		r.Height = secondHalf;
-		GradientPainter.PaintGradient(graphics, r, colors.GetColorThree(), colors.GetColorFour(), direction);
+		GradientPainter.PaintGradient(graphics, r, colors.Color3, colors.Color4, direction);
 	}
 
 	/// <summary>
@@ -564,16 +566,16 @@ internal static partial class RoundedRectanglePainter
 	/// </summary>
 	internal static void DrawTexturedCorners(Graphics graphics, Rectangle bounds, ColorSettings colors, Color borderColor, float borderWidth, GradientPainter.DitherMode direction)
 	{
-		int textureWidth = (direction == GradientPainter.DitherMode.aCC_enumDirection_Horizontal) ? 1 : bounds.Width;
-		int textureHeight = (direction == GradientPainter.DitherMode.aCC_enumDirection_Vertical) ? 1 : bounds.Height;
+		int textureWidth = (direction == GradientPainter.DitherMode.Horizontal) ? 1 : bounds.Width;
+		int textureHeight = (direction == GradientPainter.DitherMode.Vertical) ? 1 : bounds.Height;
 		Bitmap texture = new Bitmap(textureWidth, textureHeight);
 		Graphics textureGraphics = Graphics.FromImage(texture);
 		bool skipFill = false;
-		if (!Color.Empty.Equals(colors.GetColorTwo()) && !Color.Empty.Equals(colors.GetColorThree()))
+		if (!Color.Empty.Equals(colors.Color2) && !Color.Empty.Equals(colors.Color3))
 		{
 			RoundedRectanglePainter.PaintFourColorTexture(textureGraphics, bounds, colors, direction);
 		}
-		else if (!Color.Empty.Equals(colors.GetColorOne()) && !Color.Empty.Equals(colors.GetColorFour()))
+		else if (!Color.Empty.Equals(colors.Color1) && !Color.Empty.Equals(colors.Color4))
 		{
 			RoundedRectanglePainter.PaintTwoColorTexture(textureGraphics, bounds, colors, direction);
 		}

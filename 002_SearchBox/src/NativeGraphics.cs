@@ -22,6 +22,7 @@ using GraphicsState = RenderQuality;
 using GraphicsState2 = System.UInt32;
 using FillMode = System.Drawing.Drawing2D.FillMode;
 using FlushIntention = System.Drawing.Drawing2D.FlushIntention;
+using RectangleSides = RoundedInkPainter.RoundedCorners;
 
 /// <summary>
 /// Provides access to Windows GDI+ graphics functionality.
@@ -2257,6 +2258,339 @@ internal sealed class NativeGraphics : IDisposable
             }
             return extents;
       }
+
+      // Rounding of chosen corners only.
+
+	public void DrawRoundedRectangle(NativePen pen, float x, float y, float width, float height, RectangleSides sides, float radius)
+	{
+		DrawRoundedRectangle(pen, new RectangleF(x, y, width, height), sides, radius);
+	}
+
+	public void DrawRoundedRectangle(NativePen pen, RectangleF rect, RectangleSides sides, float radius)
+	{
+		if (!rect.IsEmpty)
+		{
+			VectorPath path = CreateRoundedRectanglePath(new Bounds(rect.X, rect.Y, rect.Width, rect.Height), sides, radius);
+			DrawPath(pen, path);
+			path.Dispose();
+		}
+	}
+
+	public void FillRoundedRectangle(Brush2 brush, float x, float y, float width, float height, RectangleSides sides, float radius)
+	{
+		Bounds rect = new Bounds(x, y, width, height);
+		VectorPath path = CreateRoundedRectanglePath(rect, sides, radius);
+		FillPath(brush, path);
+		path.Dispose();
+	}
+
+	/// <summary>
+	/// Chooses the fill path: a single brush when GetGradientExtents returns one band, a horizontal
+	/// band fill for left-to-right, and a vertical band fill for every other direction.
+	/// GetGradientExtents throws ArgumentException when gradient is null or has fewer than two stops.
+	/// </summary>
+	public void FillGradientRoundedRectangle(ItemCollection gradient, float x, float y, float width, float height, RectangleSides sides, float radius)
+	{
+		RectangleF rect = new RectangleF(x, y, width, height);
+		int[] ratio = GetGradientExtents(gradient, rect);
+		if (ratio.Length == 1)
+		{
+			FillSingleGradient(gradient, rect, ratio, sides, radius);
+			return;
+		}
+		if (gradient.Mode == EvreRex.MessageBox.GradientFillDirection.LeftToRight)
+		{
+			FillHorizontalGradient(gradient, rect, ratio, sides, radius);
+			return;
+		}
+		FillVerticalGradient(gradient, rect, ratio, sides, radius);
+	}
+
+	/// <summary>
+	/// Walks the rectangle clockwise from the top-left corner. Each flag tested in turn picks a
+	/// quarter arc, or a straight edge when that flag is absent. A radius of zero or less, or no
+	/// sides, gives a plain rectangle.
+	/// </summary>
+	private VectorPath CreateRoundedRectanglePath(Bounds rect, RectangleSides sides, float radius)
+	{
+		VectorPath path = new VectorPath();
+
+		if (radius <= 0.0F || sides == 0)
+		{
+			path.AddRectangle(rect);
+			path.CloseFigure();
+			return path;
+		}
+
+		float diameter = GetCorrectRadius(rect, sides, radius);
+		// The same arc box is moved corner by corner, so the order of the X and Y updates below
+		// sets which corner each arc lands on.
+		Bounds arc = new Bounds(rect.X, rect.Y, diameter, diameter);
+
+		if ((sides & RectangleSides.TopLeft) == RectangleSides.TopLeft)
+			path.AddArc(arc, 180, 90);
+		else
+			path.AddLine(rect.X, rect.Y, rect.GetRight() - diameter / 2.0F, rect.Y);
+
+		arc.X = rect.GetRight() - diameter;
+		if ((sides & RectangleSides.TopRight) == RectangleSides.TopRight)
+			path.AddArc(arc, 270, 90);
+		else
+			path.AddLine(rect.GetRight(), rect.Y, rect.GetRight(), rect.GetBottom() - diameter / 2.0F);
+
+		arc.Y = rect.GetBottom() - diameter;
+		if ((sides & RectangleSides.BottomRight) == RectangleSides.BottomRight)
+			path.AddArc(arc, 0, 90);
+		else
+			path.AddLine(rect.GetRight(), rect.GetBottom(), rect.X + diameter / 2.0F, rect.GetBottom());
+
+		arc.X = rect.X;
+		if ((sides & RectangleSides.BottomLeft) == RectangleSides.BottomLeft)
+			path.AddArc(arc, 90, 90);
+		else
+			path.AddLine(rect.X, rect.GetBottom(), rect.X, rect.Y + diameter / 2.0F);
+
+		path.CloseFigure();
+		return path;
+	}
+
+	/// <summary>
+	/// Fills top to bottom in bands. The first band keeps only the Left and Right flags of the
+	/// requested sides, and the last band keeps only Top and Bottom. Middle bands are plain
+	/// rectangles. Band heights come from ratio in order, so ratio must be the output of
+	/// GetGradientExtents for the same gradient and rect.
+	/// </summary>
+	private void FillVerticalGradient(ItemCollection gradient, RectangleF rect, int[] ratio, RectangleSides sides, float radius)
+	{
+		int colorIndex = 0;
+		int ratioIndex = 0;
+
+		rect.Height = ratio[ratioIndex];
+		Brush2 brush;
+		// A first stop past zero means ratio[0] is a solid lead-in band. Otherwise the first band
+		// already blends the first two stops, and colorIndex moves on past that pair.
+		if (gradient.GetEntry(colorIndex).Position > 0)
+		{
+			brush = new SolidBrushHandle(gradient.GetEntry(colorIndex).Color);
+		}
+		else
+		{
+			brush = new LinearGradientBrush(new FloatPoint(rect.X, rect.Y), new FloatPoint(rect.X, rect.Bottom), gradient.GetEntry(colorIndex).Color, gradient.GetEntry(colorIndex + 1).Color);
+			colorIndex++;
+		}
+		ratioIndex++;
+
+		// The flag subset passed for each band decides which corners that band rounds in
+		// CreateRoundedRectanglePath.
+		RectangleSides curSides = sides & (RectangleSides.TopLeft | RectangleSides.TopRight);
+		if (!rect.IsEmpty)
+			FillRoundedRectangle(brush, rect.X, rect.Y, rect.Width, rect.Height, curSides, radius);
+		brush.Dispose();
+
+		while (colorIndex < gradient.Count - 1)
+		{
+			// This reads colorIndex - 1, so colorIndex must already be at least 1 when the loop
+			// starts. That holds only when the first band consumed a stop or the loop does not
+			// run.
+			if (gradient.GetEntry(colorIndex - 1).Position != gradient.GetEntry(colorIndex).Position)
+			{
+				// A pair that ends at 100 is left for the final band, which rounds the outer
+				// corners. Breaking here moves colorIndex onto that last stop.
+				if (gradient.GetEntry(colorIndex + 1).Position >= 100)
+				{
+					colorIndex++;
+					break;
+				}
+
+				rect.Y = rect.Bottom;
+				rect.Height = ratio[ratioIndex];
+				// The brush reaches one pixel past each edge of the band, so the colour ramp
+				// covers the band fully.
+				LinearGradientBrush bandBrush = new LinearGradientBrush(new FloatPoint(rect.X, rect.Y - 1f), new FloatPoint(rect.X, rect.Bottom + 1f), gradient.GetEntry(colorIndex).Color, gradient.GetEntry(colorIndex + 1).Color);
+				brush = bandBrush;
+				using (bandBrush)
+				{
+					if (!rect.IsEmpty)
+						FillRectangleFromFloats(brush, rect.X, rect.Y, rect.Width, rect.Height);
+				}
+			}
+			colorIndex++;
+			ratioIndex++;
+		}
+
+		rect.Y = rect.Bottom;
+		rect.Height = ratio[ratioIndex];
+		// A last stop below 100 means the tail is solid in that colour. A last stop at 100 means
+		// the tail band blends from the previous stop up to it.
+		if (gradient.GetEntry(colorIndex).Position < 100)
+		{
+			brush = new SolidBrushHandle(gradient.GetEntry(colorIndex).Color);
+		}
+		else
+		{
+			brush = new LinearGradientBrush(new FloatPoint(rect.X, rect.Y - 1f), new FloatPoint(rect.X, rect.Bottom), gradient.GetEntry(colorIndex - 1).Color, gradient.GetEntry(colorIndex).Color);
+		}
+
+		curSides = sides & (RectangleSides.BottomLeft | RectangleSides.BottomRight);
+		if (!rect.IsEmpty)
+			FillRoundedRectangle(brush, rect.X, rect.Y, rect.Width, rect.Height, curSides, radius);
+		brush.Dispose();
+	}
+
+	/// <summary>
+	/// The same band algorithm as FillVerticalGradient, run left to right along the width. The
+	/// first band keeps only Left and Top, and the last band keeps only Right and Bottom.
+	/// </summary>
+	private void FillHorizontalGradient(ItemCollection gradient, RectangleF rect, int[] ratio, RectangleSides sides, float radius)
+	{
+		int colorIndex = 0;
+		int ratioIndex = 0;
+
+		rect.Width = ratio[ratioIndex];
+		Brush2 brush;
+		if (gradient.GetEntry(colorIndex).Position > 0)
+		{
+			brush = new SolidBrushHandle(gradient.GetEntry(colorIndex).Color);
+		}
+		else
+		{
+			brush = new LinearGradientBrush(new FloatPoint(rect.X, rect.Y), new FloatPoint(rect.Right, rect.Y), gradient.GetEntry(colorIndex).Color, gradient.GetEntry(colorIndex + 1).Color);
+			colorIndex++;
+		}
+		ratioIndex++;
+
+		RectangleSides curSides = sides & (RectangleSides.TopLeft | RectangleSides.BottomLeft);
+		if (!rect.IsEmpty)
+			FillRoundedRectangle(brush, rect.X, rect.Y, rect.Width, rect.Height, curSides, radius);
+		brush.Dispose();
+
+		while (colorIndex < gradient.Count - 1)
+		{
+			// This reads colorIndex - 1 and relies on the first band having advanced colorIndex,
+			// as in the vertical fill.
+			if (gradient.GetEntry(colorIndex - 1).Position != gradient.GetEntry(colorIndex).Position)
+			{
+				if (gradient.GetEntry(colorIndex + 1).Position >= 100)
+				{
+					colorIndex++;
+					break;
+				}
+
+				rect.X = rect.Right;
+				rect.Width = ratio[ratioIndex];
+				// The brush reaches one pixel past the band's left and right edges, so the ramp
+				// covers the band fully.
+				LinearGradientBrush bandBrush = new LinearGradientBrush(new FloatPoint(rect.X - 1f, rect.Y), new FloatPoint(rect.Right + 1f, rect.Y), gradient.GetEntry(colorIndex).Color, gradient.GetEntry(colorIndex + 1).Color);
+				brush = bandBrush;
+				using (bandBrush)
+				{
+					if (!rect.IsEmpty)
+						FillRectangleFromFloats(brush, rect.X, rect.Y, rect.Width, rect.Height);
+				}
+			}
+			colorIndex++;
+			ratioIndex++;
+		}
+
+		rect.X = rect.Right;
+		rect.Width = ratio[ratioIndex];
+		if (gradient.GetEntry(colorIndex).Position < 100)
+		{
+			brush = new SolidBrushHandle(gradient.GetEntry(colorIndex).Color);
+		}
+		else
+		{
+			brush = new LinearGradientBrush(new FloatPoint(rect.X - 1f, rect.Y), new FloatPoint(rect.Right, rect.Y), gradient.GetEntry(colorIndex - 1).Color, gradient.GetEntry(colorIndex).Color);
+		}
+
+		curSides = sides & (RectangleSides.TopRight | RectangleSides.BottomRight);
+		if (!rect.IsEmpty)
+			FillRoundedRectangle(brush, rect.X, rect.Y, rect.Width, rect.Height, curSides, radius);
+		brush.Dispose();
+	}
+
+	/// <summary>
+	/// Used when ratio has one entry, so a single brush spans the whole shape from the first stop's
+	/// colour to the second.
+	/// </summary>
+	private void FillSingleGradient(ItemCollection gradient, RectangleF rect, int[] ratio, RectangleSides sides, float radius)
+	{
+		FloatPoint start = new FloatPoint(rect.X, rect.Y);
+		FloatPoint end;
+		if (gradient.Mode == EvreRex.MessageBox.GradientFillDirection.TopToBottom)
+		{
+			end = new FloatPoint(rect.X, rect.Bottom);
+		}
+		else if (gradient.Mode == EvreRex.MessageBox.GradientFillDirection.LeftToRight)
+		{
+			end = new FloatPoint(rect.Right, rect.Y);
+		}
+		else
+		{
+			// Any other direction ends the ramp at a fixed point based on the first band size plus
+			// the radius, not on the rect.
+			end = new FloatPoint(0f, ratio[0] + radius);
+		}
+
+		using (LinearGradientBrush brush = new LinearGradientBrush(start, end, gradient.GetEntry(0).Color, gradient.GetEntry(1).Color))
+		{
+			if (!rect.IsEmpty)
+				FillRoundedRectangle(brush, rect.X, rect.Y, rect.Width, rect.Height, sides, radius);
+		}
+	}
+
+	/// <summary>
+	/// Works out the arc diameter for a partly rounded rectangle so the arcs fit inside rect. For
+	/// each axis, when only one side along it is rounded and the axis is shorter than 2 * radius,
+	/// the diameter may grow to twice that length. Otherwise the diameter is capped at the length
+	/// itself. Example: height 10, radius 8, Left only gives d = 16; the same with AllSides gives d
+	/// = 10.
+	/// </summary>
+	private float GetCorrectRadius(Bounds rect, RectangleSides sides, float radius)
+	{
+		float d = 2 * radius;
+		if (rect.Height < 2 * radius &&
+			((((sides & RectangleSides.TopLeft) == RectangleSides.TopLeft) ||
+			((sides & RectangleSides.TopRight) == RectangleSides.TopRight)) &&
+			((sides & (RectangleSides.BottomLeft | RectangleSides.BottomRight)) == 0) ||
+			(((sides & RectangleSides.BottomLeft) == RectangleSides.BottomLeft) ||
+			((sides & RectangleSides.BottomRight) == RectangleSides.BottomRight)) &&
+			((sides & (RectangleSides.TopLeft | RectangleSides.TopRight)) == 0)))
+		{
+			if (rect.Height < radius)
+				d = rect.Height * 2;
+			else
+				d = 2 * radius;
+		}
+		else if (d > rect.Height)
+			d = rect.Height;
+
+
+		if (rect.Width < 2 * radius &&
+			((((sides & RectangleSides.TopLeft) == RectangleSides.TopLeft) ||
+			((sides & RectangleSides.BottomLeft) == RectangleSides.BottomLeft)) &&
+			((sides & (RectangleSides.TopRight | RectangleSides.BottomRight)) == 0) ||
+			(((sides & RectangleSides.BottomRight) == RectangleSides.BottomRight) ||
+			((sides & RectangleSides.TopRight) == RectangleSides.TopRight)) &&
+			((sides & (RectangleSides.BottomLeft | RectangleSides.TopLeft)) == 0)))
+		{
+			// The width rule only lowers d, so a bound already set by the height check is kept.
+			if (rect.Width < radius)
+			{
+				if (d > rect.Width * 2)
+					d = rect.Width * 2;
+			}
+			else
+			{
+				if (d > 2 * radius)
+					d = 2 * radius;
+			}
+		}
+		else if (d > rect.Width)
+			d = rect.Width;
+
+		return d;
+	}
 
       #endregion
 }

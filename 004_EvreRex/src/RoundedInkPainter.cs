@@ -32,7 +32,16 @@ internal static class RoundedInkPainter
         /// <summary>
         /// Отрисовывается левая и нижняя сторона
         /// </summary>
-        BottomLeft = 4
+        BottomLeft = 4,
+
+        /// <summary>
+        /// The two corners of one side, and all four.
+        /// </summary>
+        Top = TopLeft | TopRight,
+        Bottom = BottomLeft | BottomRight,
+        Left = TopLeft | BottomLeft,
+        Right = TopRight | BottomRight,
+        All = Top | Bottom
     }
 
     #region DrawBorder: Отрисовка прямоугольника с закругленными углами

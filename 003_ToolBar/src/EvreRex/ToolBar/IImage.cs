@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
+using PixelFormat = System.Drawing.Imaging.PixelFormat;
 
 /// <summary>
 /// Sequential layout: field order and sizes must match the native structure, so do not reorder, add

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
+using ImageData = StyledImage;
 
 namespace EvreRex.ToolBar
 {
@@ -150,7 +151,7 @@ namespace EvreRex.ToolBar
                     catch (Exception)
                     {
                         // show the message dialog box
-                        MessageBox.Show("Cannot find the file",
+                        System.Windows.Forms.MessageBox.Show("Cannot find the file",
                                         "TImage Error",
                                         MessageBoxButtons.OK,
                                         MessageBoxIcon.Exclamation,

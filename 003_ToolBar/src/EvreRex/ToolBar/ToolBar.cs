@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
+using ShapePainter = PanelRenderer;
+using PaintMode = RenderQuality;
+using GradientStops = ItemCollection;
+using GradientStop = IndexedColor;
 
 
 namespace EvreRex.ToolBar
@@ -425,7 +429,7 @@ namespace EvreRex.ToolBar
                     // the gradient with it and not with uninitialised bitmap pixels.
                     base.DrawBackground(doubleBufferGx);
                     PaintBackground(doubleBufferGx);
-                    AlphaBlender.DrawBitmapOpacity(gxOff, doubleBufferBitmap, (byte)(opacity * 2.55f), 0, 0);
+                    GdiHelper.DrawAlphaBitmapPlatform(gxOff, doubleBufferBitmap, (byte)(opacity * 2.55f), 0, 0);
                 }
                 finally
                 {
@@ -505,14 +509,14 @@ namespace EvreRex.ToolBar
         }
 
         /// <summary>
-        /// proces.Free is called only once, even if Dispose runs again.
+        /// proces.Release is called only once, even if Dispose runs again.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             base.Dispose(disposing);
             if (!disposed)
             {
-                proces.Free();
+                proces.Release();
             }
             disposed = true;
         }
@@ -636,7 +640,7 @@ namespace EvreRex.ToolBar
                 e.Clear(this.BackColor);
                 return;
             }
-            proces.SetSmooth(PaintMode.Default);
+            proces.SetTarget(PaintMode.Default);
             if (this.Focused)
             {
                 doPaintBackground(e, GradientBackgroundFocused);
@@ -647,11 +651,11 @@ namespace EvreRex.ToolBar
             }
             if (System.Environment.OSVersion.Platform == PlatformID.WinCE)
             {
-                proces.SetSmooth(PaintMode.AntiAlias);
+                proces.SetTarget(PaintMode.AntiAlias);
             }
             else
             {
-                proces.SetSmooth(PaintMode.Default);
+                proces.SetTarget(PaintMode.Default);
             }
             if (this.Focused)
             {
@@ -669,14 +673,14 @@ namespace EvreRex.ToolBar
         /// </summary>
         private void doPaintBackground(Graphics e, InkColor gcolor)
         {
-            GradientRenderer.GradientAxis fillDirection;
+            GradientPainter.DitherMode fillDirection;
             if (BackgroundFillDirection == GradientFillDirection.LeftToRight)
             {
-                fillDirection = GradientRenderer.GradientAxis.Horizontal;
+                fillDirection = GradientPainter.DitherMode.Horizontal;
             }
             else
             {
-                fillDirection = GradientRenderer.GradientAxis.Vertical;
+                fillDirection = GradientPainter.DitherMode.Vertical;
             }
             int pw = 0;
             if (this.Focused)
@@ -695,27 +699,27 @@ namespace EvreRex.ToolBar
             switch (Dock)
             {
                 case DockStyle.None:
-                    proces.DrawRoundRectFillGradient(e, new Rectangle(0, 0, this.Width - pw, this.Height - pw),
+                    proces.FillGradientEllipse(e, new Rectangle(0, 0, this.Width - pw, this.Height - pw),
                         Radius, gcolor, Color.Transparent, 1f, fillDirection);
                     break;
                 case DockStyle.Fill:
-                    proces.DrawRoundRectFillGradient(e, new Rectangle(0, 0, this.Width, this.Height),
+                    proces.FillGradientEllipse(e, new Rectangle(0, 0, this.Width, this.Height),
                         0f, gcolor, Color.Transparent, 1f, fillDirection);
                     break;
                 case DockStyle.Bottom:
-                    proces.DrawBottomFillGradient(e, new Rectangle(0, 0, this.Width - pw, this.Height),
+                    proces.FillGradientRect(e, new Rectangle(0, 0, this.Width - pw, this.Height),
                         Radius, gcolor, Color.Transparent, 1f, fillDirection);
                     break;
                 case DockStyle.Top:
-                    proces.DrawTopFillGradient(e, new Rectangle(0, 0, this.Width - pw, this.Height - pw),
+                    proces.FillGradientRectDirected(e, new Rectangle(0, 0, this.Width - pw, this.Height - pw),
                         Radius, gcolor, Color.Transparent, 1f, fillDirection);
                     break;
                 case DockStyle.Right:
-                    proces.DrawRightFillGradient(e, new Rectangle(0, 0, this.Width, this.Height),
+                    proces.FillGradientRectBlended(e, new Rectangle(0, 0, this.Width, this.Height),
                         Radius, gcolor, Color.Transparent, 1f, fillDirection);
                     break;
                 case DockStyle.Left:
-                    proces.DrawLeftFillGradient(e, new Rectangle(0, 0, this.Width - pw, this.Height - pw),
+                    proces.FillGradientRoundRect(e, new Rectangle(0, 0, this.Width - pw, this.Height - pw),
                         Radius, gcolor, Color.Transparent, 1f, fillDirection);
                     break;
             }
@@ -737,7 +741,7 @@ namespace EvreRex.ToolBar
                     r = new Rectangle(0, 0,
                         this.Width - (int)Math.Ceiling(wlen / 2f),
                         this.Height - (int)Math.Ceiling(wlen / 2f));
-                    proces.DrawRoundRectBorder(e, r, Radius, col, wlen);
+                    proces.FillRectangle(e, r, Radius, col, wlen);
                     break;
                 case DockStyle.Fill:
                     break;
@@ -756,7 +760,7 @@ namespace EvreRex.ToolBar
                     {
                         pts = GetLeftPoint(r, Dock, radius);
                     }
-                    proces.DrawPolygonChange(e, pts, col, wlen);
+                    proces.DrawPolyline(e, pts, col, wlen);
                     break;
                 case DockStyle.Top:
                     r = new Rectangle((int)Math.Floor((float)(wlen / 2)),
@@ -772,7 +776,7 @@ namespace EvreRex.ToolBar
                     {
                         pts = GetLeftPoint(r, Dock, radius);
                     }
-                    proces.DrawPolygonChange(e, pts, col, wlen);
+                    proces.DrawPolyline(e, pts, col, wlen);
                     break;
                 case DockStyle.Right:
                     r = new Rectangle((int)Math.Floor((float)(wlen / 2)),
@@ -787,7 +791,7 @@ namespace EvreRex.ToolBar
                     {
                         pts = GetLeftPoint(r, Dock, radius);
                     }
-                    proces.DrawPolygonChange(e, pts, col, wlen);
+                    proces.DrawPolyline(e, pts, col, wlen);
                     break;
                 case DockStyle.Left:
                     r = new Rectangle((int)Math.Floor((float)(0)),
@@ -802,7 +806,7 @@ namespace EvreRex.ToolBar
                     {
                         pts = GetLeftPoint(r, Dock, radius);
                     }
-                    proces.DrawPolygonChange(e, pts, col, wlen);
+                    proces.DrawPolyline(e, pts, col, wlen);
                     break;
             }
         }
@@ -917,7 +921,7 @@ namespace EvreRex.ToolBar
         private GradientStops BuildGradientAngle(InkColor clr)
         {
             GradientStops result = new GradientStops();
-            result.Direction = GradientFillDirection.TopToBottom;
+            result.Mode = (EvreRex.MessageBox.GradientFillDirection)GradientFillDirection.TopToBottom;
             result.Add(new GradientStop(0, clr.Color1));
             Color tmp = clr.Color2;
             if (!tmp.Equals(Color.Empty))
@@ -931,7 +935,7 @@ namespace EvreRex.ToolBar
             result.Add(new GradientStop(100, clr.Color4));
             // The direction is set to TopToBottom first and then overwritten by the control's
             // setting, so the result always follows BackgroundFillDirection.
-            result.Direction = BackgroundFillDirection;
+            result.Mode = (EvreRex.MessageBox.GradientFillDirection)BackgroundFillDirection;
             return result;
         }
 

@@ -28,7 +28,7 @@ namespace EvreRex.ToolBar
 
             ((Tool)this [index]).PropertyChanged += new PropertyChangedEventHandler(OnToolPropertyChanged);
             
-            OnPropertyChanged(new PropertyChangedEventArgs(global::StringResources.GetString(
+            OnPropertyChanged(new PropertyChangedEventArgs(Messages.GetString(
 -1161707400)));
         }
 
@@ -36,13 +36,13 @@ namespace EvreRex.ToolBar
         {
             base.OnRemoveComplete(index, value);
 
-            OnPropertyChanged(new PropertyChangedEventArgs(global::StringResources.GetString(
+            OnPropertyChanged(new PropertyChangedEventArgs(Messages.GetString(
 -1161707402)));
         }
         
         private void OnToolPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            OnPropertyChanged(new PropertyChangedEventArgs(global::StringResources.GetString(
+            OnPropertyChanged(new PropertyChangedEventArgs(Messages.GetString(
 -1161707431)));
         }
 
@@ -87,7 +87,7 @@ namespace EvreRex.ToolBar
         {
             base.OnClearComplete();
             
-            OnPropertyChanged(new PropertyChangedEventArgs(global::StringResources.GetString(
+            OnPropertyChanged(new PropertyChangedEventArgs(Messages.GetString(
 -1161707438)));
         }
             
