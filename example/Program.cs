@@ -41,6 +41,15 @@ internal static class Program
 			case "TransparentControls":
 				Transparent((TForm)form);
 				break;
+			case "MessageBox":
+				Button ask = new Button { Text = "Ask", Location = new Point(10, 200) };
+				ask.Click += (s, e) => form.Text = "Answer " + EvreRex.MessageBox.MessageBoxModal.Show(form, "Your friend Anna has sent you a photo. Do you want to open it now, keep it for later or delete it?", "New photo", EvreRex.MessageBox.MessageBoxButtons.YesNoCancel);
+				form.Controls.Add(ask);
+				EvreRex.MessageBox.MessageBox box = new EvreRex.MessageBox.MessageBox { Title = "Welcome", Text = "Anna is online.", Buttons = new string[] { "OK" } };
+				box.Dismissed += (s, e) => form.Text = "Dismissed " + box.ClickedButtonIndex;
+				form.Controls.Add(box);
+				box.Show();
+				break;
 			case "ToolBar":
 				EvreRex.ToolBar.ToolBar bar = new EvreRex.ToolBar.ToolBar { Dock = DockStyle.Bottom, Height = 60, ToolsPerPage = 4 };
 				string[] names = { "Home", "Mail", "Chat", "Photos", "Music", "Setup" };
@@ -55,7 +64,7 @@ internal static class Program
 				form.Controls.Add(bar);
 				break;
 			default:
-				Console.Error.WriteLine("usage: Example.exe SearchBox|TouchList|TouchListLite|TransparentControls|ToolBar");
+				Console.Error.WriteLine("usage: Example.exe SearchBox|TouchList|TouchListLite|TransparentControls|ToolBar|MessageBox");
 				return;
 		}
 		Application.Run(form);

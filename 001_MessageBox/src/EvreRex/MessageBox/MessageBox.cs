@@ -8,6 +8,8 @@ using System.Security;
 using System.ComponentModel.Design.Serialization;
 using System.Reflection;
 using System.Resources;
+using ColorSettings = EvreRex.ToolBar.InkColor;
+using ShadowKind = RenderQuality;
 
 namespace EvreRex.MessageBox {
 	/// <summary>
@@ -428,7 +430,7 @@ namespace EvreRex.MessageBox {
 		}
 
         private void TranslateByOwner() {
-            _OoshBuilder.Apply();
+            _OoshBuilder.Release();
         }
 
         protected virtual bool ShouldSerializeAutoSize() {
@@ -484,7 +486,7 @@ namespace EvreRex.MessageBox {
             if (Environment.OSVersion.Platform == PlatformID.WinCE) {
                 Bitmap srcCopy = (Bitmap)_BackBoardClone.Clone();
                 using (Graphics g = Graphics.FromImage(srcCopy)) {
-                    NativeGraphics.DrawAlphaBlended(
+                    GdiHelper.DrawAlphaBitmapPlatform(
                         g, _BackBoard, _Transparency, 0, 0
                     );
                 }
@@ -847,28 +849,28 @@ namespace EvreRex.MessageBox {
         private void DrawContent(Graphics g) {
             if (Environment.OSVersion.Platform != PlatformID.WinCE) {
                 // Other platforms use the High shadow kind and Windows CE uses Low.
-                _OoshBuilder.Set(ShadowKind.High);
+                _OoshBuilder.SetTarget(ShadowKind.High);
             } else {
-                _OoshBuilder.Set(ShadowKind.Low);
+                _OoshBuilder.SetTarget(ShadowKind.Low);
             }
 
             // Half the border thickness, so the border stroke is centred on the inset rectangle.
             float borderLineSize = _BorderFilletSize / 2.0f;
 
             ColorSettings outerLocation = new ColorSettings();
-            outerLocation.SetColorOne(_BorderTopInnerColor);  // Lighter in top.
-            outerLocation.SetColorTwo(Color.Empty);
-            outerLocation.SetColorThree(Color.Empty);
-            outerLocation.SetColorFour(_BorderBottomInnerColor);   // Darker in bottom.
+            outerLocation.Color1 = _BorderTopInnerColor;  // Lighter in top.
+            outerLocation.Color2 = Color.Empty;
+            outerLocation.Color3 = Color.Empty;
+            outerLocation.Color4 = _BorderBottomInnerColor;   // Darker in bottom.
 
             ColorSettings innerLocation = new ColorSettings();
-            innerLocation.SetColorOne(BackColor);
-            innerLocation.SetColorTwo(Color.Empty);
-            innerLocation.SetColorThree(Color.Empty);
-            innerLocation.SetColorFour(BackColor);
+            innerLocation.Color1 = BackColor;
+            innerLocation.Color2 = Color.Empty;
+            innerLocation.Color3 = Color.Empty;
+            innerLocation.Color4 = BackColor;
 
             // Draw title background.
-            _OoshBuilder.Triangle(
+            _OoshBuilder.FillGradientRect(
                 g, 
                 new Rectangle(
                     2, 
@@ -884,7 +886,7 @@ namespace EvreRex.MessageBox {
             );
 
             // Draw message background.
-            _OoshBuilder.RoundedPanel(
+            _OoshBuilder.FillGradientRectDirected(
                 g, 
                 new Rectangle(
                     2, 
@@ -900,7 +902,7 @@ namespace EvreRex.MessageBox {
             );
 
             // Draw round base.
-            _OoshBuilder.Slope(
+            _OoshBuilder.FillRectangle(
                 g, 
                 new Rectangle(
                     (int)borderLineSize,
@@ -931,16 +933,16 @@ namespace EvreRex.MessageBox {
             }
 
             ColorSettings releasedColors = new ColorSettings();
-            releasedColors.SetColorOne(kSeparator);
-            releasedColors.SetColorTwo(kSeparatorBottomLine);
-            releasedColors.SetColorThree(kSeparatorBottom);
-            releasedColors.SetColorFour(kSeparatorLine);
+            releasedColors.Color1 = kSeparator;
+            releasedColors.Color2 = kSeparatorBottomLine;
+            releasedColors.Color3 = kSeparatorBottom;
+            releasedColors.Color4 = kSeparatorLine;
 
             ColorSettings pressedColors = new ColorSettings();
-            pressedColors.SetColorOne(kButtonTop);
-            pressedColors.SetColorTwo(kButtonTopLine);
-            pressedColors.SetColorThree(kButtonBottomLine);
-            pressedColors.SetColorFour(kButtonBottom);
+            pressedColors.Color1 = kButtonTop;
+            pressedColors.Color2 = kButtonTopLine;
+            pressedColors.Color3 = kButtonBottomLine;
+            pressedColors.Color4 = kButtonBottom;
 
             for (int index = 0; index < _ButtonRecs.Length; index++) {
                 Rectangle buttonRect = new Rectangle(
@@ -954,7 +956,7 @@ namespace EvreRex.MessageBox {
                     ? releasedColors
                     : pressedColors;
 
-                _OoshBuilder.RoundedButton(
+                _OoshBuilder.FillGradientEllipse(
                     g,
                     buttonRect,
                     radius,

@@ -161,14 +161,14 @@ namespace EvreRex.MessageBox
 		}
 
 		/// <summary>
-		/// Sets the control's non-public "defaultButton" field by reflection. If the field is not
+		/// Sets the control's non-public "_PressedButton" field, the highlighted button, by reflection. If the field is not
 		/// found, nothing is set and the previous default stays in effect.
 		/// </summary>
 		private static void SetDefaultButton(MessageBoxDefaultButton e)
 		{
 			// The field name is matched as a string, so renaming the field in MessageBox silently
 			// disables this.
-			System.Reflection.FieldInfo fi = typeof (MessageBox).GetField("defaultButton",
+			System.Reflection.FieldInfo fi = typeof (MessageBox).GetField("_PressedButton",
 				 											   System.Reflection.BindingFlags.Instance | 
 				 											   System.Reflection.BindingFlags.NonPublic); 
 			if (fi != null)

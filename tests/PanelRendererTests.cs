@@ -1,0 +1,90 @@
+using System;
+using System.Drawing;
+using Xunit;
+using InkColor = EvreRex.ToolBar.InkColor;
+
+// The panel painter that MessageBox and ToolBar draw their panels, buttons and cursors with,
+// through the GDI+ Graphics wrapper.
+public class PanelRendererTests
+{
+	private delegate void Fill(Graphics g, Rectangle rect, float corner, InkColor colors, Color border, float width, GradientPainter.DitherMode mode);
+
+	private static Bitmap Draw(Fill fill, InkColor colors, GradientPainter.DitherMode mode)
+	{
+		Bitmap bitmap = Pixels.Filled(Color.White, 100, 60);
+		using (Graphics g = Graphics.FromImage(bitmap))
+		{
+			fill(g, new Rectangle(0, 0, 100, 60), 20f, colors, Color.Transparent, 1f, mode);
+		}
+		return bitmap;
+	}
+
+	[Fact]
+	public void PanelsRoundOnlyTheCornersOfTheirKind()
+	{
+		PanelRenderer painter = new PanelRenderer();
+		InkColor colors = new InkColor { Color1 = Color.Red, Color4 = Color.Red };
+		var panels = new[]
+		{
+			Tuple.Create<Fill, string>(painter.FillGradientRect, "TL TR"),
+			Tuple.Create<Fill, string>(painter.FillGradientRectDirected, "BL BR"),
+			Tuple.Create<Fill, string>(painter.FillGradientRectBlended, "TL BL"),
+			Tuple.Create<Fill, string>(painter.FillGradientRoundRect, "TR BR"),
+			Tuple.Create<Fill, string>(painter.FillGradientEllipse, "TL TR BL BR"),
+		};
+		foreach (var panel in panels)
+		{
+			using (Bitmap look = Draw(panel.Item1, colors, GradientPainter.DitherMode.Vertical))
+			{
+				string rounded = "";
+				foreach (var corner in new[] { Tuple.Create("TL", 1, 1), Tuple.Create("TR", 98, 1), Tuple.Create("BL", 1, 58), Tuple.Create("BR", 98, 58) })
+				{
+					if (look.GetPixel(corner.Item2, corner.Item3).ToArgb() == Color.White.ToArgb())
+					{
+						rounded += (rounded.Length > 0 ? " " : "") + corner.Item1;
+					}
+				}
+				Assert.Equal(panel.Item2, rounded);
+				Pixels.Near(Color.Red, look.GetPixel(50, 30));
+			}
+		}
+	}
+
+	[Fact]
+	public void GradientRunsAlongItsDirectionWithTheMiddleColoursAsBands()
+	{
+		PanelRenderer painter = new PanelRenderer();
+		using (Bitmap vertical = Draw(painter.FillGradientEllipse, new InkColor { Color1 = Color.Red, Color4 = Color.Blue }, GradientPainter.DitherMode.Vertical))
+		{
+			Pixels.Near(Color.Red, vertical.GetPixel(50, 1));
+			Pixels.Near(Color.Blue, vertical.GetPixel(50, 58));
+		}
+		using (Bitmap horizontal = Draw(painter.FillGradientEllipse, new InkColor { Color1 = Color.Red, Color4 = Color.Blue }, GradientPainter.DitherMode.Horizontal))
+		{
+			Pixels.Near(Color.Red, horizontal.GetPixel(1, 30));
+			Pixels.Near(Color.Blue, horizontal.GetPixel(98, 30));
+		}
+		using (Bitmap bands = Draw(painter.FillGradientRect, new InkColor { Color1 = Color.Red, Color2 = Color.Yellow, Color3 = Color.Green, Color4 = Color.Blue }, GradientPainter.DitherMode.Vertical))
+		{
+			Pixels.Near(Color.Yellow, bands.GetPixel(50, 28));
+			// A hard step: the next band starts green, with no red left.
+			Color below = bands.GetPixel(50, 30);
+			Assert.True(below.R < 16 && below.G > 96 && below.B < 32, below.ToString());
+		}
+	}
+
+	[Fact]
+	public void OutlineDrawsTheRoundedBorderOnly()
+	{
+		using (Bitmap look = Pixels.Filled(Color.White, 100, 60))
+		{
+			using (Graphics g = Graphics.FromImage(look))
+			{
+				new PanelRenderer().FillRectangle(g, new Rectangle(5, 5, 90, 50), 10f, Color.Black, 2f);
+			}
+			Pixels.Near(Color.Black, look.GetPixel(50, 5));
+			Pixels.Near(Color.White, look.GetPixel(50, 30));
+			Pixels.Near(Color.White, look.GetPixel(6, 6));
+		}
+	}
+}
