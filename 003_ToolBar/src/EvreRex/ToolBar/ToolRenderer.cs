@@ -30,8 +30,7 @@ namespace EvreRex.ToolBar
         /// </summary>
         public void DrawCursor(Graphics g, ShapePainter painter, Rectangle slot, CursorSettings cursor)
         {
-            Rectangle area = new Rectangle(slot.X + cursor.Margins.Left, slot.Y + cursor.Margins.Top,
-                slot.Width - cursor.Margins.Left - cursor.Margins.Right, slot.Height - cursor.Margins.Top - cursor.Margins.Bottom);
+            Rectangle area = Deflate(slot, cursor.Margins);
             if (area.Width <= 0 || area.Height <= 0)
             {
                 return;
