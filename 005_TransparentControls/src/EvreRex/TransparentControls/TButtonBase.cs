@@ -263,7 +263,7 @@ namespace EvreRex.TransparentControls
     /// <param name="aSource">Graphical background of the pressed state image.</param>
     internal virtual void SetPressedSkin(StyledImage aSource)
     {
-      // The previous skin is disposed here, so a caller must not keep using an StyledImage after
+      // The previous skin is disposed here, so a caller must not keep using a StyledImage after
       // replacing it. Passing null clears the skin.
       if (_downBackground != null)
       {
