@@ -145,9 +145,54 @@ public class TouchListTests
 			Ui.Click(list.Controls[0], new Point(250, 36 + 18));
 			Assert.True(friends[1].Online);
 			friends.Add(new Friend { Name = "Carla" });
+			friends.Add(new Friend { Name = "Dario" });
+			friends.Insert(0, new Friend { Name = "Zoe" });
+			friends.RemoveAt(1);
 			Ui.Pump();
-			Assert.Equal(3, list.AllRowsCount);
-			Assert.Equal("Carla", ((RowItemText)list.Rows[2].Items["label"]).Text);
+			Assert.Equal(4, list.AllRowsCount);
+			Assert.Equal(new[] { "Zoe", "Bruno", "Carla", "Dario" }, Labels(list, 4));
+			// Past the drawn rows: a delete there, then a jump to a row and a click on its check box.
+			BindingList<Friend> many = new BindingList<Friend>();
+			for (int i = 0; i < 30; i++)
+			{
+				many.Add(new Friend { Name = "F" + i });
+			}
+			list.DataSource = many;
+			Ui.Pump();
+			many.RemoveAt(25);
+			Assert.Equal(29, list.AllRowsCount);
+			list.SelectedIndex = 25;
+			Ui.Pump();
+			Ui.Click(list.Controls[0], new Point(250, 240 - 18));
+			Assert.True(many[25].Online);
+		}
+	}
+
+	private static string[] Labels(TouchList list, int count)
+	{
+		string[] labels = new string[count];
+		for (int i = 0; i < count; i++)
+		{
+			labels[i] = ((RowItemText)list.Rows[i].Items["label"]).Text;
+		}
+		return labels;
+	}
+
+	[Fact]
+	public void FewerRowsAfterScrollingAreShownWithTheSelectionWithinThem()
+	{
+		TouchList list = Friends(40, out TImageList images);
+		using (Ui.Show(list))
+		{
+			list.SelectedIndex = 35;
+			list.AllRowsCount = 3;
+			Ui.Pump();
+			using (Bitmap look = Ui.Snapshot(list.Controls[0]))
+			{
+				Pixels.Near(Color.Blue, look.GetPixel(16, 18));
+			}
+			Ui.Key(list.Controls[0], Keys.Up);
+			Assert.Equal(1, list.SelectedIndex);
 		}
 	}
 

@@ -265,8 +265,8 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 	}
 
 	/// <summary>
-	/// A changed count discards every cached row by building a new Rows. Setting the same count
-	/// keeps the cache.
+	/// A changed count discards every cached row by building a new Rows, and brings the selection
+	/// and the top row back within the new count. Setting the same count keeps the cache.
 	/// </summary>
 	public void SetRowCount(int count)
 	{
@@ -274,6 +274,10 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 		{
 			TotalRows = count;
 			rows = new Rows(this.Parent as TouchList);
+			if (selectedIndex >= count)
+				selectedIndex = Math.Max(count - 1, 0);
+			if (topRow >= count)
+				this.ResetScroll();
 		}
 	}
 

@@ -385,11 +385,6 @@ namespace EvreRex
         /// </summary>
         public void ReloadData(AnimationDirection aDirection, Rows aRows)
         {
-            if (aDirection == AnimationDirection.None)
-            {
-                this.ReloadData();
-                return;
-            }
             if (!object.ReferenceEquals(this.Rows, aRows))
             {
                 this.Rows.Clear();
@@ -397,6 +392,11 @@ namespace EvreRex
             }
             this.listCore.TotalRows = aRows.Count;
             this.JumpToTheTop();
+            if (aDirection == AnimationDirection.None)
+            {
+                listCore.RedrawNow();
+                return;
+            }
             listCore.AnimateSlide(aDirection);
         }
 
@@ -808,16 +808,17 @@ namespace EvreRex
 
         /// <summary>
         /// Linear search over the cached rows comparing item references. It returns -1 if the item
-        /// belongs to no cached row. The indexer throws KeyNotFoundException if a cached row has no
-        /// item with this style name, for example a row reset by refreshRow.
+        /// belongs to no cached row. Rows without an item of this style name, such as placeholder
+        /// rows or a row reset by refreshRow, are skipped.
         /// </summary>
         private int getRowIndex(RowItem aRowItem, ItemStyle aItemStyle)
         {
             int _toRows = Rows.Count;
             int row = 0;
+            RowItem item;
             for (; row < _toRows; row++)
             {
-                if (object.ReferenceEquals(aRowItem, Rows[row].Items[aItemStyle.Name]))
+                if (Rows[row].Items.TryGetValue(aItemStyle.Name, out item) && object.ReferenceEquals(aRowItem, item))
                 {
                     return row;
                 }
@@ -1070,20 +1071,18 @@ namespace EvreRex
         }
 
         /// <summary>
-        /// The total row count is set before CreateRow, because CreateRow returns null for indexes
-        /// at or past AllRowsCount, and the new item would otherwise be out of range.
+        /// An empty row is inserted at the new index and CreateRow fills it. The total row count is
+        /// set before CreateRow, because CreateRow returns null for indexes at or past
+        /// AllRowsCount, and the new item would otherwise be out of range.
         /// </summary>
         private void addRow(int rowIndex)
         {
             if (rowIndex >= 0 && rowIndex <= this.AllRowsCount)
             {
+                listCore.GetRows().Insert(rowIndex, new Row());
                 listCore.TotalRows = this.DataManager.Count;
-                Row row = this.CreateRow(rowIndex);
-                if (row != null)
+                if (this.CreateRow(rowIndex) != null)
                 {
-                    row.isDetached = false;
-                    listCore.GetRows().Insert(rowIndex, row);
-                    listCore.TotalRows = this.DataManager.Count;
                     this.ForceRefresh();
                 }
             }
@@ -1104,23 +1103,28 @@ namespace EvreRex
         }
 
         /// <summary>
-        /// TotalRows is lowered before the row is removed, so the count and the cache shrink
-        /// together.
+        /// A cached row is removed, which lowers TotalRows; past the cached rows only TotalRows is
+        /// lowered.
         /// </summary>
         private void deleteRow(int rowIndex)
         {
             if (rowIndex >= 0 && rowIndex < AllRowsCount)
             {
-                listCore.TotalRows--;
-                listCore.GetRows().RemoveAt(rowIndex);
+                if (rowIndex < listCore.GetRows().Count)
+                {
+                    listCore.GetRows().RemoveAt(rowIndex);
+                }
+                else
+                {
+                    listCore.TotalRows--;
+                }
                 this.ForceRefresh();
             }
         }
 
         /// <summary>
-        /// Past the end of the list the item shows an empty string rather than failing, because the
-        /// row count can run ahead of the list during updates. Note that
-        /// pdcName.GetValue(...).ToString() throws if the property value is null.
+        /// Past the end of the list, and for a null property value, the item shows an empty string
+        /// rather than failing, because the row count can run ahead of the list during updates.
         /// </summary>
         private void getDataSourceRowItem(out RowItemText item, ItemStyle _iStyle, int _index, String _dsPropertyMember)
         {
@@ -1146,7 +1150,7 @@ namespace EvreRex
                 pdcName = pdc.Find(_dsPropertyMember, false);
                 if (pdcName != null)
                 {
-                    item.Text = pdcName.GetValue(registeringDataRow).ToString();
+                    item.Text = Convert.ToString(pdcName.GetValue(registeringDataRow));
                 }
                 else if (_dsPropertyMember == null || _dsPropertyMember.Length == 0)
                 {
@@ -1161,7 +1165,7 @@ namespace EvreRex
 
         /// <summary>
         /// Convert.ToBoolean on the text accepts only "True" or "False" (any case). Any other text
-        /// throws FormatException.
+        /// throws FormatException. A null property value leaves the box unchecked.
         /// </summary>
         private void getDataSourceRowCheckBox(out RowItemCheckBox item, ItemStyle _iStyle, int _index, String _dsPropertyMember)
         {
@@ -1184,7 +1188,8 @@ namespace EvreRex
                 pdcName = pdc.Find(_dsPropertyMember, false);
                 if (pdcName != null)
                 {
-                    item.Checked = Convert.ToBoolean(pdcName.GetValue(registeringDataRow).ToString());
+                    Object value = pdcName.GetValue(registeringDataRow);
+                    item.Checked = value != null && Convert.ToBoolean(value.ToString());
                     return;
                 }
                 else if (_dsPropertyMember == null || _dsPropertyMember.Length == 0)

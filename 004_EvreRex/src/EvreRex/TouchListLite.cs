@@ -1083,7 +1083,6 @@ namespace EvreRex
 					{
 						m_list.SetSelectedIndexValue(value);
 						m_list.SelectIndex(m_list.SelectedIndex, false, SelectionType.Unknown);
-						OnSelectedItemChanged();
 						m_list.ForceRefresh();
 					}
 				}
