@@ -47,6 +47,9 @@ public class SearchBoxTests
 			Ui.Pump();
 			Assert.Equal("", search.Text);
 			Assert.Equal("Find", search.Controls[0].Text);
+			// Text set in code while the hint shows takes the box's own colour.
+			search.Text = "abc";
+			Assert.Equal(search.ForeColor, search.Controls[0].ForeColor);
 		}
 	}
 

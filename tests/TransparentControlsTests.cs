@@ -79,6 +79,25 @@ public class TransparentControlsTests
 	}
 
 	[Fact]
+	public void StretchedPicturesFillTheControlAndDisabledOnesWithoutADisabledImageKeepTheirImage()
+	{
+		TPictureBox picture = new TPictureBox { Location = new Point(100, 100), Size = new Size(40, 40), StretchImage = true, ImageInDesignTime = Pixels.Filled(Color.Green) };
+		TImageButton button = new TImageButton { Location = new Point(10, 10), Size = new Size(60, 40), ImageDesignerNormal = Pixels.Filled(Color.Green, 60, 40), Enabled = false };
+		using (Show(picture, button))
+		{
+			using (Bitmap look = Ui.Snapshot(picture))
+			{
+				Pixels.Near(Color.Green, look.GetPixel(5, 5));
+				Pixels.Near(Color.Green, look.GetPixel(35, 35));
+			}
+			using (Bitmap look = Ui.Snapshot(button))
+			{
+				Pixels.Near(Color.Green, look.GetPixel(40, 30));
+			}
+		}
+	}
+
+	[Fact]
 	public void ImageButtonDrawsItsImagesAndRaisesPressedAndClick()
 	{
 		TImageButton button = new TImageButton { Location = new Point(10, 10), Size = new Size(60, 40), ImageDesignerNormal = Pixels.Filled(Color.Green, 60, 40), ImageDesignerIcon = Pixels.Filled(Color.Yellow) };

@@ -308,6 +308,7 @@ namespace EvreRex.SearchBox
                 }
                 else
                 {
+                    m_textBox.ForeColor = this.ForeColor;
                     SetActivated(true);
                 }
             }

@@ -328,7 +328,11 @@ namespace EvreRex.ToolBar
         public Color BorderColorFocused
         {
             get { return borderColorFocused; }
-            set { borderColorFocused = value; }
+            set
+            {
+                borderColorFocused = value;
+                ReDrawBackground();
+            }
         }
 
         public InkColor GradientBackgroundFocused

@@ -229,7 +229,8 @@ namespace EvreRex.TransparentControls
     /// <returns>Image of the current state, or null if none has been set.</returns>
     internal virtual Bitmap GetCurrentImage()
     {
-      if (!this.Enabled)
+      // A disabled button without a disabled image falls through to the enabled-state choice.
+      if (!this.Enabled && disabledImage != null)
       {
         return disabledImage;
       }
@@ -1108,13 +1109,13 @@ namespace EvreRex.TransparentControls
 
       if (this.GetCurrentImage() != null)
       {
-        // In the designer path, the image bitmap is drawn unscaled, and the stretch case uses
-        // this.Bounds directly.
+        // In the designer path, the image bitmap is drawn unscaled, and the stretch case fills the
+        // control's size at aLocation.
         Rectangle imageBounds = GetImageRectangle(aLocation, this.GetCurrentImage().Width, this.GetCurrentImage().Height);
         Rectangle destinationRect;
         if (stretchImageEnabled)
         {
-          destinationRect = this.Bounds;
+          destinationRect = new Rectangle(aLocation.X, aLocation.Y, this.Width, this.Height);
         }
         else
         {

@@ -82,6 +82,7 @@ namespace EvreRex.TransparentControls
             set 
             { 
                 m_borderColor = value; 
+                DisposeImages();
                 Invalidate(); 
             }
         }
