@@ -7,6 +7,13 @@ using InkColor = EvreRex.ToolBar.InkColor;
 // through the GDI+ Graphics wrapper.
 public class PanelRendererTests
 {
+	// As in a program, where controls build the renderers, System.Drawing starts GDI+ first: a
+	// renderer that started it would shut it down under System.Drawing when released.
+	static PanelRendererTests()
+	{
+		Pixels.Filled(Color.White).Dispose();
+	}
+
 	private delegate void Fill(Graphics g, Rectangle rect, float corner, InkColor colors, Color border, float width, GradientPainter.DitherMode mode);
 
 	private static Bitmap Draw(Fill fill, InkColor colors, GradientPainter.DitherMode mode)
