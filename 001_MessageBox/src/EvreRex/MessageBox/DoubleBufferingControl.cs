@@ -134,7 +134,7 @@ namespace EvreRex.MessageBox
 		{
 			if(DirtyBackground)
 			{
-				Type t = Type.GetType("System.Windows.Forms.Form");
+				Type t = typeof(System.Windows.Forms.Form);
 				if(t != null && t.IsInstanceOfType(this.Parent))
 				{
 					DefaultDrawBackground(t, gxOff);
@@ -210,7 +210,8 @@ namespace EvreRex.MessageBox
 				// Takes the slice of the parent's image lying under this control, e.g. a control
 				// at (10, 20) sized 50x30 copies source pixels from (10, 20) to (60, 50).
 				rSrc.Location = this.Location;
-				gxOff.DrawImage(bmp, rDest, rSrc, GraphicsUnit.Pixel);
+				gxOff.Clear(this.Parent.BackColor);
+				if(bmp != null) gxOff.DrawImage(bmp, rDest, rSrc, GraphicsUnit.Pixel);
 			}
 			else throw new MissingMethodException("Unable to find any property \"BackgroundImage\" member");
 		}
