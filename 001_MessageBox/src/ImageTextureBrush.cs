@@ -15,7 +15,7 @@ internal sealed class ImageTextureBrush :Brush2 {
 
 		image.GetBounds(out bounds,out units);
 
-		lastStatus=GdiPlus.GdipCreateTextureIA(image.nativeImage,new ImageAttributesHandle(),
+		lastStatus=GdiPlus.GdipCreateTexture2(image.nativeImage,wrapMode,
 			bounds.X,bounds.Y,bounds.Width,bounds.Height,out texture);
 
 		SetNativeBrush((BrushHandle)texture);
