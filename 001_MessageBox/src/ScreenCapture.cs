@@ -26,12 +26,16 @@ internal sealed class ScreenCapture {
 			{
 				using (Graphics graphics2 = Graphics.FromImage(bitmap))
 				{
+					IntPtr dst = graphics2.GetHdc();
+					IntPtr src = graphics.GetHdc();
 					BitBlt(
-						graphics2.GetHdc(),
+						dst,
 						0, 0, 
 						rect.Width, rect.Height, 
-						graphics.GetHdc(), 
+						src, 
 						rect.Left, rect.Top, (uint)CopyPixelOperation.SourceCopy);
+					graphics2.ReleaseHdc(dst);
+					graphics.ReleaseHdc(src);
 					bitmap.Save(fileName, ImageFormat.Bmp);
 				}
 			}
