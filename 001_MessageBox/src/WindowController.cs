@@ -63,7 +63,7 @@ internal static class WindowController
 			{
 				return WindowController.SHFullScreen(foregroundWindow, 8u);
 			}
-			return WindowController.SHFullScreen(foregroundWindow, 8u);
+			return WindowController.SHFullScreen(foregroundWindow, 4u);
 		}
 		return false;
 	}
