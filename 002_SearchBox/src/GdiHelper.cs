@@ -22,6 +22,9 @@ internal static class GdiHelper
 	uint dwRop      // raster operation code
 	);
 
+	[DllImport("gdi32.dll", EntryPoint = "BitBlt")]
+	private static extern int GdiBitBlt(IntPtr hdc, int nXDest, int nYDest, int nWidth, int nHeight, IntPtr hdcSrc, int nXSrc, int nYSrc, uint dwRop);
+
 	#region Alpha Blending Functions
 	[DllImport("coredll.dll", EntryPoint = "AlphaBlend")]
 	static extern private int AlphaBlend(
@@ -157,7 +160,11 @@ internal static class GdiHelper
 	{
 		// 0x00CC0020 is SRCCOPY, a straight copy of source pixels to the destination starting at
 		// (0,0) in both DCs.
-		return GdiHelper.BitBlt(hDC, 0, 0, width, height, hSrcDC, 0, 0, 0x00CC0020);
+		if (Environment.OSVersion.Platform == PlatformID.WinCE)
+		{
+			return GdiHelper.BitBlt(hDC, 0, 0, width, height, hSrcDC, 0, 0, 0x00CC0020);
+		}
+		return GdiBitBlt(hDC, 0, 0, width, height, hSrcDC, 0, 0, 0x00CC0020);
 	}
 
 	/// <summary>
