@@ -9,8 +9,8 @@ internal sealed class ImageTextureBrush : BrushBase
 	}
 
 	/// <summary>
-	/// wrapMode is not passed to the native call here. The texture is created with an empty
-	/// attributes handle and the bounds that image.fd gives back, and brush is not used.
+	/// wrapMode is passed to the native call here. The texture is created with the
+	/// bounds that image.fd gives back, and brush is not used.
 	/// </summary>
 	public ImageTextureBrush(GdiplusImage image, WrapMode wrapMode)
 	{
@@ -18,7 +18,7 @@ internal sealed class ImageTextureBrush : BrushBase
 		FloatBounds bounds;
 		NativeBrushHandle brush;
 		image.fd(out bounds, out brush);
-		cn = GdiplusNative.GdipCreateTextureIA(image.fc, default(NativeHandle), bounds.ee, bounds.ef, bounds.eg, bounds.eh, out texture);
+		cn = GdiplusNative.GdipCreateTexture2(image.fc, wrapMode, bounds.ee, bounds.ef, bounds.eg, bounds.eh, out texture);
 		cq((NativeObject)texture);
 	}
 
