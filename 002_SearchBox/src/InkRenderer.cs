@@ -268,7 +268,8 @@ internal sealed class InkRenderer
     }
 
     /// <summary>
-    /// This native graphics is not disposed, unlike the ones in the rounded-rectangle paths.
+    /// This native graphics is disposed before the HDC is released, like the ones in the
+    /// rounded-rectangle paths.
     /// Anti-aliasing is forced on here, whatever graphicsState is set to.
     /// </summary>
     private void dDrawLine(Graphics g, Color pencolor, float x1, float y1, float x2, float y2, float pens)
@@ -280,6 +281,7 @@ internal sealed class InkRenderer
         {
             graphics.DrawLine(pen, new IntPoint((int)x1, (int)y1), new IntPoint((int)x2, (int)y2));
         }
+        graphics.Dispose();
         g.ReleaseHdc(hdc);
     }
 
@@ -307,6 +309,7 @@ internal sealed class InkRenderer
         {
             graphics.DrawEllipse(pen, rect.X, rect.Y, rect.Width, rect.Height);
         }
+        graphics.Dispose();
         g.ReleaseHdc(hdc);
     }
 
@@ -319,6 +322,7 @@ internal sealed class InkRenderer
         {
             graphics.FillEllipse(brush, rect.X, rect.Y, rect.Width, rect.Height);
         }
+        graphics.Dispose();
         g.ReleaseHdc(hdc);
     }
 
@@ -364,6 +368,7 @@ internal sealed class InkRenderer
                 graphics.DrawCircle(pen, rect.X, rect.Y, rect.Width);
             }
         }
+        graphics.Dispose();
         g.ReleaseHdc(hdc);
     }
 
