@@ -252,38 +252,42 @@ internal static partial class RoundedBorderPainter
                 }
 
                 // 圓角形式底部邊框線
-                FillTopLeftCorner(graphics,
-                                  new Rectangle(rect.X, rect.Y, cornerRadius, cornerRadius),
-                                  canvessBrush,
-                                  color,
-                                  lineWidth,
-                                  transparent);
-
-                // Corner wedges are drawn for all four corners whatever cp holds, so square
-                // corners still get an arc drawn inside them.
-                FillTopRightCorner(graphics,
-                                   new Rectangle(rect.X + rect.Width - cornerRadius, rect.Y, cornerRadius, cornerRadius),
-                                   canvessBrush,
-                                   color,
-                                   lineWidth,
-                                   transparent);
-
-                FillBottomRightCorner(graphics,
-                                      new Rectangle(rect.X + rect.Width - cornerRadius, 
-                                                    rect.Y + rect.Height - cornerRadius, 
-                                                    cornerRadius, 
-                                                    cornerRadius),
+                if ((cp & CornerFlags.TopLeft) == CornerFlags.TopLeft)
+                    FillTopLeftCorner(graphics,
+                                      new Rectangle(rect.X, rect.Y, cornerRadius, cornerRadius),
                                       canvessBrush,
                                       color,
                                       lineWidth,
                                       transparent);
 
-                FillBottomLeftCorner(graphics,
-                                     new Rectangle(rect.X, rect.Y + rect.Height - cornerRadius, cornerRadius, cornerRadius),
-                                     canvessBrush,
-                                     color,
-                                     lineWidth,
-                                     transparent);
+                // Corner wedges are drawn only for the corners that cp marks as rounded; square
+                // corners are covered by the body polygon.
+                if ((cp & CornerFlags.TopRight) == CornerFlags.TopRight)
+                    FillTopRightCorner(graphics,
+                                       new Rectangle(rect.X + rect.Width - cornerRadius, rect.Y, cornerRadius, cornerRadius),
+                                       canvessBrush,
+                                       color,
+                                       lineWidth,
+                                       transparent);
+
+                if ((cp & CornerFlags.BottomRight) == CornerFlags.BottomRight)
+                    FillBottomRightCorner(graphics,
+                                          new Rectangle(rect.X + rect.Width - cornerRadius, 
+                                                        rect.Y + rect.Height - cornerRadius, 
+                                                        cornerRadius, 
+                                                        cornerRadius),
+                                          canvessBrush,
+                                          color,
+                                          lineWidth,
+                                          transparent);
+
+                if ((cp & CornerFlags.BottomLeft) == CornerFlags.BottomLeft)
+                    FillBottomLeftCorner(graphics,
+                                         new Rectangle(rect.X, rect.Y + rect.Height - cornerRadius, cornerRadius, cornerRadius),
+                                         canvessBrush,
+                                         color,
+                                         lineWidth,
+                                         transparent);
 
                 // 直線邊框，每兩點一段
                 if (!Color.Transparent.Equals(color))
