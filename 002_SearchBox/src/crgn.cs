@@ -108,12 +108,12 @@ internal sealed class NativePen : IDisposable
     {
         color = Color.FromArgb(0);
         int argb;
-        SetStatus(GdiplusNative.GdipGetPenColor(penHandle, out argb));
-        if (lastStatus == GdiplusStatus.Ok)
+        GdiplusStatus status = SetStatus(GdiplusNative.GdipGetPenColor(penHandle, out argb));
+        if (status == GdiplusStatus.Ok)
         {
             color = Color.FromArgb(argb);
         }
-        return lastStatus;
+        return status;
     }
 
     public GdiplusStatus GetPenCustomEndCap(out PenCapHandle customCap)
