@@ -64,9 +64,7 @@ namespace EvreRex.ToolBar
             set
             {
                 macColor2 = value;
-                // Color2, Color3 and Color4 all raise the change under the name "Color1", so
-                // listeners cannot tell which colour changed.
-                OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Color1"));
+                OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Color2"));
             }
         }
 
@@ -77,7 +75,7 @@ namespace EvreRex.ToolBar
             set
             {
                 macColor3 = value;
-                OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Color1"));
+                OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Color3"));
             }
         }
 
@@ -88,7 +86,7 @@ namespace EvreRex.ToolBar
             set
             {
                 macColor4 = value;
-                OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Color1"));
+                OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Color4"));
             }
         }
 
