@@ -105,9 +105,22 @@ namespace EvreRex.ToolBar
                     throw (new System.ArgumentOutOfRangeException());
                 }
 
-                // Direct replacement does not call OnInsertComplete, so the new item is not
-                // subscribed and the old one is neither unsubscribed nor disposed.
+                // Direct replacement does not call OnInsertComplete, so the new item is
+                // subscribed here and the old one is unsubscribed and disposed.
+                TImage oldItem = (TImage)(List[index]);
                 List[index] = value;
+                if (oldItem != null)
+                {
+                    oldItem.PropertyChanged -= new PropertyChangedEventHandler(HandlePropertyChanged);
+                    if (!ReferenceEquals(oldItem, value))
+                    {
+                        oldItem.Dispose();
+                    }
+                }
+                if (value != null)
+                {
+                    value.PropertyChanged += new PropertyChangedEventHandler(HandlePropertyChanged);
+                }
             }
         }
 
