@@ -213,8 +213,7 @@ namespace EvreRex.ToolBar
             {
                 miImageIndex = value;
 
-                // This raises the change under "Enabled", not "ImageIndex".
-                OnPropertyChanged(new PropertyChangedEventArgs("Enabled"));
+                OnPropertyChanged(new PropertyChangedEventArgs("ImageIndex"));
             }
         }
         /// <summary>
@@ -228,8 +227,7 @@ namespace EvreRex.ToolBar
             {
                 miImageSelectedIndex = value;
 
-                // The selected index raises its change under "ImageIndex".
-                OnPropertyChanged(new PropertyChangedEventArgs("ImageIndex"));
+                OnPropertyChanged(new PropertyChangedEventArgs("ImageSelectedIndex"));
             }
         }
 
