@@ -63,6 +63,14 @@ public class ToolBarTests
 			Ui.Click(bar, new Point(200, 30));
 			Assert.Equal(new[] { "selected 1", "again 1" }, events);
 			Assert.Equal(1, bar.SelectedToolIndex);
+			// With rounded ends the slots start after the radius, and the fourth is drawn and hit.
+			bar.Radius = 60;
+			Ui.Click(bar, new Point(234, 30));
+			Assert.Equal(3, bar.SelectedToolIndex);
+			using (Bitmap look = Ui.Snapshot(bar))
+			{
+				Pixels.Near(Color.Cyan, look.GetPixel(234, 12));
+			}
 		}
 	}
 

@@ -557,9 +557,9 @@ namespace EvreRex.ToolBar
             // flag, and it is cleared below, so one press is handled once.
             if (proceedToolBarSeparator)
             {
-                // The threshold is MinMouseMove scaled by the height factor. With the default 50
-                // at scale 1, a drag of more than 50 units turns the page.
-                if (Math.Abs(dif) > MinMouseMove * Margins.GetSharedScale().Height)
+                // The threshold is MinMouseMove in unscaled units. With the default 50, a drag of
+                // more than 50 units turns the page.
+                if (Math.Abs(dif) > MinMouseMove)
                 {
                     if ((int)Orientation == (int)Orientation.Horizontal)
                     {
@@ -614,17 +614,65 @@ namespace EvreRex.ToolBar
         {
             int size;
             int tmp;
+            int wid;
+            int r;
+            int pos;
+            int start = 0;
+            // The layout mirrors DrawHorizontal and DrawVertical, including the rounded ends and
+            // the remainder pixels given to the first slots.
             if ((int)Orientation == (int)Orientation.Horizontal)
             {
-                // ToolsPerPage is kept at least 1, so the division is defined. A control narrower
-                // than ToolsPerPage gives size 0, and p.X / size would then divide by zero.
-                size = this.Width / ToolsPerPage;
-                tmp = p.X / size;
+                wid = (int)Math.Round(GetRowBordHeight(Border.Left));
+                if (Dock == DockStyle.Left || Dock == DockStyle.Right)
+                {
+                    r = this.Width - wid - Radius;
+                }
+                else if (Dock == DockStyle.Fill)
+                {
+                    r = this.Width - wid;
+                }
+                else
+                {
+                    r = this.Width - wid - (2 * Radius);
+                }
+                pos = p.X;
             }
             else
             {
-                size = this.Height / ToolsPerPage;
-                tmp = p.Y / size;
+                wid = (int)Math.Round(GetRowBordHeight(Border.Top));
+                if (Dock == DockStyle.Top || Dock == DockStyle.Bottom)
+                {
+                    r = this.Height - wid - Radius;
+                }
+                else if (Dock == DockStyle.Fill)
+                {
+                    r = this.Height - wid;
+                }
+                else
+                {
+                    r = this.Height - wid - (2 * Radius);
+                }
+                pos = p.Y;
+            }
+            if (Dock != DockStyle.Left && Dock != DockStyle.Fill)
+            {
+                start = Radius;
+            }
+            // ToolsPerPage is kept at least 1, so the division is defined.
+            size = r / ToolsPerPage;
+            int num = r % ToolsPerPage;
+            pos -= start;
+            if (pos < 0 || pos >= r)
+            {
+                return -1;
+            }
+            if (pos < num * (size + 1))
+            {
+                tmp = pos / (size + 1);
+            }
+            else
+            {
+                tmp = num + (pos - num * (size + 1)) / size;
             }
             if (tmp + ActivePage * ToolsPerPage >= Tools.Count)
             {
@@ -1022,7 +1070,7 @@ namespace EvreRex.ToolBar
             }
             r2.Width = this.Width - wid;
             int tmp = i;
-            while (y < r)
+            while (y < r + ((Dock != DockStyle.Left && Dock != DockStyle.Fill) ? Radius : 0))
             {
                 r2.X = 0;
                 r2.Y = y;
@@ -1159,7 +1207,7 @@ namespace EvreRex.ToolBar
             }
             r2.Height = this.Height - wid;
             int tmp = i;
-            while (x < r)
+            while (x < r + ((Dock != DockStyle.Left && Dock != DockStyle.Fill) ? Radius : 0))
             {
                 r2.Y = 0;
                 r2.X = x;
