@@ -125,8 +125,13 @@ namespace EvreRex.ToolBar
                 if(index < 0 || index >= List.Count)
                     throw new ArgumentOutOfRangeException();
                     
+                ((Tool)List[index]).PropertyChanged -= new PropertyChangedEventHandler(OnToolPropertyChanged);
                 ((Tool)List[index]).Dispose();
                 List[index] = value; 
+                if(value != null)
+                    value.PropertyChanged += new PropertyChangedEventHandler(OnToolPropertyChanged);
+                OnPropertyChanged(new PropertyChangedEventArgs(Messages.GetString(
+-1161707431)));
             }
         }
                 
