@@ -131,17 +131,21 @@ internal sealed class GatheringManager : IGatheringItem
         string[] tmpString;
         // Expected format is "primary|caption|description|secondary", for example "3|Inbox|5
         // new|-1". Fewer than four fields leaves HasError set. Extra fields are ignored. A
-        // non-numeric index makes Convert.ToInt32 throw instead of marking the row as bad.
+        // non-numeric index also leaves HasError set.
         tmpString = str.Split(new char[] { '|' });
         ListRow t = new ListRow();
 
         if (tmpString.Length < 4)
             return t;
 
-        t.PrimaryImageIndex = Convert.ToInt32(tmpString[0]);
+        int primary, secondary;
+        if (!int.TryParse(tmpString[0], out primary) || !int.TryParse(tmpString[3], out secondary))
+            return t;
+
+        t.PrimaryImageIndex = primary;
         t.Caption = tmpString[1];
         t.Description = tmpString[2];
-        t.SecondaryImageIndex = Convert.ToInt32(tmpString[3]);
+        t.SecondaryImageIndex = secondary;
         t.HasError = false;
         return t;
     }
