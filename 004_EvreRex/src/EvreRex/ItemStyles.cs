@@ -147,6 +147,13 @@ namespace EvreRex
             base.OnRemoveComplete(index, value);
         }
 
+        protected override void OnSetComplete(int index, object oldValue, object newValue)
+        {
+            OnRemoveComplete(index, oldValue);
+            OnInsertComplete(index, newValue);
+            base.OnSetComplete(index, oldValue, newValue);
+        }
+
         private void ItemStyle_Changed(object sender, RefreshArgs e)
         {
             if (this.aChanged != null)
