@@ -108,6 +108,10 @@ namespace EvreRex
             get { return myItemStyles; }
             set
             {
+                if (value != null && value != myItemStyles)
+                {
+                    value.AddChangedHandler(ItemStyle_Changed);
+                }
                 myItemStyles = value;
                 RaiseContentChanged();
             }
