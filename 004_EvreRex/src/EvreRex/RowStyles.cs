@@ -148,6 +148,23 @@ namespace EvreRex
             base.OnRemoveComplete(index, value);
         }
 
+        protected override void OnSetComplete(int index, object oldValue, object newValue)
+        {
+            RowStyle anOldStyle = oldValue as RowStyle;
+            if (anOldStyle != null)
+            {
+                anOldStyle.RemoveChangedHandler(new RefreshHandler(RowStyle_Changed));
+                anOldStyle.ClearParent();
+            }
+            RowStyle aNewStyle = newValue as RowStyle;
+            if (aNewStyle != null)
+            {
+                aNewStyle.AddChangedHandler(new RefreshHandler(RowStyle_Changed));
+                aNewStyle.SetParent(this.aParent);
+            }
+            base.OnSetComplete(index, oldValue, newValue);
+        }
+
         private void RowStyle_Changed(object sender, RefreshArgs e)
         {
             // Passes the original sender on, so listeners can tell which style changed.
