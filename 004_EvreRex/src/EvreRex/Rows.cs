@@ -141,6 +141,14 @@ namespace EvreRex
             anItem.SetRowIndex(index);
             
             this.List.Insert(index, anItem);
+            for (int i = index + 1; i < this.List.Count; ++i)
+            {
+                Row aMovedRow = this.List[i] as Row;
+                if (aMovedRow != null)
+                {
+                    aMovedRow.SetRowIndex(i);
+                }
+            }
         }
 
         public virtual void Remove(Row anItem)
@@ -179,7 +187,7 @@ namespace EvreRex
                 this.Parent.DetachRowItemHandlers(anItem);
             }
             // Kept from going below zero.
-            if (this.aParent.listCore.TotalRows > 0)
+            if (this.aParent != null && this.aParent.listCore.TotalRows > 0)
             {
                 this.aParent.listCore.TotalRows--;
             }
