@@ -52,9 +52,12 @@ namespace EvreRex {
 				throw new ArgumentOutOfRangeException();
 			}
 			set { 
-				if (index >= 0 && index < List.Count)
-					List[index] = value;  
-				else  
+				if (index >= 0 && index < List.Count) {
+					if (List[index] != (object)value) {
+						List.Insert(index, value);
+						List.RemoveAt(index + 1);
+					}
+				} else  
 					throw new ArgumentOutOfRangeException();
 			} 
 		} 
