@@ -58,12 +58,12 @@ namespace EvreRex
 		}
 
 		/// <summary>
-		/// This returns true only when the color equals DarkGray, so a non-DarkGray color is not
-		/// serialized.
+		/// This returns true only when the color differs from DarkGray, so only a non-DarkGray
+		/// color is serialized.
 		/// </summary>
 		protected virtual bool ShouldSerializeScrollBarColor()
 		{
-			return Color.DarkGray.Equals(ScrollBarColor);
+			return !Color.DarkGray.Equals(ScrollBarColor);
 		}
 
 		public bool UseGradientBackground
