@@ -270,6 +270,11 @@ internal sealed class GestureScroller
 	/// </summary>
 	public void StartFlick(int x, int y)
 	{
+		if (flickThread != null)
+		{
+			isFlickRunning = false;
+			flickThread.Join();
+		}
 		velocityX = x;
 		velocityY = y;
 		isFlickRunning = true;
@@ -323,13 +328,20 @@ internal sealed class GestureScroller
 		// isFlickRunning is cleared.
 		while (isFlickRunning && (velocityY * signY > 0 || velocityX * signX > 0))
 		{
-			int step = signY * FlickStepScale * (int) target.GetScaleFactor().Height;
-			target.SetScrollPosition(step);
-			velocityY -= step;
-			// The horizontal step has the opposite sign, so adding it moves velocityX toward zero.
-			step = -signX * FlickStepScale * (int) target.GetScaleFactor().Width;
-			target.ScrollBy(step);
-			velocityX += step;
+			int step;
+			if (velocityY * signY > 0)
+			{
+				step = signY * FlickStepScale * (int) target.GetScaleFactor().Height;
+				target.SetScrollPosition(step);
+				velocityY -= step;
+			}
+			if (velocityX * signX > 0)
+			{
+				// The horizontal step has the opposite sign, so adding it moves velocityX toward zero.
+				step = -signX * FlickStepScale * (int) target.GetScaleFactor().Width;
+				target.ScrollBy(step);
+				velocityX += step;
+			}
 			Thread.Sleep(120);
 		}
 		isFlickRunning = false;
