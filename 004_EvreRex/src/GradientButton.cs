@@ -214,7 +214,7 @@ internal sealed class GradientButton : Control
     {
         // Rebuild before base.OnResize, so repaints raised by resize handlers draw into a buffer
         // of the new size.
-        SetMemoryBitmapBuffer(new Bitmap(this.ClientSize.Width, this.ClientSize.Height));
+        SetMemoryBitmapBuffer(new Bitmap(Math.Max(1, this.ClientSize.Width), Math.Max(1, this.ClientSize.Height)));
         base.OnResize(e);
     }
 
