@@ -128,7 +128,7 @@ internal sealed class StyledImage : IDisposable
         {
             NativeImageInfo imgInfo;
             m_img.GetImageInfo(out imgInfo);
-            m_size = new Size((int)imgInfo.Flags, (int)imgInfo.ImageType);
+            m_size = new Size((int)imgInfo.Width, (int)imgInfo.Height);
         }
         else
         {
