@@ -82,6 +82,19 @@ public class TouchListTests
 	}
 
 	[Fact]
+	public void ATapThatEndsBelowTheLastRowSelectsNothing()
+	{
+		TouchList list = Friends(3, out TImageList images);
+		using (Ui.Show(list))
+		{
+			Control rows = list.Controls[0];
+			Ui.Press(rows, new Point(120, 48 + 36 + 31));
+			Ui.Release(rows, new Point(120, 48 + 36 + 38));
+			Assert.Equal(0, list.SelectedIndex);
+		}
+	}
+
+	[Fact]
 	public void ClickOnACheckBoxTogglesItAndRaisesRowItemClicked()
 	{
 		TouchList list = Friends(20, out TImageList images);

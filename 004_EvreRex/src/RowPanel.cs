@@ -1855,7 +1855,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 				int hitRow;
 				int hitPoint = HitTest(e, out hitRow);
 
-				if (!this.GetRows()[hitPoint].IsSelectable)
+				if (hitPoint < 0 || !this.GetRows()[hitPoint].IsSelectable)
 				{
 					base.OnMouseUp(e);
 					return;
