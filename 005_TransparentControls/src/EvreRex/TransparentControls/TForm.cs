@@ -190,6 +190,19 @@ namespace EvreRex.TransparentControls
             GC.SuppressFinalize(this);
         }
 
+        /// <summary>
+        /// Releases the cached background when the form is disposed through the base path.
+        /// </summary>
+        /// <param name="disposing"></param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                this.ReleaseOffscreenImage();
+            }
+            base.Dispose(disposing);
+        }
+
         private bool isDisposed = false;
         /// <summary>
         /// Destructor and Dispose.
@@ -289,9 +302,9 @@ namespace EvreRex.TransparentControls
             // The old cache has the old size, so it is dropped before the new size is stored.
             this.ReleaseOffscreenImage();
 
-            // The stretch target follows the full form size, e.g. 240 by 294 gives (0, 0, 240,
+            // The stretch target follows the client area size, e.g. 240 by 294 gives (0, 0, 240,
             // 294).
-            this.formRectangle = new Rectangle(0, 0, this.Width, this.Height);
+            this.formRectangle = new Rectangle(0, 0, this.ClientSize.Width, this.ClientSize.Height);
 
             base.OnResize(e);
         }
