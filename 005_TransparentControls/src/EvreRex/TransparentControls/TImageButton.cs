@@ -100,7 +100,7 @@ namespace EvreRex.TransparentControls
             return;
           }
         }
-        if ((this.pressedSoundResource != null) && (! this.IsDesignMode))
+        if ((this.pressedSoundResource != null) && (this.pressedSoundResource.Length > 0) && (! this.IsDesignMode))
         {
           // File names are relative to the folder holding this library's assembly.
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
@@ -136,7 +136,7 @@ namespace EvreRex.TransparentControls
             return;
           }
         }
-        if ((this.hoverSoundResource != null) && (! this.IsDesignMode))
+        if ((this.hoverSoundResource != null) && (this.hoverSoundResource.Length > 0) && (! this.IsDesignMode))
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
@@ -172,7 +172,7 @@ namespace EvreRex.TransparentControls
             return;
           }
         }
-        if ((this.focusSoundResource != null) && (! this.IsDesignMode))
+        if ((this.focusSoundResource != null) && (this.focusSoundResource.Length > 0) && (! this.IsDesignMode))
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
@@ -207,7 +207,7 @@ namespace EvreRex.TransparentControls
             return;
           }
         }
-        if ((this.enterSoundResource != null) && (! this.IsDesignMode))
+        if ((this.enterSoundResource != null) && (this.enterSoundResource.Length > 0) && (! this.IsDesignMode))
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
@@ -245,7 +245,7 @@ namespace EvreRex.TransparentControls
             return;
           }
         }
-        if ((this.iconResourceName != null) && (! this.IsDesignMode))
+        if ((this.iconResourceName != null) && (this.iconResourceName.Length > 0) && (! this.IsDesignMode))
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
