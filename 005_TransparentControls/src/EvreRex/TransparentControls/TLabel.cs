@@ -143,6 +143,27 @@ namespace EvreRex.TransparentControls
             ClearCachedImages();
         }
 
+        protected override void OnBackColorChanged(EventArgs e)
+        {
+            base.OnBackColorChanged(e);
+            ClearCachedImages();
+            Invalidate();
+        }
+
+        protected override void OnForeColorChanged(EventArgs e)
+        {
+            base.OnForeColorChanged(e);
+            ClearCachedImages();
+            Invalidate();
+        }
+
+        protected override void OnFontChanged(EventArgs e)
+        {
+            base.OnFontChanged(e);
+            ClearCachedImages();
+            Invalidate();
+        }
+
         /// <summary>
         /// Left empty on purpose. All drawing happens in OnPaintBackground, so base painting must
         /// not draw over it.
@@ -198,6 +219,7 @@ namespace EvreRex.TransparentControls
                 m_GrMask = null;
             }
 
+            base.Dispose();
         }
 
 
@@ -380,9 +402,9 @@ namespace EvreRex.TransparentControls
         {
             if (disposing)
             {
-                // This calls the parameterless Dispose to release the cached bitmaps before the
-                // base class disposes.
-                Dispose();
+                // This releases the cached bitmaps before the base class disposes.
+                if (m_Back != null) { m_Back.Dispose(); m_Back = null; }
+                ClearCachedImages();
             }
 
             if (disposing && (components != null))
