@@ -233,6 +233,13 @@ namespace EvreRex.TransparentControls
         }
 
 
+        protected override void OnBackColorChanged(EventArgs e)
+        {
+            DisposeOffscreen();
+            base.OnBackColorChanged(e);
+        }
+
+
         #region Offscreen Bitmap
 
 
