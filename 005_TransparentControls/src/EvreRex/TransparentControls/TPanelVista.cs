@@ -32,6 +32,7 @@ namespace EvreRex.TransparentControls
 		private int m_MyRadius = 0;
 		private RoundedButtonPainter m_GPath;
 		private bool m_bDisposed = false;
+		private bool m_bReadingParent = false;
 		/// <summary>
 		/// A value of 250 or above is treated as opaque and drawn without alpha blending.
 		/// </summary>
@@ -214,9 +215,13 @@ namespace EvreRex.TransparentControls
         private void aParentControl_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // The parent's image changed, so the cached background is stale. The event is
-            // forwarded so nested children also refresh.
-            DisposeImages();
-            this.Refresh();
+            // forwarded so nested children also refresh. While the parent image is being read
+            // for this panel's own drawing, the cache is left in place.
+            if (!m_bReadingParent)
+            {
+                DisposeImages();
+                this.Refresh();
+            }
             OnPropertyChanged(e);
         }
 
@@ -235,7 +240,7 @@ namespace EvreRex.TransparentControls
             GC.SuppressFinalize(this);
         }
 
-        private void Dispose(bool disposing)
+        protected override void Dispose(bool disposing)
         {
             if (m_bDisposed == false)
             {
@@ -253,6 +258,7 @@ namespace EvreRex.TransparentControls
                    
                     DisposeImages();
 
+                    base.Dispose(true);
                 }
 
                 m_bDisposed = true;
@@ -400,20 +406,29 @@ namespace EvreRex.TransparentControls
         {
             IControlBackground ctrl = Parent as IControlBackground;
 
-            if (ctrl == null || ctrl.OffscreenImage == null)
+            bool wasReading = m_bReadingParent;
+            m_bReadingParent = true;
+            try
             {
-                // Parent must be non-null here; painting a panel that has no parent throws.
-                gr.Clear(Parent.BackColor);
-            }
-            else
-            {
-                // The panel's Bounds, given in parent coordinates, pick the matching patch of the
-                // parent's buffered image.
-                Rectangle ctrlClientRect = Bounds;
-                ctrlClientRect.X = Bounds.X;
-                ctrlClientRect.Y = Bounds.Y;
+                if (ctrl == null || ctrl.OffscreenImage == null)
+                {
+                    // Parent must be non-null here; painting a panel that has no parent throws.
+                    gr.Clear(Parent.BackColor);
+                }
+                else
+                {
+                    // The panel's Bounds, given in parent coordinates, pick the matching patch of
+                    // the parent's buffered image.
+                    Rectangle ctrlClientRect = Bounds;
+                    ctrlClientRect.X = Bounds.X;
+                    ctrlClientRect.Y = Bounds.Y;
 
-                gr.DrawImage(ctrl.OffscreenImage, startPoint.X, startPoint.Y, ctrlClientRect, GraphicsUnit.Pixel);
+                    gr.DrawImage(ctrl.OffscreenImage, startPoint.X, startPoint.Y, ctrlClientRect, GraphicsUnit.Pixel);
+                }
+            }
+            finally
+            {
+                m_bReadingParent = wasReading;
             }
         }
 
