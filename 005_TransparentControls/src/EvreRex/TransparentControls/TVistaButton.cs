@@ -694,7 +694,7 @@ namespace EvreRex.TransparentControls
 		/// The finalizer path only marks disposed; painter and event handlers are released only on
 		/// explicit Dispose.
 		/// </summary>
-		private void Dispose(bool explicitDispose)
+		protected override void Dispose(bool explicitDispose)
 		{
 			if (!this.disposed)
 			{
