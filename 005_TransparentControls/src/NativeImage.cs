@@ -38,7 +38,7 @@ internal sealed class NativeImage : IDisposable
     public NativeImage(IStream stream, bool useEmbeddedColorManagement)
     {
         // The loaded handle belongs to this wrapper and is released by Dispose.
-        NativeMethods.GdipLoadImageFromStream(stream, out imageHandle);
+        SetStatus(NativeMethods.GdipLoadImageFromStream(stream, out imageHandle));
     }
 
     public NativeImage(string filename, bool useEmbeddedColorManagement)
