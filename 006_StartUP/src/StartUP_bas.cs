@@ -29,6 +29,7 @@ namespace StartUP
 			{
 				Application.DoEvents();
 				int attempt = 1;
+				bool backedUp = false;
 				while (true)
 				{
 					checked
@@ -70,6 +71,7 @@ namespace StartUP
 							// File.Copy without overwrite throws if the target exists, which is
 							// why the backup is deleted first.
 							File.Copy(folder + "F4U.exe", folder + "F4U.old");
+							backedUp = true;
 							break;
 						}
 						catch (Exception ex)
@@ -93,6 +95,11 @@ namespace StartUP
 						}
 						try
 						{
+							// Without a backup the current exe is kept, and the new file is copied over it.
+							if (!backedUp && File.Exists(folder + "F4U.exe"))
+							{
+								break;
+							}
 							StartUP_bas.Display_Messaggio("delete exe (" + attempt.ToString() + ")");
 							// The current exe must be gone before the new file is copied onto its
 							// name, since this copy does not overwrite either.
@@ -124,7 +131,7 @@ namespace StartUP
 						try
 						{
 							StartUP_bas.Display_Messaggio("new -> exe (" + attempt.ToString() + ")");
-							File.Copy(folder + "F4U.new", folder + "F4U.exe");
+							File.Copy(folder + "F4U.new", folder + "F4U.exe", !backedUp);
 							break;
 						}
 						catch (Exception ex)
