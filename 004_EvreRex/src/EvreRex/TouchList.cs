@@ -299,7 +299,7 @@ namespace EvreRex
         }
         protected virtual bool ShouldSerializeScrollBarColor()
         {
-            return System.Drawing.Color.DarkGray.Equals(this.ScrollBarColor);
+            return !System.Drawing.Color.DarkGray.Equals(this.ScrollBarColor);
         }
 
         /// <summary>
