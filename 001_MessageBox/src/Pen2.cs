@@ -76,14 +76,12 @@ internal sealed class Pen2 : System.IDisposable
     {
         color = System.Drawing.Color.FromArgb(0);
         int argb;
-        this.UpdateStatus(GdiPlus.GdipGetPenColor(this.Handle, out argb));
-        // Status keeps the last failure, so an earlier error also leaves color at ARGB 0 here even
-        // when this native call worked.
-        if (this.Status == GdiplusStatus.Ok)
+        GdiplusStatus status = this.UpdateStatus(GdiPlus.GdipGetPenColor(this.Handle, out argb));
+        if (status == GdiplusStatus.Ok)
         {
             color = System.Drawing.Color.FromArgb(argb);
         }
-        return this.Status;
+        return status;
     }
     public GdiplusStatus GetCustomEndCap(out CustomLineCap cap)
     {
