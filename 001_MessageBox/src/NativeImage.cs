@@ -19,7 +19,7 @@ internal sealed class NativeImage : IDisposable
 	}
 	public NativeImage(EvreRex.SearchBox.IStream stream,Boolean useEmbeddedColorManagement)
 	{
-		GdiPlus.GdipLoadImageFromStream(stream,out this.nativeImage);
+		UpdateStatus(GdiPlus.GdipLoadImageFromStream(stream,out this.nativeImage));
 	}
 	public NativeImage(String filename,Boolean useEmbeddedColorManagement)
 	{
