@@ -2,7 +2,7 @@
 # Builds everything into bin/ and, with "test", runs the tests there under Xvfb.
 set -e
 cd "$(dirname "$0")"
-for project in EvreRex.csproj example/Example.csproj 006_StartUP/StartUP.csproj stubs/FriendsForYou/FriendsForYou.csproj tests/EvreRex.Tests.csproj; do
+for project in EvreRex.csproj example/Example.csproj StartUP/StartUP.csproj stubs/FriendsForYou/FriendsForYou.csproj tests/EvreRex.Tests.csproj; do
 	dotnet build -nologo -v q "$project"
 done
 if [ "$1" = test ]; then
