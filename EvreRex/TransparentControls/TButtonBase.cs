@@ -55,17 +55,17 @@ namespace EvreRex.TransparentControls
     private StyledImage _downFocusedBackground = null;
 
     // Resource names.
-    internal string pressedSoundResource = string.Empty;
-    internal string releasedSoundResource = string.Empty;
-    internal string hoverSoundResource = string.Empty;
-    internal string clickSoundResource = string.Empty;
-    internal string focusSoundResource = string.Empty;
-    internal string disabledSoundResource = string.Empty;
-    internal string enterSoundResource = string.Empty;
-    internal string leaveSoundResource = string.Empty;
-    internal string iconResourceName = string.Empty;
-    internal string iconCFResourceName = string.Empty;
-    internal string iconDesktopResourceName = string.Empty;
+    internal string imageFileNormal = string.Empty;
+    internal string imageResxNormal = string.Empty;
+    internal string imageFilePressed = string.Empty;
+    internal string imageResxPressed = string.Empty;
+    internal string imageFileIcon = string.Empty;
+    internal string imageResxIcon = string.Empty;
+    internal string imageFileDisabled = string.Empty;
+    internal string imageResxDisabled = string.Empty;
+    internal string imageFileFocused = string.Empty;
+    internal string imageResxFocused = string.Empty;
+    internal string imageFileCheckedFocused = string.Empty;
     internal string backgroundResourceName = string.Empty;
 
     internal bool isPressed; // Indicates whether the button is pressed.

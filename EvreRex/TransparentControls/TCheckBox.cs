@@ -128,11 +128,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.pressedSoundResource;
+        return this.imageFileNormal;
       }
       set
       {
-        this.pressedSoundResource = value;
+        this.imageFileNormal = value;
         // An empty or null name disposes the current normal skin and clears it; if no skin was
         // set, the code falls through and the load below is skipped for null.
         if ((value == null) || (value.Length == 0))
@@ -146,7 +146,7 @@ namespace EvreRex.TransparentControls
         }
         // Outside the designer the name is taken as relative to the folder of this library's
         // assembly, e.g. "ok.bmp" becomes that folder plus "\ok.bmp".
-        if ((this.pressedSoundResource != null) && (! this.IsDesignMode))
+        if ((this.imageFileNormal != null) && (! this.IsDesignMode))
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
@@ -157,7 +157,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageFileUnchecked()
     {
-      return ((this.pressedSoundResource != null) && (! System.String.Empty.Equals(this.pressedSoundResource)));
+      return ((this.imageFileNormal != null) && (! System.String.Empty.Equals(this.imageFileNormal)));
     }
 
     /// <summary>
@@ -167,11 +167,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.iconResourceName;
+        return this.imageFileFocused;
       }
       set
       {
-        this.iconResourceName = value;
+        this.imageFileFocused = value;
         // Same rule as the unchecked file: empty disposes the hover skin, which draws the
         // unchecked focused state.
         if ((value == null) || (value.Length == 0))
@@ -183,7 +183,7 @@ namespace EvreRex.TransparentControls
             return;
           }
         }
-        if ((this.iconResourceName != null) && (! this.IsDesignMode))
+        if ((this.imageFileFocused != null) && (! this.IsDesignMode))
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
@@ -194,7 +194,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageFileUncheckedFocused()
     {
-      return ((this.iconResourceName != null) && (! System.String.Empty.Equals(this.iconResourceName)));
+      return ((this.imageFileFocused != null) && (! System.String.Empty.Equals(this.imageFileFocused)));
     }
 
     /// <summary>
@@ -204,11 +204,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.hoverSoundResource;
+        return this.imageFilePressed;
       }
       set
       {
-        this.hoverSoundResource = value;
+        this.imageFilePressed = value;
         // The checked state is drawn from the pressed skin, so clearing this name disposes that
         // skin.
         if ((value == null) || (value.Length == 0))
@@ -220,7 +220,7 @@ namespace EvreRex.TransparentControls
             return;
           }
         }
-        if ((this.hoverSoundResource != null) && (! this.IsDesignMode))
+        if ((this.imageFilePressed != null) && (! this.IsDesignMode))
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
@@ -231,7 +231,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageFileChecked()
     {
-      return ((this.hoverSoundResource != null) && (! System.String.Empty.Equals(this.hoverSoundResource)));
+      return ((this.imageFilePressed != null) && (! System.String.Empty.Equals(this.imageFilePressed)));
     }
 
     /// <summary>
@@ -241,11 +241,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.iconDesktopResourceName;
+        return this.imageFileCheckedFocused;
       }
       set
       {
-        this.iconDesktopResourceName = value;
+        this.imageFileCheckedFocused = value;
         // The checked and focused state uses the hover-pressed skin; an empty name disposes it.
         if ((value == null) || (value.Length == 0))
         {
@@ -256,7 +256,7 @@ namespace EvreRex.TransparentControls
             return;
           }
         }
-        if ((this.iconDesktopResourceName != null) && (! this.IsDesignMode))
+        if ((this.imageFileCheckedFocused != null) && (! this.IsDesignMode))
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
@@ -267,7 +267,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageFileCheckedFocused()
     {
-      return ((this.iconDesktopResourceName != null) && (! System.String.Empty.Equals(this.iconDesktopResourceName)));
+      return ((this.imageFileCheckedFocused != null) && (! System.String.Empty.Equals(this.imageFileCheckedFocused)));
     }
 
     // .RESX FILE LOADER - NORMAL
@@ -282,11 +282,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.releasedSoundResource;
+        return this.imageResxNormal;
       }
       set
       {
-        this.releasedSoundResource = value;
+        this.imageResxNormal = value;
         if ((value == null) || (value.Length == 0))
         {
           if (this.GetNormalSkin() != null)
@@ -307,7 +307,7 @@ namespace EvreRex.TransparentControls
               // GetCallingAssembly is the assembly whose code assigned the property, so the
               // resource must live in that project; use the FromAssembly method otherwise.
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetNormalSkin (StyledImage.FromResource (assembly, this.releasedSoundResource));
+              this.SetNormalSkin (StyledImage.FromResource (assembly, this.imageResxNormal));
             }
             catch (Exception)
             {
@@ -320,7 +320,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageResxUnchecked()
     {
-      return ((this.releasedSoundResource != null) && (! System.String.Empty.Equals(this.releasedSoundResource)));
+      return ((this.imageResxNormal != null) && (! System.String.Empty.Equals(this.imageResxNormal)));
     }
 
     /// <summary>
@@ -344,11 +344,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.iconCFResourceName;
+        return this.imageResxFocused;
       }
       set
       {
-        this.iconCFResourceName = value;
+        this.imageResxFocused = value;
         if ((value == null) || (value.Length == 0))
         {
           if (this.GetHoverSkin() != null)
@@ -365,7 +365,7 @@ namespace EvreRex.TransparentControls
             try
             {
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetHoverSkin (StyledImage.FromResource (assembly, this.iconCFResourceName));
+              this.SetHoverSkin (StyledImage.FromResource (assembly, this.imageResxFocused));
             }
             catch (Exception)
             {
@@ -378,7 +378,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageResxUncheckedFocused()
     {
-      return ((this.iconCFResourceName != null) && (! System.String.Empty.Equals(this.iconCFResourceName)));
+      return ((this.imageResxFocused != null) && (! System.String.Empty.Equals(this.imageResxFocused)));
     }
 
     /// <summary>
@@ -402,11 +402,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.clickSoundResource;
+        return this.imageResxPressed;
       }
       set
       {
-        this.clickSoundResource = value;
+        this.imageResxPressed = value;
         if ((value == null) || (value.Length == 0))
         {
           if (this.GetPressedSkin() != null)
@@ -423,7 +423,7 @@ namespace EvreRex.TransparentControls
             try
             {
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetPressedSkin (StyledImage.FromResource (assembly, this.clickSoundResource));
+              this.SetPressedSkin (StyledImage.FromResource (assembly, this.imageResxPressed));
             }
             catch (Exception)
             {
@@ -436,7 +436,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageResxChecked()
     {
-      return ((this.clickSoundResource != null) && (! System.String.Empty.Equals(this.clickSoundResource)));
+      return ((this.imageResxPressed != null) && (! System.String.Empty.Equals(this.imageResxPressed)));
     }
 
     /// <summary>

@@ -84,11 +84,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.pressedSoundResource;
+        return this.imageFileNormal;
       }
       set
       {
-        this.pressedSoundResource = value;
+        this.imageFileNormal = value;
         // An empty or null name disposes and clears the normal skin; with no skin set, null stops
         // at the check below.
         if ((value == null) || (value.Length == 0))
@@ -100,7 +100,7 @@ namespace EvreRex.TransparentControls
             return;
           }
         }
-        if ((this.pressedSoundResource != null) && (this.pressedSoundResource.Length > 0) && (! this.IsDesignMode))
+        if ((this.imageFileNormal != null) && (this.imageFileNormal.Length > 0) && (! this.IsDesignMode))
         {
           // File names are relative to the folder holding this library's assembly.
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
@@ -112,7 +112,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageFileNormal()
     {
-      return ((this.pressedSoundResource != null) && (! System.String.Empty.Equals(this.pressedSoundResource)));
+      return ((this.imageFileNormal != null) && (! System.String.Empty.Equals(this.imageFileNormal)));
     }
 
     /// <summary>
@@ -122,11 +122,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.hoverSoundResource;
+        return this.imageFilePressed;
       }
       set
       {
-        this.hoverSoundResource = value;
+        this.imageFilePressed = value;
         if ((value == null) || (value.Length == 0))
         {
           if (this.GetPressedSkin() != null)
@@ -136,7 +136,7 @@ namespace EvreRex.TransparentControls
             return;
           }
         }
-        if ((this.hoverSoundResource != null) && (this.hoverSoundResource.Length > 0) && (! this.IsDesignMode))
+        if ((this.imageFilePressed != null) && (this.imageFilePressed.Length > 0) && (! this.IsDesignMode))
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
@@ -147,7 +147,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageFilePressed()
     {
-      return ((this.hoverSoundResource != null) && (! System.String.Empty.Equals(this.hoverSoundResource)));
+      return ((this.imageFilePressed != null) && (! System.String.Empty.Equals(this.imageFilePressed)));
     }
 
     /// <summary>
@@ -157,11 +157,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.focusSoundResource;
+        return this.imageFileIcon;
       }
       set
       {
-        this.focusSoundResource = value;
+        this.imageFileIcon = value;
         // The icon skin is drawn inside the button at IconPosition.
         if ((value == null) || (value.Length == 0))
         {
@@ -172,7 +172,7 @@ namespace EvreRex.TransparentControls
             return;
           }
         }
-        if ((this.focusSoundResource != null) && (this.focusSoundResource.Length > 0) && (! this.IsDesignMode))
+        if ((this.imageFileIcon != null) && (this.imageFileIcon.Length > 0) && (! this.IsDesignMode))
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
@@ -183,7 +183,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageFileIcon()
     {
-      return ((this.focusSoundResource != null) && (! System.String.Empty.Equals(this.focusSoundResource)));
+      return ((this.imageFileIcon != null) && (! System.String.Empty.Equals(this.imageFileIcon)));
     }
 
     /// <summary>
@@ -193,11 +193,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.enterSoundResource;
+        return this.imageFileDisabled;
       }
       set
       {
-        this.enterSoundResource = value;
+        this.imageFileDisabled = value;
         if ((value == null) || (value.Length == 0))
         {
           if (this.GetDisabledSkin() != null)
@@ -207,7 +207,7 @@ namespace EvreRex.TransparentControls
             return;
           }
         }
-        if ((this.enterSoundResource != null) && (this.enterSoundResource.Length > 0) && (! this.IsDesignMode))
+        if ((this.imageFileDisabled != null) && (this.imageFileDisabled.Length > 0) && (! this.IsDesignMode))
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
@@ -218,7 +218,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageFileDisabled()
     {
-      return ((this.enterSoundResource != null) && (! System.String.Empty.Equals(this.enterSoundResource)));
+      return ((this.imageFileDisabled != null) && (! System.String.Empty.Equals(this.imageFileDisabled)));
     }
 
     /// <summary>
@@ -228,11 +228,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.iconResourceName;
+        return this.imageFileFocused;
       }
       set
       {
-        this.iconResourceName = value;
+        this.imageFileFocused = value;
         if ((value == null) || (value.Length == 0))
         {
           // Unlike the other file setters, clearing this one also redoes layout and paint at once.
@@ -245,7 +245,7 @@ namespace EvreRex.TransparentControls
             return;
           }
         }
-        if ((this.iconResourceName != null) && (this.iconResourceName.Length > 0) && (! this.IsDesignMode))
+        if ((this.imageFileFocused != null) && (this.imageFileFocused.Length > 0) && (! this.IsDesignMode))
         {
           string assemblyPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
           string pathToBitmap = assemblyPath + "\\" + value;
@@ -256,7 +256,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageFileFocused()
     {
-      return ((this.iconResourceName != null) && (! System.String.Empty.Equals(this.iconResourceName)));
+      return ((this.imageFileFocused != null) && (! System.String.Empty.Equals(this.imageFileFocused)));
     }
 
     // .RESX FILE LOADER - NORMAL
@@ -271,11 +271,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.releasedSoundResource;
+        return this.imageResxNormal;
       }
       set
       {
-        this.releasedSoundResource = value;
+        this.imageResxNormal = value;
         if ((value == null) || (value.Length == 0))
         {
           if (this.GetNormalSkin() != null)
@@ -297,7 +297,7 @@ namespace EvreRex.TransparentControls
               // The calling assembly is whichever assembly assigned the property; resources in
               // another project need the FromAssembly method.
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetNormalSkin (StyledImage.FromResource (assembly, this.releasedSoundResource));
+              this.SetNormalSkin (StyledImage.FromResource (assembly, this.imageResxNormal));
             }
             catch (Exception)
             {
@@ -310,7 +310,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageResxNormal()
     {
-      return ((this.releasedSoundResource != null) && (! System.String.Empty.Equals(this.releasedSoundResource)));
+      return ((this.imageResxNormal != null) && (! System.String.Empty.Equals(this.imageResxNormal)));
     }
 
     /// <summary>
@@ -336,11 +336,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.clickSoundResource;
+        return this.imageResxPressed;
       }
       set
       {
-        this.clickSoundResource = value;
+        this.imageResxPressed = value;
         if ((value == null) || (value.Length == 0))
         {
           if (this.GetPressedSkin() != null)
@@ -357,7 +357,7 @@ namespace EvreRex.TransparentControls
             try
             {
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetPressedSkin (StyledImage.FromResource (assembly, this.clickSoundResource));
+              this.SetPressedSkin (StyledImage.FromResource (assembly, this.imageResxPressed));
             }
             catch (Exception)
             {
@@ -380,7 +380,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageResxPressed()
     {
-      return ((this.clickSoundResource != null) && (! System.String.Empty.Equals(this.clickSoundResource)));
+      return ((this.imageResxPressed != null) && (! System.String.Empty.Equals(this.imageResxPressed)));
     }
 
     /// <summary>
@@ -393,11 +393,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.leaveSoundResource;
+        return this.imageResxDisabled;
       }
       set
       {
-        this.leaveSoundResource = value;
+        this.imageResxDisabled = value;
 
         if ((value == null) || (value.Length == 0))
         {
@@ -415,7 +415,7 @@ namespace EvreRex.TransparentControls
             try
             {
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetDisabledSkin (StyledImage.FromResource (assembly, this.leaveSoundResource));
+              this.SetDisabledSkin (StyledImage.FromResource (assembly, this.imageResxDisabled));
             }
             catch (Exception)
             {
@@ -428,7 +428,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageResxDisabled()
     {
-      return ((this.leaveSoundResource != null) && (! System.String.Empty.Equals(this.leaveSoundResource)));
+      return ((this.imageResxDisabled != null) && (! System.String.Empty.Equals(this.imageResxDisabled)));
     }
 
     /// <summary>
@@ -451,11 +451,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.iconCFResourceName;
+        return this.imageResxFocused;
       }
       set
       {
-        this.iconCFResourceName = value;
+        this.imageResxFocused = value;
         if ((value == null) || (value.Length == 0))
         {
           if (this.GetHoverSkin() != null)
@@ -473,7 +473,7 @@ namespace EvreRex.TransparentControls
             try
             {
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetHoverSkin (StyledImage.FromResource (assembly, this.iconCFResourceName));
+              this.SetHoverSkin (StyledImage.FromResource (assembly, this.imageResxFocused));
             }
             catch (Exception)
             {
@@ -486,7 +486,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageResxFocused()
     {
-      return ((this.iconCFResourceName != null) && (! System.String.Empty.Equals(this.iconCFResourceName)));
+      return ((this.imageResxFocused != null) && (! System.String.Empty.Equals(this.imageResxFocused)));
     }
 
     /// <summary>
@@ -509,11 +509,11 @@ namespace EvreRex.TransparentControls
     {
       get
       {
-        return this.disabledSoundResource;
+        return this.imageResxIcon;
       }
       set
       {
-        this.disabledSoundResource = value;
+        this.imageResxIcon = value;
         if ((value == null) || (value.Length == 0))
         {
           if (this.GetIconSkin() != null)
@@ -530,7 +530,7 @@ namespace EvreRex.TransparentControls
             try
             {
               Assembly assembly = Assembly.GetCallingAssembly();
-              this.SetIconSkin (StyledImage.FromResource (assembly, this.disabledSoundResource));
+              this.SetIconSkin (StyledImage.FromResource (assembly, this.imageResxIcon));
             }
             catch (Exception)
             {
@@ -543,7 +543,7 @@ namespace EvreRex.TransparentControls
 
     protected virtual bool ShouldSerializeImageResxIcon()
     {
-      return ((this.disabledSoundResource != null) && (! System.String.Empty.Equals(this.disabledSoundResource)));
+      return ((this.imageResxIcon != null) && (! System.String.Empty.Equals(this.imageResxIcon)));
     }
 
     /// <summary>

@@ -31,11 +31,10 @@ namespace EvreRex.TransparentControls
         /// </summary>
         public string ImageFile
         {
-            // The image path is stored in the field the base class names pressedSoundResource.
-            get { return pressedSoundResource; }
+            get { return imageFileNormal; }
             set 
             {
-                pressedSoundResource = value;
+                imageFileNormal = value;
 
                 if (value == null || value.Length == 0)
                 {
@@ -49,7 +48,7 @@ namespace EvreRex.TransparentControls
                     }                        
                 }
 
-                if (pressedSoundResource != null && !IsDesignMode)
+                if (imageFileNormal != null && !IsDesignMode)
                 {
                     string currentDir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
                     // The path is relative to the directory of the executing assembly's CodeBase.
@@ -63,7 +62,7 @@ namespace EvreRex.TransparentControls
 
 		protected virtual bool ShouldSerializeImageFile()
 		{
-			return (pressedSoundResource != null && !string.Empty.Equals(pressedSoundResource));
+			return (imageFileNormal != null && !string.Empty.Equals(imageFileNormal));
 		}
 
 
@@ -87,7 +86,7 @@ namespace EvreRex.TransparentControls
 
 		protected virtual bool ShouldSerializeRelativeImageFilePath()
 		{
-			return (pressedSoundResource != null && !string.Empty.Equals(pressedSoundResource));
+			return (imageFileNormal != null && !string.Empty.Equals(imageFileNormal));
 		}
 
 
@@ -96,10 +95,10 @@ namespace EvreRex.TransparentControls
         /// </summary>
         public string ImageResx
         {
-            get { return releasedSoundResource; }
+            get { return imageResxNormal; }
             set
             {
-                releasedSoundResource = value;
+                imageResxNormal = value;
                 if (value == null || value.Length == 0)
                 {
                     if (GetNormalSkin() != null)
@@ -117,7 +116,7 @@ namespace EvreRex.TransparentControls
                         // GetCallingAssembly is the assembly that called this setter, so the
                         // resource must live in the caller's assembly.
                         Assembly MyAssembly = Assembly.GetCallingAssembly();
-                        SetNormalSkin(StyledImage.FromResource(MyAssembly, releasedSoundResource));
+                        SetNormalSkin(StyledImage.FromResource(MyAssembly, imageResxNormal));
                     }
                     catch (Exception)
                     {
@@ -132,7 +131,7 @@ namespace EvreRex.TransparentControls
 
         protected virtual bool ShouldSerializeImageResx()
         {
-            return (releasedSoundResource != null && !string.Empty.Equals(releasedSoundResource));
+            return (imageResxNormal != null && !string.Empty.Equals(imageResxNormal));
         }
 
 
@@ -154,17 +153,17 @@ namespace EvreRex.TransparentControls
 		[Obsolete("Please use ImageResx property.")]
 		public string TransparentImageResourceName
 		{
-			get { return this.releasedSoundResource; }
+			get { return this.imageResxNormal; }
 			set
 			{
-				releasedSoundResource = value;
+				imageResxNormal = value;
 				// Unlike ImageResx, an empty name does not release the current skin here.
 				if (IsDesignMode == false && value != null)
 				{
 					try
 					{
 						Assembly MyAssembly = Assembly.GetCallingAssembly();
-						SetNormalSkin(StyledImage.FromResource(MyAssembly, releasedSoundResource));
+						SetNormalSkin(StyledImage.FromResource(MyAssembly, imageResxNormal));
 					}
 					catch (Exception)
 					{

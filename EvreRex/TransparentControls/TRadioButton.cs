@@ -100,10 +100,10 @@ namespace EvreRex.TransparentControls
 		/// </summary>
 		public string ImageFileUnchecked
 		{
-			get{return pressedSoundResource;}
+			get{return imageFileNormal;}
 			set
 			{
-				pressedSoundResource = value;
+				imageFileNormal = value;
 				// An empty name disposes the current skin and stops, but if there is no skin yet
 				// it falls through to loading from the bare directory path.
 				if (value == null || value.Length == 0)
@@ -119,7 +119,7 @@ namespace EvreRex.TransparentControls
 
 				// Nothing is loaded in design mode, so the designer shows only the Bitmap
 				// properties.
-				if (pressedSoundResource != null && !this.IsDesignMode)
+				if (imageFileNormal != null && !this.IsDesignMode)
 				{
 					// Files are resolved relative to the directory of the executing assembly's
 					// CodeBase.
@@ -131,17 +131,17 @@ namespace EvreRex.TransparentControls
 		}
 		protected virtual bool ShouldSerializeImageFileUnchecked()
 		{
-			if (pressedSoundResource != null && !pressedSoundResource.Equals(string.Empty)) return true;
+			if (imageFileNormal != null && !imageFileNormal.Equals(string.Empty)) return true;
 			else return false;
 		}
 
 
 		public string ImageFileUncheckedFocused
 		{
-			get{return iconResourceName;}
+			get{return imageFileFocused;}
 			set
 			{
-				iconResourceName = value;
+				imageFileFocused = value;
 				if (value == null || value.Length == 0)
 				{
 					if (GetHoverSkin() != null)
@@ -153,7 +153,7 @@ namespace EvreRex.TransparentControls
 				}
 
 
-				if (iconResourceName != null && !this.IsDesignMode)
+				if (imageFileFocused != null && !this.IsDesignMode)
 				{
 					string dir = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
 					string path = dir + @"\" + value;
@@ -163,17 +163,17 @@ namespace EvreRex.TransparentControls
 		}
 		protected virtual bool ShouldSerializeImageFileUncheckedFocused()
 		{
-			if (iconResourceName != null && !iconResourceName.Equals(string.Empty)) return true;
+			if (imageFileFocused != null && !imageFileFocused.Equals(string.Empty)) return true;
 			else return false;
 		}
 
 
 		public string ImageFileChecked
 		{
-			get{return hoverSoundResource;}
+			get{return imageFilePressed;}
 			set
 			{
-				hoverSoundResource = value;
+				imageFilePressed = value;
 				if (value == null || value.Length == 0)
 				{
 					if (GetPressedSkin() != null)
@@ -185,7 +185,7 @@ namespace EvreRex.TransparentControls
 				}
 
 
-				if (hoverSoundResource != null && !this.IsDesignMode)
+				if (imageFilePressed != null && !this.IsDesignMode)
 				{
 					string dir = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
 					string path = dir + @"\" + value;
@@ -195,17 +195,17 @@ namespace EvreRex.TransparentControls
 		}
 		protected virtual bool ShouldSerializeImageFileChecked()
 		{
-			if (hoverSoundResource != null && !hoverSoundResource.Equals(string.Empty)) return true;
+			if (imageFilePressed != null && !imageFilePressed.Equals(string.Empty)) return true;
 			else return false;
 		}
 
 
 		public string ImageFileCheckedFocused
 		{
-			get{return iconDesktopResourceName;}
+			get{return imageFileCheckedFocused;}
 			set
 			{
-				iconDesktopResourceName = value;
+				imageFileCheckedFocused = value;
 				if (value == null || value.Length == 0)
 				{
 					if (GetHoverPressedSkin() != null)
@@ -217,7 +217,7 @@ namespace EvreRex.TransparentControls
 				}
 
 
-				if (iconDesktopResourceName != null && !this.IsDesignMode)
+				if (imageFileCheckedFocused != null && !this.IsDesignMode)
 				{
 					string dir = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
 					string path = dir + @"\" + value;
@@ -227,17 +227,17 @@ namespace EvreRex.TransparentControls
 		}
 		protected virtual bool ShouldSerializeImageFileCheckedFocused()
 		{
-			if (iconDesktopResourceName != null && !iconDesktopResourceName.Equals(string.Empty)) return true;
+			if (imageFileCheckedFocused != null && !imageFileCheckedFocused.Equals(string.Empty)) return true;
 			else return false;
 		}
 
 
 		public string ImageResxUnchecked
 		{
-			get{return releasedSoundResource;}
+			get{return imageResxNormal;}
 			set
 			{
-				releasedSoundResource = value;
+				imageResxNormal = value;
 				if (value == null || value.Length == 0)
 				{
 					if (GetNormalSkin() != null)
@@ -255,7 +255,7 @@ namespace EvreRex.TransparentControls
 					try
 					{
 						Assembly assem = System.Reflection.Assembly.GetCallingAssembly();
-						SetNormalSkin(StyledImage.FromResource(assem, releasedSoundResource));
+						SetNormalSkin(StyledImage.FromResource(assem, imageResxNormal));
 					}
 					catch (Exception)
 					{
@@ -266,7 +266,7 @@ namespace EvreRex.TransparentControls
 		}
 		protected virtual bool ShouldSerializeImageResxUnchecked()
 		{
-			if (releasedSoundResource != null && !releasedSoundResource.Equals(string.Empty)) return true;
+			if (imageResxNormal != null && !imageResxNormal.Equals(string.Empty)) return true;
 			else return false;
 		}
 		/// <summary>
@@ -281,10 +281,10 @@ namespace EvreRex.TransparentControls
 
 		public string ImageResxUncheckedFocused
 		{
-			get{return iconCFResourceName;}
+			get{return imageResxFocused;}
 			set
 			{
-				iconCFResourceName = value;
+				imageResxFocused = value;
 				if (value == null || value.Length == 0)
 				{
 					if (GetHoverSkin() != null)
@@ -300,7 +300,7 @@ namespace EvreRex.TransparentControls
 					try
 					{
 						Assembly assem = System.Reflection.Assembly.GetCallingAssembly();
-						SetHoverSkin(StyledImage.FromResource(assem, iconCFResourceName));
+						SetHoverSkin(StyledImage.FromResource(assem, imageResxFocused));
 					}
 					catch (Exception)
 					{
@@ -311,7 +311,7 @@ namespace EvreRex.TransparentControls
 		}
 		protected virtual bool ShouldSerializeImageResxUncheckedFocused()
 		{
-			if (iconCFResourceName != null && !iconCFResourceName.Equals(string.Empty)) return true;
+			if (imageResxFocused != null && !imageResxFocused.Equals(string.Empty)) return true;
 			else return false;
 		}
 		public void LoadImageResxUncheckedFocusedFromAssembly(Assembly anAssembly, string aResourceName)
@@ -322,10 +322,10 @@ namespace EvreRex.TransparentControls
 
 		public string ImageResxChecked
 		{
-			get{return clickSoundResource;}
+			get{return imageResxPressed;}
 			set
 			{
-				clickSoundResource = value;
+				imageResxPressed = value;
 				if (value == null || value.Length == 0)
 				{
 					if (GetPressedSkin() != null)
@@ -341,7 +341,7 @@ namespace EvreRex.TransparentControls
 					try
 					{
 						Assembly assem = System.Reflection.Assembly.GetCallingAssembly();
-						SetPressedSkin(StyledImage.FromResource(assem, clickSoundResource));
+						SetPressedSkin(StyledImage.FromResource(assem, imageResxPressed));
 					}
 					catch (Exception)
 					{
@@ -352,7 +352,7 @@ namespace EvreRex.TransparentControls
 		}
 		protected virtual bool ShouldSerializeImageResxChecked()
 		{
-			if (clickSoundResource != null && !clickSoundResource.Equals(string.Empty)) return true;
+			if (imageResxPressed != null && !imageResxPressed.Equals(string.Empty)) return true;
 			else return false;
 		}
 		public void LoadImageResxCheckedFromAssembly(Assembly anAssembly, string aResourceName)

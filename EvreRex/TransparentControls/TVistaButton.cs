@@ -339,10 +339,10 @@ namespace EvreRex.TransparentControls
 
 		public virtual string ImageFileIcon
 		{
-			get{return focusSoundResource;}
+			get{return imageFileIcon;}
 			set
 			{
-				focusSoundResource = value;
+				imageFileIcon = value;
 				if (value == null || value.Length == 0)
 				{
 					if (GetIconSkin() != null)
@@ -353,7 +353,7 @@ namespace EvreRex.TransparentControls
 					}
 				}
 
-				if (focusSoundResource != null && !this.IsDesignMode)
+				if (imageFileIcon != null && !this.IsDesignMode)
 				{
 					string dir = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
 					string path = dir + @"\" + value;
@@ -363,16 +363,16 @@ namespace EvreRex.TransparentControls
 		}
 		protected virtual bool ShouldSerializeImageFileIcon()
 		{
-			if (focusSoundResource != null && !focusSoundResource.Equals(string.Empty)) return true;
+			if (imageFileIcon != null && !imageFileIcon.Equals(string.Empty)) return true;
 			else return false;
 		}
 
 		public virtual string ImageResxIcon
 		{
-			get{return disabledSoundResource;}
+			get{return imageResxIcon;}
 			set
 			{
-				disabledSoundResource = value;
+				imageResxIcon = value;
 				if (value == null || value.Length == 0)
 				{
 					if (GetIconSkin() != null)
@@ -388,7 +388,7 @@ namespace EvreRex.TransparentControls
 					try
 					{
 						Assembly assem = System.Reflection.Assembly.GetCallingAssembly();
-						SetIconSkin(StyledImage.FromResource(assem, disabledSoundResource));
+						SetIconSkin(StyledImage.FromResource(assem, imageResxIcon));
 					}
 					catch (Exception)
 					{
@@ -399,7 +399,7 @@ namespace EvreRex.TransparentControls
 		}
 		protected virtual bool ShouldSerializeImageResxIcon()
 		{
-			if(disabledSoundResource != null && !disabledSoundResource.Equals(string.Empty)) return true;
+			if(imageResxIcon != null && !imageResxIcon.Equals(string.Empty)) return true;
 			else return false;
 		}
 		public void LoadImageResxIconFromAssembly(Assembly anAssembly, string aResourceName)
