@@ -52,14 +52,14 @@ internal static class WindowController
 		}
 	}
 
-	private static bool ApplySipButtonFlag(bool show)
+	private static bool ApplySipButtonFlag(bool hide)
 	{
 		// Both flag helpers act on the current foreground window and return false, without calling
 		// the shell, when there is none.
 		IntPtr foregroundWindow = WindowController.GetForegroundWindow();
 		if (!foregroundWindow.Equals(IntPtr.Zero))
 		{
-			if (show)
+			if (hide)
 			{
 				return WindowController.SHFullScreen(foregroundWindow, 8u);
 			}
