@@ -192,7 +192,7 @@ internal static partial class RoundedBorderPainter
 
             // The texture tiles from the device origin, not from rect, which is why the background
             // helpers shift their drawing by rect.X or rect.Y modulo the size.
-            using (TextureBrush canvessBrush = new TextureBrush(bitmap))
+            using (TextureBrush canvasBrush = new TextureBrush(bitmap))
             {
                 // 取出各個邊角的起始點
                 List<Point> pointList = new List<Point>();
@@ -248,14 +248,14 @@ internal static partial class RoundedBorderPainter
                 // outline lie on top.
                 if (!transparent)
                 {
-                    graphics.FillPolygon(canvessBrush, points);
+                    graphics.FillPolygon(canvasBrush, points);
                 }
 
                 // 圓角形式底部邊框線
                 if ((cp & CornerFlags.TopLeft) == CornerFlags.TopLeft)
                     FillTopLeftCorner(graphics,
                                       new Rectangle(rect.X, rect.Y, cornerRadius, cornerRadius),
-                                      canvessBrush,
+                                      canvasBrush,
                                       color,
                                       lineWidth,
                                       transparent);
@@ -265,7 +265,7 @@ internal static partial class RoundedBorderPainter
                 if ((cp & CornerFlags.TopRight) == CornerFlags.TopRight)
                     FillTopRightCorner(graphics,
                                        new Rectangle(rect.X + rect.Width - cornerRadius, rect.Y, cornerRadius, cornerRadius),
-                                       canvessBrush,
+                                       canvasBrush,
                                        color,
                                        lineWidth,
                                        transparent);
@@ -276,7 +276,7 @@ internal static partial class RoundedBorderPainter
                                                         rect.Y + rect.Height - cornerRadius, 
                                                         cornerRadius, 
                                                         cornerRadius),
-                                          canvessBrush,
+                                          canvasBrush,
                                           color,
                                           lineWidth,
                                           transparent);
@@ -284,7 +284,7 @@ internal static partial class RoundedBorderPainter
                 if ((cp & CornerFlags.BottomLeft) == CornerFlags.BottomLeft)
                     FillBottomLeftCorner(graphics,
                                          new Rectangle(rect.X, rect.Y + rect.Height - cornerRadius, cornerRadius, cornerRadius),
-                                         canvessBrush,
+                                         canvasBrush,
                                          color,
                                          lineWidth,
                                          transparent);
@@ -403,7 +403,7 @@ internal static partial class RoundedBorderPainter
                 transparent = true;
             }
 
-            using (TextureBrush canvessBrush = new TextureBrush(bitmap))
+            using (TextureBrush canvasBrush = new TextureBrush(bitmap))
             {
                 // 取出各個邊角的起始點
                 List<Point> pointList = new List<Point>();
@@ -461,7 +461,7 @@ internal static partial class RoundedBorderPainter
                 Point[] points = pointList.ToArray();
                 if (!transparent)
                 {
-                    graphics.FillPolygon(canvessBrush, points);
+                    graphics.FillPolygon(canvasBrush, points);
                 }
 
                 if (!Color.Transparent.Equals(color))
@@ -502,7 +502,7 @@ internal static partial class RoundedBorderPainter
                 transparent = true;
             }
 
-            using (TextureBrush canvessBrush = new TextureBrush(bitmap))
+            using (TextureBrush canvasBrush = new TextureBrush(bitmap))
             {
                 int cornerRadius;
                 // The radius is half the shorter side, and the four quarter tiles fill a 2r by 2r
@@ -519,28 +519,28 @@ internal static partial class RoundedBorderPainter
 
                 FillTopLeftCorner(graphics,
                                   new Rectangle(rect.X, rect.Y, cornerRadius, cornerRadius),
-                                  canvessBrush,
+                                  canvasBrush,
                                   color,
                                   lineWidth,
                                   transparent);
 
                 FillTopRightCorner(graphics,
                                    new Rectangle(rect.X + cornerRadius, rect.Y, cornerRadius, cornerRadius),
-                                   canvessBrush,
+                                   canvasBrush,
                                    color,
                                    lineWidth,
                                    transparent);
 
                 FillBottomRightCorner(graphics,
                                       new Rectangle(rect.X + cornerRadius, rect.Y + cornerRadius, cornerRadius, cornerRadius),
-                                      canvessBrush,
+                                      canvasBrush,
                                       color,
                                       lineWidth,
                                       transparent);
 
                 FillBottomLeftCorner(graphics,
                                      new Rectangle(rect.X, rect.Y + cornerRadius, cornerRadius, cornerRadius),
-                                     canvessBrush,
+                                     canvasBrush,
                                      color,
                                      lineWidth,
                                      transparent);

@@ -70,7 +70,7 @@ namespace EvreRex.ToolBar
             gradientBackgroundFocused.PropertyChanged
                 += new PropertyChangedEventHandler(gradientBackground_PropertyChanged);
 
-            this.proces = new ShapePainter();
+            this.painter = new ShapePainter();
         }
 
         private int minMouseMove;
@@ -99,7 +99,7 @@ namespace EvreRex.ToolBar
         private bool displayCursor;
         private bool proceedToolBarSeparator;
         private bool useToolbarSeparators;
-        private ShapePainter proces;
+        private ShapePainter painter;
         private bool continuousScroll;
         private static Color color1 = Color.FromArgb(149, 149, 149);
         private static Color color2 = Color.FromArgb(90, 90, 90);
@@ -513,14 +513,14 @@ namespace EvreRex.ToolBar
         }
 
         /// <summary>
-        /// proces.Release is called only once, even if Dispose runs again.
+        /// painter.Release is called only once, even if Dispose runs again.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             base.Dispose(disposing);
             if (!disposed)
             {
-                proces.Release();
+                painter.Release();
             }
             disposed = true;
         }
@@ -692,7 +692,7 @@ namespace EvreRex.ToolBar
                 e.Clear(this.BackColor);
                 return;
             }
-            proces.SetTarget(PaintMode.Default);
+            painter.SetTarget(PaintMode.Default);
             if (this.Focused)
             {
                 doPaintBackground(e, GradientBackgroundFocused);
@@ -703,11 +703,11 @@ namespace EvreRex.ToolBar
             }
             if (System.Environment.OSVersion.Platform == PlatformID.WinCE)
             {
-                proces.SetTarget(PaintMode.AntiAlias);
+                painter.SetTarget(PaintMode.AntiAlias);
             }
             else
             {
-                proces.SetTarget(PaintMode.Default);
+                painter.SetTarget(PaintMode.Default);
             }
             if (this.Focused)
             {
@@ -751,27 +751,27 @@ namespace EvreRex.ToolBar
             switch (Dock)
             {
                 case DockStyle.None:
-                    proces.FillGradientEllipse(e, new Rectangle(0, 0, this.Width - pw, this.Height - pw),
+                    painter.FillGradientEllipse(e, new Rectangle(0, 0, this.Width - pw, this.Height - pw),
                         Radius, gcolor, Color.Transparent, 1f, fillDirection);
                     break;
                 case DockStyle.Fill:
-                    proces.FillGradientEllipse(e, new Rectangle(0, 0, this.Width, this.Height),
+                    painter.FillGradientEllipse(e, new Rectangle(0, 0, this.Width, this.Height),
                         0f, gcolor, Color.Transparent, 1f, fillDirection);
                     break;
                 case DockStyle.Bottom:
-                    proces.FillGradientRect(e, new Rectangle(0, 0, this.Width - pw, this.Height),
+                    painter.FillGradientRect(e, new Rectangle(0, 0, this.Width - pw, this.Height),
                         Radius, gcolor, Color.Transparent, 1f, fillDirection);
                     break;
                 case DockStyle.Top:
-                    proces.FillGradientRectDirected(e, new Rectangle(0, 0, this.Width - pw, this.Height - pw),
+                    painter.FillGradientRectDirected(e, new Rectangle(0, 0, this.Width - pw, this.Height - pw),
                         Radius, gcolor, Color.Transparent, 1f, fillDirection);
                     break;
                 case DockStyle.Right:
-                    proces.FillGradientRectBlended(e, new Rectangle(0, 0, this.Width, this.Height),
+                    painter.FillGradientRectBlended(e, new Rectangle(0, 0, this.Width, this.Height),
                         Radius, gcolor, Color.Transparent, 1f, fillDirection);
                     break;
                 case DockStyle.Left:
-                    proces.FillGradientRoundRect(e, new Rectangle(0, 0, this.Width - pw, this.Height - pw),
+                    painter.FillGradientRoundRect(e, new Rectangle(0, 0, this.Width - pw, this.Height - pw),
                         Radius, gcolor, Color.Transparent, 1f, fillDirection);
                     break;
             }
@@ -793,7 +793,7 @@ namespace EvreRex.ToolBar
                     r = new Rectangle(0, 0,
                         this.Width - (int)Math.Ceiling(wlen / 2f),
                         this.Height - (int)Math.Ceiling(wlen / 2f));
-                    proces.FillRectangle(e, r, Radius, col, wlen);
+                    painter.FillRectangle(e, r, Radius, col, wlen);
                     break;
                 case DockStyle.Fill:
                     break;
@@ -812,7 +812,7 @@ namespace EvreRex.ToolBar
                     {
                         pts = GetLeftPoint(r, Dock, radius);
                     }
-                    proces.DrawPolyline(e, pts, col, wlen);
+                    painter.DrawPolyline(e, pts, col, wlen);
                     break;
                 case DockStyle.Top:
                     r = new Rectangle((int)Math.Floor((float)(wlen / 2)),
@@ -828,7 +828,7 @@ namespace EvreRex.ToolBar
                     {
                         pts = GetLeftPoint(r, Dock, radius);
                     }
-                    proces.DrawPolyline(e, pts, col, wlen);
+                    painter.DrawPolyline(e, pts, col, wlen);
                     break;
                 case DockStyle.Right:
                     r = new Rectangle((int)Math.Floor((float)(wlen / 2)),
@@ -843,7 +843,7 @@ namespace EvreRex.ToolBar
                     {
                         pts = GetLeftPoint(r, Dock, radius);
                     }
-                    proces.DrawPolyline(e, pts, col, wlen);
+                    painter.DrawPolyline(e, pts, col, wlen);
                     break;
                 case DockStyle.Left:
                     r = new Rectangle((int)Math.Floor((float)(0)),
@@ -858,7 +858,7 @@ namespace EvreRex.ToolBar
                     {
                         pts = GetLeftPoint(r, Dock, radius);
                     }
-                    proces.DrawPolyline(e, pts, col, wlen);
+                    painter.DrawPolyline(e, pts, col, wlen);
                     break;
             }
         }
@@ -1056,8 +1056,8 @@ namespace EvreRex.ToolBar
             num = r % ToolsPerPage;
 
             i = ActivePage * ToolsPerPage;
-            ToolRenderer ass = new ToolRenderer(GetCurrentScale());
-            ass.SetImages(Images);
+            ToolRenderer renderer = new ToolRenderer(GetCurrentScale());
+            renderer.SetImages(Images);
             y = -yOffset;
             if (Dock != DockStyle.Left && Dock != DockStyle.Fill)
             {
@@ -1092,17 +1092,17 @@ namespace EvreRex.ToolBar
                     {
                         if (DisplayCursor)
                         {
-                            ass.DrawCursor(e, proces, r2, Cursor);
-                            ass.DrawIcon(e, r2, true, true, Tools[tmp]);
+                            renderer.DrawCursor(e, painter, r2, Cursor);
+                            renderer.DrawIcon(e, r2, true, true, Tools[tmp]);
                         }
                         else
                         {
-                            ass.DrawIcon(e, r2, true, true, Tools[tmp]);
+                            renderer.DrawIcon(e, r2, true, true, Tools[tmp]);
                         }
                     }
                     else
                     {
-                        ass.DrawIcon(e, r2, false, false, Tools[tmp]);
+                        renderer.DrawIcon(e, r2, false, false, Tools[tmp]);
                     }
                 }
                 else if (ContinuousScroll)
@@ -1132,17 +1132,17 @@ namespace EvreRex.ToolBar
                         {
                             if (DisplayCursor)
                             {
-                                ass.DrawCursor(e, proces, r2, Cursor);
-                                ass.DrawIcon(e, r2, true, true, Tools[tmp]);
+                                renderer.DrawCursor(e, painter, r2, Cursor);
+                                renderer.DrawIcon(e, r2, true, true, Tools[tmp]);
                             }
                             else
                             {
-                                ass.DrawIcon(e, r2, true, true, Tools[tmp]);
+                                renderer.DrawIcon(e, r2, true, true, Tools[tmp]);
                             }
                         }
                         else
                         {
-                            ass.DrawIcon(e, r2, false, false, Tools[tmp]);
+                            renderer.DrawIcon(e, r2, false, false, Tools[tmp]);
                         }
                     }
                 }
@@ -1189,8 +1189,8 @@ namespace EvreRex.ToolBar
             w = r / ToolsPerPage;
             num = r % ToolsPerPage;
             i = ActivePage * ToolsPerPage;
-            ToolRenderer ass = new ToolRenderer(GetCurrentScale());
-            ass.SetImages(Images);
+            ToolRenderer renderer = new ToolRenderer(GetCurrentScale());
+            renderer.SetImages(Images);
             // xOffset is the page-turn animation shift. Positive values slide the tools left, so
             // slots from the next page come into view as the loop runs past the current page.
             x = -xOffset;
@@ -1229,17 +1229,17 @@ namespace EvreRex.ToolBar
                     {
                         if (DisplayCursor)
                         {
-                            ass.DrawCursor(e, proces, r2, Cursor);
-                            ass.DrawIcon(e, r2, true, true, Tools[tmp]);
+                            renderer.DrawCursor(e, painter, r2, Cursor);
+                            renderer.DrawIcon(e, r2, true, true, Tools[tmp]);
                         }
                         else
                         {
-                            ass.DrawIcon(e, r2, true, true, Tools[tmp]);
+                            renderer.DrawIcon(e, r2, true, true, Tools[tmp]);
                         }
                     }
                     else
                     {
-                        ass.DrawIcon(e, r2, false, false, Tools[tmp]);
+                        renderer.DrawIcon(e, r2, false, false, Tools[tmp]);
                     }
                 }
                 else if (ContinuousScroll && Tools.Count != 0)
@@ -1267,17 +1267,17 @@ namespace EvreRex.ToolBar
                         {
                             if (DisplayCursor)
                             {
-                                ass.DrawCursor(e, proces, r2, Cursor);
-                                ass.DrawIcon(e, r2, true, true, Tools[tmp]);
+                                renderer.DrawCursor(e, painter, r2, Cursor);
+                                renderer.DrawIcon(e, r2, true, true, Tools[tmp]);
                             }
                             else
                             {
-                                ass.DrawIcon(e, r2, true, true, Tools[tmp]);
+                                renderer.DrawIcon(e, r2, true, true, Tools[tmp]);
                             }
                         }
                         else
                         {
-                            ass.DrawIcon(e, r2, false, false, Tools[tmp]);
+                            renderer.DrawIcon(e, r2, false, false, Tools[tmp]);
                         }
                     }
                 }
