@@ -19,7 +19,7 @@ internal sealed class ScreenCapture {
 		if (Environment.OSVersion.Platform != PlatformID.WinCE)
 			return;
 
-		IntPtr hWnd = (IntPtr)GetDC(IntPtr.Zero);
+		IntPtr hWnd = GetDC(IntPtr.Zero);
 		using (Bitmap bitmap = new Bitmap(rect.Width, rect.Height))
 		{
 			using (Graphics graphics = Graphics.FromHdc(hWnd))
@@ -56,7 +56,7 @@ internal sealed class ScreenCapture {
 		if (Environment.OSVersion.Platform != PlatformID.WinCE)
 			return null;
 
-		IntPtr hWnd = (IntPtr)GetDC(scrDC);
+		IntPtr hWnd = GetDC(scrDC);
 
 		Bitmap bitmap = new Bitmap(rect.Width, rect.Height);
 		using (Graphics graphics = Graphics.FromHdc(hWnd))

@@ -540,7 +540,7 @@ namespace EvreRex.ToolBar
         {
             base.OnMouseUp(e);
             int dif;
-            if ((int)Orientation == (int)Orientation.Horizontal)
+            if (Orientation == Orientation.Horizontal)
             {
                 // Dividing by the shared scale makes the distance density-independent. A 120-pixel
                 // drag at scale 2 counts as 60.
@@ -561,7 +561,7 @@ namespace EvreRex.ToolBar
                 // more than 50 units turns the page.
                 if (Math.Abs(dif) > MinMouseMove)
                 {
-                    if ((int)Orientation == (int)Orientation.Horizontal)
+                    if (Orientation == Orientation.Horizontal)
                     {
                         size = this.Width;
                     }
@@ -620,7 +620,7 @@ namespace EvreRex.ToolBar
             int start = 0;
             // The layout mirrors DrawHorizontal and DrawVertical, including the rounded ends and
             // the remainder pixels given to the first slots.
-            if ((int)Orientation == (int)Orientation.Horizontal)
+            if (Orientation == Orientation.Horizontal)
             {
                 wid = (int)Math.Round(GetRowBordHeight(Border.Left));
                 if (Dock == DockStyle.Left || Dock == DockStyle.Right)
@@ -1299,7 +1299,7 @@ namespace EvreRex.ToolBar
         private void pageFadeEffectNext(int flag, int wid)
         {
             int mo = wid / flag;
-            if ((int)Orientation == (int)Orientation.Horizontal)
+            if (Orientation == Orientation.Horizontal)
             {
                 mo = (int)(mo * Margins.GetSharedScale().Width);
             }
@@ -1325,7 +1325,7 @@ namespace EvreRex.ToolBar
         private void pageFadeEffectPrevious(int flag, int wid)
         {
             int mo = wid / flag;
-            if ((int)Orientation == (int)Orientation.Horizontal)
+            if (Orientation == Orientation.Horizontal)
             {
                 mo = (int)(mo * Margins.GetSharedScale().Width);
             }
@@ -1350,7 +1350,7 @@ namespace EvreRex.ToolBar
         private void DrawCutter(Graphics e, Point p1, Point p2)
         {
             Pen pen1;
-            if ((int)Orientation == (int)Orientation.Horizontal)
+            if (Orientation == Orientation.Horizontal)
             {
                 pen1 = new Pen(ToolsSeparatorColor, Margins.GetSharedScale().Width);
             }
