@@ -158,13 +158,12 @@ internal static class GdiHelper
 
 	public static int CopyBitmap(IntPtr hDC, int width, int height, IntPtr hSrcDC)
 	{
-		// 0x00CC0020 is SRCCOPY, a straight copy of source pixels to the destination starting at
-		// (0,0) in both DCs.
+		// A straight copy of source pixels to the destination, starting at (0,0) in both DCs.
 		if (Environment.OSVersion.Platform == PlatformID.WinCE)
 		{
-			return GdiHelper.BitBlt(hDC, 0, 0, width, height, hSrcDC, 0, 0, 0x00CC0020);
+			return GdiHelper.BitBlt(hDC, 0, 0, width, height, hSrcDC, 0, 0, (uint)CopyPixelOperation.SourceCopy);
 		}
-		return GdiBitBlt(hDC, 0, 0, width, height, hSrcDC, 0, 0, 0x00CC0020);
+		return GdiBitBlt(hDC, 0, 0, width, height, hSrcDC, 0, 0, (uint)CopyPixelOperation.SourceCopy);
 	}
 
 	/// <summary>
