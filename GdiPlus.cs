@@ -623,7 +623,7 @@ internal static class GdiPlus
 	internal static extern GdiplusStatus GdipGetRenderingOrigin(GraphicsHandle graphics, out int x, out int y);
 
 	[DllImport("gdiplus")]
-	internal static extern GdiplusStatus GdipGetSmoothingMode(GraphicsHandle graphics, out RenderQuality mode);
+	internal static extern GdiplusStatus GdipGetSmoothingMode(GraphicsHandle graphics, out SmoothingMode mode);
 
 	[DllImport("gdiplus")]
 	internal static extern GdiplusStatus GdipGetSolidFillColor(NativeBrushHandle brush, out int argb);
@@ -815,7 +815,7 @@ internal static class GdiPlus
 	internal static extern GdiplusStatus GdipSetRenderingOrigin(GraphicsHandle graphics, int x, int y);
 
 	[DllImport("gdiplus")]
-	internal static extern GdiplusStatus GdipSetSmoothingMode(GraphicsHandle graphics, RenderQuality smoothingMode);
+	internal static extern GdiplusStatus GdipSetSmoothingMode(GraphicsHandle graphics, SmoothingMode smoothingMode);
 
 	[DllImport("gdiplus")]
 	internal static extern GdiplusStatus GdipSetSolidFillColor(NativeBrushHandle brush, int argb);

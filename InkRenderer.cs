@@ -1,8 +1,8 @@
 using System;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using EvreRex.SearchBox;
 using HandlePair = GdiplusStartupOutput;
-using GraphicsState = RenderQuality;
 using GradientMode = GradientPainter.DitherMode;
 using InkPalette = ItemCollection;
 using InkMode = EvreRex.MessageBox.GradientFillDirection;
@@ -18,7 +18,7 @@ internal sealed class InkRenderer
 {
     private static HandlePair startupOutput;
 
-    private GraphicsState graphicsState;
+    private SmoothingMode graphicsState;
 
     internal static bool skipNative = false;
 
@@ -64,7 +64,7 @@ internal sealed class InkRenderer
     /// The state is ignored when native drawing is disabled, because the managed paths never read
     /// it.
     /// </summary>
-    public void SetGraphicsState(GraphicsState state)
+    public void SetGraphicsState(SmoothingMode state)
     {
         if (GdiplusLoader.GdiplusUnavailable)
         {
@@ -276,7 +276,7 @@ internal sealed class InkRenderer
     {
         IntPtr hdc = g.GetHdc();
         NativeGraphics graphics = NativeGraphics.FromHdc((DeviceContext)hdc);
-        graphics.SetGraphicsState(GraphicsState.AntiAlias);
+        graphics.SetGraphicsState(SmoothingMode.AntiAlias);
         using (NativePen pen = new NativePen(pencolor, pens))
         {
             graphics.DrawLine(pen, new IntPoint((int)x1, (int)y1), new IntPoint((int)x2, (int)y2));
@@ -304,7 +304,7 @@ internal sealed class InkRenderer
     {
         IntPtr hdc = g.GetHdc();
         NativeGraphics graphics = NativeGraphics.FromHdc((DeviceContext)hdc);
-        graphics.SetGraphicsState(GraphicsState.AntiAlias);
+        graphics.SetGraphicsState(SmoothingMode.AntiAlias);
         using (NativePen pen = new NativePen(color, pens))
         {
             graphics.DrawEllipse(pen, rect.X, rect.Y, rect.Width, rect.Height);
@@ -317,7 +317,7 @@ internal sealed class InkRenderer
     {
         IntPtr hdc = g.GetHdc();
         NativeGraphics graphics = NativeGraphics.FromHdc((DeviceContext)hdc);
-        graphics.SetGraphicsState(GraphicsState.AntiAlias);
+        graphics.SetGraphicsState(SmoothingMode.AntiAlias);
         using (SolidBrushHandle brush = new SolidBrushHandle(color))
         {
             graphics.FillEllipse(brush, rect.X, rect.Y, rect.Width, rect.Height);
@@ -356,7 +356,7 @@ internal sealed class InkRenderer
     {
         IntPtr hdc = g.GetHdc();
         NativeGraphics graphics = NativeGraphics.FromHdc((DeviceContext)hdc);
-        graphics.SetGraphicsState(GraphicsState.AntiAlias);
+        graphics.SetGraphicsState(SmoothingMode.AntiAlias);
         using (NativePen pen = new NativePen(color, pens))
         {
             if (rect.Height <= rect.Width)

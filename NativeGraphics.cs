@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Resources;
 using System.Reflection;
+using System.Drawing.Drawing2D;
 using GdiplusNative = GdiPlus;
 using BrushBase = Brush2;
 using SolidBrushHandle = SolidFillBrush;
@@ -18,7 +19,6 @@ using WindowHandle = NativePointer;
 using HardwareDevice = HandleWrapper;
 using PenHandle = NullableHandle;
 using PathHandle = LineCapHandle;
-using GraphicsState = RenderQuality;
 using GraphicsState2 = System.UInt32;
 using FillMode = System.Drawing.Drawing2D.FillMode;
 using FlushIntention = System.Drawing.Drawing2D.FlushIntention;
@@ -1840,9 +1840,9 @@ internal sealed class NativeGraphics : IDisposable
             return CreateBottomRoundedRectPath(r, radius);
       }
 
-      public GraphicsState GetSmoothingMode()
+      public SmoothingMode GetSmoothingMode()
       {
-            GraphicsState mode;
+            SmoothingMode mode;
 
             SetStatus(GdiplusNative.GdipGetSmoothingMode(Handle,
                                                 out mode));
@@ -1940,7 +1940,7 @@ internal sealed class NativeGraphics : IDisposable
             return SetStatus(GdiplusNative.GdipSetRenderingOrigin(Handle, x, y));
       }
 
-      public GdiplusStatus SetGraphicsState(GraphicsState smoothingMode)
+      public GdiplusStatus SetGraphicsState(SmoothingMode smoothingMode)
       {
             return SetStatus(GdiplusNative.GdipSetSmoothingMode(Handle,
                                                        smoothingMode));

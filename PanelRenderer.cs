@@ -1,6 +1,6 @@
 using System;
+using System.Drawing.Drawing2D;
 using ColorSettings = EvreRex.ToolBar.InkColor;
-using ShadowKind = RenderQuality;
 using Graphics2 = NativeGraphics;
 using Pen2 = NativePen;
 using SolidBrush = SolidFillBrush;
@@ -16,7 +16,7 @@ internal sealed class PanelRenderer {
 	/// Static, so every renderer shares a single GDI+ session and its token.
 	/// </summary>
 	private static GdiplusStartupOutput startupOutput;
-	private ShadowKind shadowKind;
+	private SmoothingMode shadowKind;
 
 	public PanelRenderer() {
 		if (managedMode) {
@@ -51,7 +51,7 @@ internal sealed class PanelRenderer {
 		}
 	}
 
-	public void SetTarget(ShadowKind kind) {
+	public void SetTarget(SmoothingMode kind) {
 		// When GDI+ is unavailable, the stored kind is left unchanged, because only the native
 		// paths pass it to SetShadowKind.
 		if (GdiplusLoader.GdiplusUnavailable) {
@@ -456,7 +456,7 @@ internal sealed class PanelRenderer {
 		IntPtr hdc = graphics.GetHdc();
 		Graphics2 writer = Graphics2.FromHdc((PointerHandle)hdc);
 		// Ellipses and circles are always antialiased natively, whatever SetTarget was given.
-		writer.SetGraphicsState(ShadowKind.AntiAlias);
+		writer.SetGraphicsState(SmoothingMode.AntiAlias);
 		using (Pen2 pen = new Pen2(color, width)) {
 			writer.DrawEllipse(pen, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
 		}
@@ -466,7 +466,7 @@ internal sealed class PanelRenderer {
 	private void FillEllipseNative(System.Drawing.Graphics graphics, System.Drawing.Color color, System.Drawing.Rectangle rectangle) {
 		IntPtr hdc = graphics.GetHdc();
 		Graphics2 writer = Graphics2.FromHdc((PointerHandle)hdc);
-		writer.SetGraphicsState(ShadowKind.AntiAlias);
+		writer.SetGraphicsState(SmoothingMode.AntiAlias);
 		using (SolidBrush brush = new SolidBrush(color)) {
 			writer.FillEllipse(brush, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
 		}
@@ -496,7 +496,7 @@ internal sealed class PanelRenderer {
 	private void FillCircleNative(System.Drawing.Graphics graphics, System.Drawing.Color color, System.Drawing.Rectangle rect, float width) {
 		IntPtr hdc = graphics.GetHdc();
 		Graphics2 writer = Graphics2.FromHdc((PointerHandle)hdc);
-		writer.SetGraphicsState(ShadowKind.AntiAlias);
+		writer.SetGraphicsState(SmoothingMode.AntiAlias);
 		using (Pen2 pen = new Pen2(color, width)) {
 			// The diameter is the shorter side, anchored at the top-left. A 40x30 rectangle gives
 			// a 30-pixel circle at rect.X, rect.Y, the same as the managed path.

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using EvreRex;
 using GpStatus = GdiplusStatus;
 using NativeHandlePair = GdiplusStartupOutput;
@@ -18,7 +19,7 @@ using Offset = FloatPoint;
 internal sealed class RectangleRenderer
 {
     private static NativeHandlePair startupOutput;
-    private RenderQuality renderQuality;
+    private SmoothingMode renderQuality;
 
     /// <summary>
     /// Checked on every call; setting it before construction also skips GDI+ startup.
@@ -67,7 +68,7 @@ internal sealed class RectangleRenderer
     /// 設定繪圖品質。
     /// </summary>
     /// <param name="quality">繪圖品質</param>
-    public void SetRenderMode(RenderQuality quality)
+    public void SetRenderMode(SmoothingMode quality)
     {
         // When GDI+ is unsupported, the quality stays at its default.
         if (GdiPlusState.GdiplusUnavailable)
@@ -207,7 +208,7 @@ internal sealed class RectangleRenderer
             // antialiased.
             if (Environment.OSVersion.Platform == PlatformID.WinCE)
             {
-                nativeGraphics.SetGraphicsState(RenderQuality.None);
+                nativeGraphics.SetGraphicsState(SmoothingMode.None);
             }
             else
             {
@@ -219,7 +220,7 @@ internal sealed class RectangleRenderer
 
             if (Environment.OSVersion.Platform == PlatformID.WinCE)
             {
-                nativeGraphics.SetGraphicsState(RenderQuality.AntiAlias);
+                nativeGraphics.SetGraphicsState(SmoothingMode.AntiAlias);
             }
 
             // A transparent border colour skips the outline entirely.
@@ -281,7 +282,7 @@ internal sealed class RectangleRenderer
         using (NativeGraphics nativeGraphics = NativeGraphics.FromHdc((PointerHandle)hdc))
         {
             // Lines are always antialiased, whatever renderQuality holds.
-            nativeGraphics.SetGraphicsState(RenderQuality.AntiAlias);
+            nativeGraphics.SetGraphicsState(SmoothingMode.AntiAlias);
             using (NativePen pen = new NativePen(color, width))
             {
                 nativeGraphics.DrawLine(pen, new IntPoint((int)x1, (int)y1), new IntPoint((int)x2, (int)y2));

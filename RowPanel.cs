@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Drawing.Drawing2D;
 using EvreRex;
 using InkGradient = ItemCollection;
 using GradientStop = IndexedColor;
@@ -1543,7 +1544,7 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 				var area = new Rectangle(0, 0, bounds.Width - 1, bounds.Height - 1);
 				cacheGraphics.Clear(transparentKey);
 				RectangleRenderer.UseGdiFallback = true;
-				inkRenderer.SetRenderMode(RenderQuality.AntiAlias);
+				inkRenderer.SetRenderMode(SmoothingMode.AntiAlias);
 				inkRenderer.DrawInkStroke(cacheGraphics, area, this.GetScale(), colors, edgeColor);
 				RectangleRenderer.UseGdiFallback = false;
 			}

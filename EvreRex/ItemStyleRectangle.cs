@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 
+using System.Drawing.Drawing2D;
 namespace EvreRex
 {
     /// <summary>
@@ -315,7 +316,7 @@ namespace EvreRex
                     // Clearing to the color key first leaves everything the stroke does not touch
                     // transparent when drawn.
                     buffer.Clear(aColorKey);
-                    aGDraw.SetRenderMode(RenderQuality.AntiAlias);
+                    aGDraw.SetRenderMode(SmoothingMode.AntiAlias);
                     aGDraw.DrawInkStroke(buffer, nr, aRadius, anInkColors, aBorderColor);
                 }
             }

@@ -9,7 +9,6 @@ using System.ComponentModel.Design.Serialization;
 using System.Reflection;
 using System.Resources;
 using ColorSettings = EvreRex.ToolBar.InkColor;
-using ShadowKind = RenderQuality;
 
 namespace EvreRex.MessageBox {
 	/// <summary>
@@ -849,9 +848,9 @@ namespace EvreRex.MessageBox {
         private void DrawContent(Graphics g) {
             if (Environment.OSVersion.Platform != PlatformID.WinCE) {
                 // Other platforms use the High shadow kind and Windows CE uses Low.
-                _OoshBuilder.SetTarget(ShadowKind.High);
+                _OoshBuilder.SetTarget(SmoothingMode.HighQuality);
             } else {
-                _OoshBuilder.SetTarget(ShadowKind.Low);
+                _OoshBuilder.SetTarget(SmoothingMode.HighSpeed);
             }
 
             // Half the border thickness, so the border stroke is centred on the inset rectangle.

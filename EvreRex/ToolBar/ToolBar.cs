@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using ShapePainter = PanelRenderer;
-using PaintMode = RenderQuality;
 using GradientStops = ItemCollection;
 using GradientStop = IndexedColor;
 
@@ -692,7 +692,7 @@ namespace EvreRex.ToolBar
                 e.Clear(this.BackColor);
                 return;
             }
-            painter.SetTarget(PaintMode.Default);
+            painter.SetTarget(SmoothingMode.Default);
             if (this.Focused)
             {
                 doPaintBackground(e, GradientBackgroundFocused);
@@ -703,11 +703,11 @@ namespace EvreRex.ToolBar
             }
             if (System.Environment.OSVersion.Platform == PlatformID.WinCE)
             {
-                painter.SetTarget(PaintMode.AntiAlias);
+                painter.SetTarget(SmoothingMode.AntiAlias);
             }
             else
             {
-                painter.SetTarget(PaintMode.Default);
+                painter.SetTarget(SmoothingMode.Default);
             }
             if (this.Focused)
             {

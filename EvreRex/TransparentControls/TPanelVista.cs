@@ -2,8 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using System.Drawing.Drawing2D;
 using RoundedButtonPainter = RectangleRenderer;
-using PaintStep = RenderQuality;
 
 namespace EvreRex.TransparentControls
 {
@@ -435,7 +435,7 @@ namespace EvreRex.TransparentControls
         private void DrawBackgroundInternal(Graphics gr, Rectangle rect, InkColor iColor, Color borderColor)
         {
             if (Environment.OSVersion.Platform == PlatformID.WinCE)
-                m_GPath.SetRenderMode(PaintStep.AntiAlias);
+                m_GPath.SetRenderMode(SmoothingMode.AntiAlias);
 
             m_GPath.DrawInkStroke(gr, rect, m_MyRadius, iColor, borderColor);
         }

@@ -4,8 +4,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
 using System.ComponentModel;
+using System.Drawing.Drawing2D;
 using RoundedButtonPainter = RectangleRenderer;
-using PaintStep = RenderQuality;
 
 namespace EvreRex.TransparentControls
 {
@@ -935,7 +935,7 @@ namespace EvreRex.TransparentControls
 		{
 			// Anti-aliasing is switched on only on Windows CE.
 			if (System.Environment.OSVersion.Platform == PlatformID.WinCE)
-				painter.SetRenderMode(PaintStep.AntiAlias);
+				painter.SetRenderMode(SmoothingMode.AntiAlias);
 
 			painter.DrawInkStroke(canvas, r, radius, gr, color);
 		}
