@@ -18,7 +18,7 @@ internal sealed class InkRenderer
 {
     private static HandlePair startupOutput;
 
-    private SmoothingMode graphicsState;
+    private SmoothingMode smoothingMode;
 
     internal static bool skipNative = false;
 
@@ -61,16 +61,16 @@ internal sealed class InkRenderer
     }
 
     /// <summary>
-    /// The state is ignored when native drawing is disabled, because the managed paths never read
+    /// The mode is ignored when native drawing is disabled, because the managed paths never read
     /// it.
     /// </summary>
-    public void SetGraphicsState(SmoothingMode state)
+    public void SetSmoothingMode(SmoothingMode mode)
     {
         if (GdiplusLoader.GdiplusUnavailable)
         {
             return;
         }
-        graphicsState = state;
+        smoothingMode = mode;
     }
 
     /// <summary>
@@ -122,7 +122,7 @@ internal sealed class InkRenderer
         IntPtr hdc = g.GetHdc();
         using (NativeGraphics graphics = new NativeGraphics((DeviceContext)hdc))
         {
-            graphics.SetGraphicsState(graphicsState);
+            graphics.SetSmoothingMode(smoothingMode);
             InkPalette palette;
             if (mode == GradientMode.Vertical)
             {
@@ -171,7 +171,7 @@ internal sealed class InkRenderer
         IntPtr hdc = g.GetHdc();
         using (NativeGraphics graphics = new NativeGraphics((DeviceContext)hdc))
         {
-            graphics.SetGraphicsState(graphicsState);
+            graphics.SetSmoothingMode(smoothingMode);
             using (NativePen pen = new NativePen(color, pens))
             {
                 graphics.DrawRoundedRectangle(pen, rectangleF.X, rectangleF.Y, rectangleF.Width, rectangleF.Height, radius);
@@ -209,7 +209,7 @@ internal sealed class InkRenderer
         IntPtr hdc = g.GetHdc();
         using (NativeGraphics graphics = new NativeGraphics((DeviceContext)hdc))
         {
-            graphics.SetGraphicsState(graphicsState);
+            graphics.SetSmoothingMode(smoothingMode);
             graphics.FillShadedRoundedRectangle(rectangleF, color.Color1, color.Color4, radius);
         }
         g.ReleaseHdc(hdc);
@@ -244,7 +244,7 @@ internal sealed class InkRenderer
         IntPtr hdc = g.GetHdc();
         using (NativeGraphics graphics = new NativeGraphics((DeviceContext)hdc))
         {
-            graphics.SetGraphicsState(graphicsState);
+            graphics.SetSmoothingMode(smoothingMode);
             graphics.FillGradientRoundedRectangle(rectangleF, color.Color1, color.Color4, radius);
         }
         g.ReleaseHdc(hdc);
@@ -270,13 +270,13 @@ internal sealed class InkRenderer
     /// <summary>
     /// This native graphics is disposed before the HDC is released, like the ones in the
     /// rounded-rectangle paths.
-    /// Anti-aliasing is forced on here, whatever graphicsState is set to.
+    /// Anti-aliasing is forced on here, whatever smoothingMode is set to.
     /// </summary>
     private void dDrawLine(Graphics g, Color pencolor, float x1, float y1, float x2, float y2, float pens)
     {
         IntPtr hdc = g.GetHdc();
         NativeGraphics graphics = NativeGraphics.FromHdc((DeviceContext)hdc);
-        graphics.SetGraphicsState(SmoothingMode.AntiAlias);
+        graphics.SetSmoothingMode(SmoothingMode.AntiAlias);
         using (NativePen pen = new NativePen(pencolor, pens))
         {
             graphics.DrawLine(pen, new IntPoint((int)x1, (int)y1), new IntPoint((int)x2, (int)y2));
@@ -304,7 +304,7 @@ internal sealed class InkRenderer
     {
         IntPtr hdc = g.GetHdc();
         NativeGraphics graphics = NativeGraphics.FromHdc((DeviceContext)hdc);
-        graphics.SetGraphicsState(SmoothingMode.AntiAlias);
+        graphics.SetSmoothingMode(SmoothingMode.AntiAlias);
         using (NativePen pen = new NativePen(color, pens))
         {
             graphics.DrawEllipse(pen, rect.X, rect.Y, rect.Width, rect.Height);
@@ -317,7 +317,7 @@ internal sealed class InkRenderer
     {
         IntPtr hdc = g.GetHdc();
         NativeGraphics graphics = NativeGraphics.FromHdc((DeviceContext)hdc);
-        graphics.SetGraphicsState(SmoothingMode.AntiAlias);
+        graphics.SetSmoothingMode(SmoothingMode.AntiAlias);
         using (SolidBrushHandle brush = new SolidBrushHandle(color))
         {
             graphics.FillEllipse(brush, rect.X, rect.Y, rect.Width, rect.Height);
@@ -356,7 +356,7 @@ internal sealed class InkRenderer
     {
         IntPtr hdc = g.GetHdc();
         NativeGraphics graphics = NativeGraphics.FromHdc((DeviceContext)hdc);
-        graphics.SetGraphicsState(SmoothingMode.AntiAlias);
+        graphics.SetSmoothingMode(SmoothingMode.AntiAlias);
         using (NativePen pen = new NativePen(color, pens))
         {
             if (rect.Height <= rect.Width)
@@ -411,7 +411,7 @@ internal sealed class InkRenderer
 
     /// <summary>
     /// The native path copies the integer points into float points, because the native fill takes
-    /// FloatPoint. It uses the stored graphicsState, not forced anti-aliasing.
+    /// FloatPoint. It uses the stored smoothingMode, not forced anti-aliasing.
     /// </summary>
     public void FillPolygon(Graphics g, Color color, Point[] points)
     {
@@ -431,7 +431,7 @@ internal sealed class InkRenderer
             {
                 array[i] = new FloatPoint(points[i].X, points[i].Y);
             }
-            graphics.SetGraphicsState(graphicsState);
+            graphics.SetSmoothingMode(smoothingMode);
             using (SolidBrushHandle brush2 = new SolidBrushHandle(color))
             {
                 graphics.FillPolygon(brush2, array);

@@ -1940,7 +1940,7 @@ internal sealed class NativeGraphics : IDisposable
             return SetStatus(GdiplusNative.GdipSetRenderingOrigin(Handle, x, y));
       }
 
-      public GdiplusStatus SetGraphicsState(SmoothingMode smoothingMode)
+      public GdiplusStatus SetSmoothingMode(SmoothingMode smoothingMode)
       {
             return SetStatus(GdiplusNative.GdipSetSmoothingMode(Handle,
                                                        smoothingMode));

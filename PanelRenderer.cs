@@ -16,7 +16,7 @@ internal sealed class PanelRenderer {
 	/// Static, so every renderer shares a single GDI+ session and its token.
 	/// </summary>
 	private static GdiplusStartupOutput startupOutput;
-	private SmoothingMode shadowKind;
+	private SmoothingMode smoothingMode;
 
 	public PanelRenderer() {
 		if (managedMode) {
@@ -51,13 +51,13 @@ internal sealed class PanelRenderer {
 		}
 	}
 
-	public void SetTarget(SmoothingMode kind) {
-		// When GDI+ is unavailable, the stored kind is left unchanged, because only the native
-		// paths pass it to SetShadowKind.
+	public void SetSmoothingMode(SmoothingMode mode) {
+		// When GDI+ is unavailable, the stored mode is left unchanged, because only the native
+		// paths pass it to SetSmoothingMode.
 		if (GdiplusLoader.GdiplusUnavailable) {
 			return;
 		}
-		shadowKind = kind;
+		smoothingMode = mode;
 	}
 
 	/// <summary>
@@ -152,7 +152,7 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetGraphicsState(shadowKind);
+			writer.SetSmoothingMode(smoothingMode);
 			ItemCollection gradient;
 			if (mode == GradientPainter.DitherMode.Horizontal) {
 				gradient = CreateGradient(colors, EvreRex.MessageBox.GradientFillDirection.LeftToRight);
@@ -198,7 +198,7 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetGraphicsState(shadowKind);
+			writer.SetSmoothingMode(smoothingMode);
 			ItemCollection gradient;
 			if (mode == GradientPainter.DitherMode.Horizontal) {
 				gradient = CreateGradient(colors, EvreRex.MessageBox.GradientFillDirection.LeftToRight);
@@ -252,7 +252,7 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetGraphicsState(shadowKind);
+			writer.SetSmoothingMode(smoothingMode);
 			ItemCollection gradient;
 			if (mode == GradientPainter.DitherMode.Horizontal) {
 				gradient = CreateGradient(colors, EvreRex.MessageBox.GradientFillDirection.LeftToRight);
@@ -274,7 +274,7 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetGraphicsState(shadowKind);
+			writer.SetSmoothingMode(smoothingMode);
 			ItemCollection gradient;
 			if (mode == GradientPainter.DitherMode.Horizontal) {
 				gradient = CreateGradient(colors, EvreRex.MessageBox.GradientFillDirection.LeftToRight);
@@ -310,7 +310,7 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetGraphicsState(shadowKind);
+			writer.SetSmoothingMode(smoothingMode);
 			ItemCollection gradient;
 			if (mode == GradientPainter.DitherMode.Horizontal) {
 				gradient = CreateGradient(colors, EvreRex.MessageBox.GradientFillDirection.LeftToRight);
@@ -347,7 +347,7 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetGraphicsState(shadowKind);
+			writer.SetSmoothingMode(smoothingMode);
 			using (Pen2 pen = new Pen2(color, width)) {
 				writer.DrawRoundedRectangle(pen, rectF.X, rectF.Y, rectF.Width, rectF.Height, corner);
 			}
@@ -378,7 +378,7 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetGraphicsState(shadowKind);
+			writer.SetSmoothingMode(smoothingMode);
 			writer.FillShadedRoundedRectangle(rectF, colors.Color1, colors.Color4, corner);
 		}
 		graphics.ReleaseHdc(hdc);
@@ -405,7 +405,7 @@ internal sealed class PanelRenderer {
 		System.Drawing.RectangleF rectF = rect;
 		IntPtr hdc = graphics.GetHdc();
 		using (Graphics2 writer = new Graphics2((PointerHandle)hdc)) {
-			writer.SetGraphicsState(shadowKind);
+			writer.SetSmoothingMode(smoothingMode);
 			writer.FillGradientRoundedRectangle(rectF, colors.Color1, colors.Color4, corner);
 		}
 		graphics.ReleaseHdc(hdc);
@@ -425,7 +425,7 @@ internal sealed class PanelRenderer {
 	private void DrawLineNative(System.Drawing.Graphics graphics, System.Drawing.Color color, float x1, float y1, float x2, float y2, float width) {
 		IntPtr hdc = graphics.GetHdc();
 		Graphics2 writer = Graphics2.FromHdc((PointerHandle)hdc);
-		writer.SetGraphicsState(shadowKind);
+		writer.SetSmoothingMode(smoothingMode);
 		using (Pen2 pen = new Pen2(color, width)) {
 			writer.DrawLine(pen, new IntPoint((int)x1, (int)y1), new IntPoint((int)x2, (int)y2));
 		}
@@ -455,8 +455,8 @@ internal sealed class PanelRenderer {
 	private void DrawEllipseNative(System.Drawing.Graphics graphics, System.Drawing.Color color, System.Drawing.Rectangle rectangle, float width) {
 		IntPtr hdc = graphics.GetHdc();
 		Graphics2 writer = Graphics2.FromHdc((PointerHandle)hdc);
-		// Ellipses and circles are always antialiased natively, whatever SetTarget was given.
-		writer.SetGraphicsState(SmoothingMode.AntiAlias);
+		// Ellipses and circles are always antialiased natively, whatever SetSmoothingMode was given.
+		writer.SetSmoothingMode(SmoothingMode.AntiAlias);
 		using (Pen2 pen = new Pen2(color, width)) {
 			writer.DrawEllipse(pen, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
 		}
@@ -466,7 +466,7 @@ internal sealed class PanelRenderer {
 	private void FillEllipseNative(System.Drawing.Graphics graphics, System.Drawing.Color color, System.Drawing.Rectangle rectangle) {
 		IntPtr hdc = graphics.GetHdc();
 		Graphics2 writer = Graphics2.FromHdc((PointerHandle)hdc);
-		writer.SetGraphicsState(SmoothingMode.AntiAlias);
+		writer.SetSmoothingMode(SmoothingMode.AntiAlias);
 		using (SolidBrush brush = new SolidBrush(color)) {
 			writer.FillEllipse(brush, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
 		}
@@ -496,7 +496,7 @@ internal sealed class PanelRenderer {
 	private void FillCircleNative(System.Drawing.Graphics graphics, System.Drawing.Color color, System.Drawing.Rectangle rect, float width) {
 		IntPtr hdc = graphics.GetHdc();
 		Graphics2 writer = Graphics2.FromHdc((PointerHandle)hdc);
-		writer.SetGraphicsState(SmoothingMode.AntiAlias);
+		writer.SetSmoothingMode(SmoothingMode.AntiAlias);
 		using (Pen2 pen = new Pen2(color, width)) {
 			// The diameter is the shorter side, anchored at the top-left. A 40x30 rectangle gives
 			// a 30-pixel circle at rect.X, rect.Y, the same as the managed path.
@@ -539,13 +539,13 @@ internal sealed class PanelRenderer {
 		} else {
 			IntPtr hdc = graphics.GetHdc();
 			using (Graphics2 writer = Graphics2.FromHdc((PointerHandle)hdc)) {
-				// The native fill takes float points, and shadowKind is applied the same way as
+				// The native fill takes float points, and smoothingMode is applied the same way as
 				// for the other shapes.
 				FloatPoint[] converted = new FloatPoint[points.Length];
 				for (int i = 0; i < points.Length; i++) {
 					converted[i] = new FloatPoint(points[i].X, points[i].Y);
 				}
-				writer.SetGraphicsState(shadowKind);
+				writer.SetSmoothingMode(smoothingMode);
 				using (SolidBrush brush = new SolidBrush(color)) {
 					writer.FillPolygon(brush, converted);
 				}

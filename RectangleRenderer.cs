@@ -104,7 +104,7 @@ internal sealed class RectangleRenderer
         IntPtr hdc = graphics.GetHdc();
         using (NativeGraphics nativeGraphics = new NativeGraphics((PointerHandle)hdc))
         {
-            nativeGraphics.SetGraphicsState(renderQuality);
+            nativeGraphics.SetSmoothingMode(renderQuality);
             using (NativePen pen = new NativePen(color, width))
             {
                 nativeGraphics.DrawRoundedRectangle(pen, bounds.X, bounds.Y, bounds.Width, bounds.Height, radius);
@@ -139,7 +139,7 @@ internal sealed class RectangleRenderer
         IntPtr hdc = graphics.GetHdc();
         using (NativeGraphics nativeGraphics = new NativeGraphics((PointerHandle)hdc))
         {
-            nativeGraphics.SetGraphicsState(renderQuality);
+            nativeGraphics.SetSmoothingMode(renderQuality);
             // Only Color1 and Color4 are used on this path; the middle colours and border colour
             // are ignored.
             nativeGraphics.FillShadedRoundedRectangle(bounds, inkColor.Color1, inkColor.Color4, radius);
@@ -173,7 +173,7 @@ internal sealed class RectangleRenderer
         IntPtr hdc = graphics.GetHdc();
         using (NativeGraphics nativeGraphics = new NativeGraphics((PointerHandle)hdc))
         {
-            nativeGraphics.SetGraphicsState(renderQuality);
+            nativeGraphics.SetSmoothingMode(renderQuality);
             nativeGraphics.FillGradientRoundedRectangle(bounds, inkColor.Color1, inkColor.Color4, radius);
         }
         graphics.ReleaseHdc(hdc);
@@ -208,11 +208,11 @@ internal sealed class RectangleRenderer
             // antialiased.
             if (Environment.OSVersion.Platform == PlatformID.WinCE)
             {
-                nativeGraphics.SetGraphicsState(SmoothingMode.None);
+                nativeGraphics.SetSmoothingMode(SmoothingMode.None);
             }
             else
             {
-                nativeGraphics.SetGraphicsState(renderQuality);
+                nativeGraphics.SetSmoothingMode(renderQuality);
             }
 
             InkGradient gradient = CreateGradient(inkColor);
@@ -220,7 +220,7 @@ internal sealed class RectangleRenderer
 
             if (Environment.OSVersion.Platform == PlatformID.WinCE)
             {
-                nativeGraphics.SetGraphicsState(SmoothingMode.AntiAlias);
+                nativeGraphics.SetSmoothingMode(SmoothingMode.AntiAlias);
             }
 
             // A transparent border colour skips the outline entirely.
@@ -282,7 +282,7 @@ internal sealed class RectangleRenderer
         using (NativeGraphics nativeGraphics = NativeGraphics.FromHdc((PointerHandle)hdc))
         {
             // Lines are always antialiased, whatever renderQuality holds.
-            nativeGraphics.SetGraphicsState(SmoothingMode.AntiAlias);
+            nativeGraphics.SetSmoothingMode(SmoothingMode.AntiAlias);
             using (NativePen pen = new NativePen(color, width))
             {
                 nativeGraphics.DrawLine(pen, new IntPoint((int)x1, (int)y1), new IntPoint((int)x2, (int)y2));
@@ -314,7 +314,7 @@ internal sealed class RectangleRenderer
                 {
                     offsets[i] = new Offset(points[i].X, points[i].Y);
                 }
-                nativeGraphics.SetGraphicsState(renderQuality);
+                nativeGraphics.SetSmoothingMode(renderQuality);
                 using (SolidFillBrush brush = new SolidFillBrush(color))
                 {
                     nativeGraphics.FillPolygon(brush, offsets);

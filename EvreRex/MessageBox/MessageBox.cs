@@ -847,10 +847,10 @@ namespace EvreRex.MessageBox {
         /// <param name="g">Graphic surface</param>
         private void DrawContent(Graphics g) {
             if (Environment.OSVersion.Platform != PlatformID.WinCE) {
-                // Other platforms use the High shadow kind and Windows CE uses Low.
-                _OoshBuilder.SetTarget(SmoothingMode.HighQuality);
+                // Other platforms use HighQuality smoothing and Windows CE uses HighSpeed.
+                _OoshBuilder.SetSmoothingMode(SmoothingMode.HighQuality);
             } else {
-                _OoshBuilder.SetTarget(SmoothingMode.HighSpeed);
+                _OoshBuilder.SetSmoothingMode(SmoothingMode.HighSpeed);
             }
 
             // Half the border thickness, so the border stroke is centred on the inset rectangle.

@@ -526,7 +526,7 @@ namespace EvreRex.SearchBox
             int y = (int)(this.Height * 0.15f);
             int width = (int)((0.95f) * (this.Width - 1));
             int height = (int)((0.7f) * (this.Height - 1));
-            geoBreadth.SetGraphicsState(SmoothingMode.HighQuality);
+            geoBreadth.SetSmoothingMode(SmoothingMode.HighQuality);
 
             InkColor inkTextBackColor = new InkColor();
             inkTextBackColor.Color1 = this.BackColor;
@@ -539,7 +539,7 @@ namespace EvreRex.SearchBox
         private void RedrawSearchIcon(Graphics gxOff)
         {
             Color searchIconColor = Color.FromArgb(149, 155, 162);
-            geoBreadth.SetGraphicsState(SmoothingMode.HighQuality);
+            geoBreadth.SetSmoothingMode(SmoothingMode.HighQuality);
 
 
             RectangleF geoXImage = GetGeometry();
@@ -592,7 +592,7 @@ namespace EvreRex.SearchBox
                     (0.7f + (float)Math.Sqrt(2) / 2) * geoXImage.Height / 2);
                 Rectangle boundToPaintXImage = new Rectangle(0, 0, (int)geoXImage.Width - 1, (int)geoXImage.Height - 1);
 
-                geoBreadth.SetGraphicsState(SmoothingMode.HighQuality);
+                geoBreadth.SetSmoothingMode(SmoothingMode.HighQuality);
                 geoBreadth.FillEllipse(gxForBreath, xImageColor, boundToPaintXImage);
                 geoBreadth.DrawLine(gxForBreath, this.BackColor, leftTop.X, leftTop.Y, rightBottom.X, rightBottom.Y, 2 * currentScale.Height);
                 // The second stroke mixes X and Y coordinates, so its ends match the first

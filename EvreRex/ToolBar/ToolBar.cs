@@ -692,7 +692,7 @@ namespace EvreRex.ToolBar
                 e.Clear(this.BackColor);
                 return;
             }
-            painter.SetTarget(SmoothingMode.Default);
+            painter.SetSmoothingMode(SmoothingMode.Default);
             if (this.Focused)
             {
                 doPaintBackground(e, GradientBackgroundFocused);
@@ -703,11 +703,11 @@ namespace EvreRex.ToolBar
             }
             if (System.Environment.OSVersion.Platform == PlatformID.WinCE)
             {
-                painter.SetTarget(SmoothingMode.AntiAlias);
+                painter.SetSmoothingMode(SmoothingMode.AntiAlias);
             }
             else
             {
-                painter.SetTarget(SmoothingMode.Default);
+                painter.SetSmoothingMode(SmoothingMode.Default);
             }
             if (this.Focused)
             {
