@@ -44,12 +44,12 @@ namespace EvreRex.SearchBox
         /// <summary>
         /// Renderer holding native resources; Dispose releases them.
         /// </summary>
-        InkRenderer geoBreadth;
+        InkRenderer inkRenderer;
 
         string m_ShadowText;
         TextBox m_textBox;
-        Bitmap bmpForBreath;
-        Graphics gxForBreath;
+        Bitmap xImage;
+        Graphics xImageGraphics;
         private bool activated = false;
         private SizeF currentScale;
         private InkColor inkColor;
@@ -110,7 +110,7 @@ namespace EvreRex.SearchBox
             activated = false;
             settingInkColors = false;
 
-            geoBreadth = new InkRenderer();
+            inkRenderer = new InkRenderer();
         }
 
         #region Public Event
@@ -398,10 +398,10 @@ namespace EvreRex.SearchBox
                 //x button on offscreen
                 RectangleF imageRect = GetGeometryXImage();
                 // Placed at the float X position truncated to int, sized to the cached bitmap.
-                Rectangle destRect = new Rectangle((int)imageRect.X, (int)imageRect.Y, bmpForBreath.Width, bmpForBreath.Height);
-                Rectangle srcRect = new Rectangle(0, 0, bmpForBreath.Width, bmpForBreath.Height);
+                Rectangle destRect = new Rectangle((int)imageRect.X, (int)imageRect.Y, xImage.Width, xImage.Height);
+                Rectangle srcRect = new Rectangle(0, 0, xImage.Width, xImage.Height);
 
-                gxOff.DrawImage(bmpForBreath, destRect, srcRect, GraphicsUnit.Pixel);
+                gxOff.DrawImage(xImage, destRect, srcRect, GraphicsUnit.Pixel);
             }
         }
 
@@ -421,11 +421,11 @@ namespace EvreRex.SearchBox
                 Point position = MousePosition;
                 position = this.PointToClient(position);
 
-                RectangleF geoImage = GetGeometryXImage();
-                if (geoImage.X <= position.X &&
-                    geoImage.Right >= position.X &&
-                    geoImage.Y <= position.Y &&
-                    geoImage.Bottom >= position.Y)
+                RectangleF geoXImage = GetGeometryXImage();
+                if (geoXImage.X <= position.X &&
+                    geoXImage.Right >= position.X &&
+                    geoXImage.Y <= position.Y &&
+                    geoXImage.Bottom >= position.Y)
                 {
                     System.ComponentModel.CancelEventArgs CancelEventArgs = new System.ComponentModel.CancelEventArgs();
                     OnClearClick(CancelEventArgs);
@@ -483,7 +483,7 @@ namespace EvreRex.SearchBox
         protected override void Dispose(bool disposing)
         {
             // Runs on both dispose paths, before the base releases its bitmaps.
-            geoBreadth.ReleaseNative();
+            inkRenderer.ReleaseNative();
 
             FreeControlFormGraphicsObjects();
 
@@ -515,7 +515,7 @@ namespace EvreRex.SearchBox
             // One pixel of antialiasing at 96 DPI, scaled to the current DPI.
             int antiAliasingSize = (int)(1.0f * currentScale.Height);
             Rectangle useableWidth = new Rectangle(0, 0, this.Width, this.Height); 
-            geoBreadth.DrawInk(gxOff, useableWidth, 0, BackgroundColors, Color.Transparent, antiAliasingSize, GradientPainter.DitherMode.InnerOnly);
+            inkRenderer.DrawInk(gxOff, useableWidth, 0, BackgroundColors, Color.Transparent, antiAliasingSize, GradientPainter.DitherMode.InnerOnly);
         }
 
         private void DrawTextBoxArea(Graphics gxOff)
@@ -526,41 +526,41 @@ namespace EvreRex.SearchBox
             int y = (int)(this.Height * 0.15f);
             int width = (int)((0.95f) * (this.Width - 1));
             int height = (int)((0.7f) * (this.Height - 1));
-            geoBreadth.SetSmoothingMode(SmoothingMode.HighQuality);
+            inkRenderer.SetSmoothingMode(SmoothingMode.HighQuality);
 
             InkColor inkTextBackColor = new InkColor();
             inkTextBackColor.Color1 = this.BackColor;
             inkTextBackColor.Color4 = this.BackColor;
 
             // Corner radius is BorderArch scaled by DPI; the fill is a flat gradient of BackColor.
-            geoBreadth.DrawInk(gxOff, new Rectangle(x, y, width, height), BorderArch * currentScale.Height, inkTextBackColor, this.BorderColor, 1, GradientPainter.DitherMode.InnerOnly);
+            inkRenderer.DrawInk(gxOff, new Rectangle(x, y, width, height), BorderArch * currentScale.Height, inkTextBackColor, this.BorderColor, 1, GradientPainter.DitherMode.InnerOnly);
         }
 
         private void RedrawSearchIcon(Graphics gxOff)
         {
             Color searchIconColor = Color.FromArgb(149, 155, 162);
-            geoBreadth.SetSmoothingMode(SmoothingMode.HighQuality);
+            inkRenderer.SetSmoothingMode(SmoothingMode.HighQuality);
 
 
-            RectangleF geoXImage = GetGeometry();
+            RectangleF geometry = GetGeometry();
 
             Single divisionPlus = 0.2f;
             Single divisionMinus = 0.9f;
             // Lens diameter is 55% of the icon box; the handle runs from the lens's lower-right
             // point at 45 degrees to 90% of the box.
-            int Diameter = (int)(geoXImage.Height * 0.55f);
-            int x = (int)(geoXImage.X + (divisionPlus * geoXImage.Width));
-            int yBottom = (int)(geoXImage.Y + (divisionPlus * geoXImage.Height));
+            int Diameter = (int)(geometry.Height * 0.55f);
+            int x = (int)(geometry.X + (divisionPlus * geometry.Width));
+            int yBottom = (int)(geometry.Y + (divisionPlus * geometry.Height));
             Rectangle BoundOfDrawEllipse = new Rectangle(x, yBottom, Diameter, Diameter);
-            geoBreadth.DrawLine(gxOff,
+            inkRenderer.DrawLine(gxOff,
                                         searchIconColor,
-                                        BoundOfDrawEllipse.X + (geoXImage.Width * divisionMinus), 
-                                        BoundOfDrawEllipse.Y + (geoXImage.Height * divisionMinus), 
+                                        BoundOfDrawEllipse.X + (geometry.Width * divisionMinus), 
+                                        BoundOfDrawEllipse.Y + (geometry.Height * divisionMinus), 
                                         (Single)(x + (Diameter * (0.5 + Math.Sqrt(2) / 4))) + 1, 
                                         (Single)(yBottom + (Diameter * (0.5 + Math.Sqrt(2) / 4))) + 1,
                                         2 * currentScale.Height);
 
-            geoBreadth.DrawCircle(gxOff, searchIconColor, BoundOfDrawEllipse, 2 * currentScale.Height);
+            inkRenderer.DrawCircle(gxOff, searchIconColor, BoundOfDrawEllipse, 2 * currentScale.Height);
         }
 
         private SizeF GetCurrentScale()
@@ -575,12 +575,12 @@ namespace EvreRex.SearchBox
             Color xImageColor = Color.FromArgb(175, 177, 179);
             // The X bitmap is built once and cached until FreeControlFormGraphicsObjects drops it,
             // so size or colour changes need that call.
-            if (bmpForBreath == null)
+            if (xImage == null)
             {
                 RectangleF geoXImage = GetGeometryXImage();
-                bmpForBreath = new Bitmap((int)geoXImage.Width, (int)geoXImage.Height);
-                gxForBreath = Graphics.FromImage(bmpForBreath);
-                gxForBreath.Clear(BackColor);
+                xImage = new Bitmap((int)geoXImage.Width, (int)geoXImage.Height);
+                xImageGraphics = Graphics.FromImage(xImage);
+                xImageGraphics.Clear(BackColor);
 
                 // Stroke ends of the X inside the circle. Example: a 15-pixel box gives about 4.4
                 // and 10.6.
@@ -592,12 +592,12 @@ namespace EvreRex.SearchBox
                     (0.7f + (float)Math.Sqrt(2) / 2) * geoXImage.Height / 2);
                 Rectangle boundToPaintXImage = new Rectangle(0, 0, (int)geoXImage.Width - 1, (int)geoXImage.Height - 1);
 
-                geoBreadth.SetSmoothingMode(SmoothingMode.HighQuality);
-                geoBreadth.FillEllipse(gxForBreath, xImageColor, boundToPaintXImage);
-                geoBreadth.DrawLine(gxForBreath, this.BackColor, leftTop.X, leftTop.Y, rightBottom.X, rightBottom.Y, 2 * currentScale.Height);
+                inkRenderer.SetSmoothingMode(SmoothingMode.HighQuality);
+                inkRenderer.FillEllipse(xImageGraphics, xImageColor, boundToPaintXImage);
+                inkRenderer.DrawLine(xImageGraphics, this.BackColor, leftTop.X, leftTop.Y, rightBottom.X, rightBottom.Y, 2 * currentScale.Height);
                 // The second stroke mixes X and Y coordinates, so its ends match the first
                 // stroke's layout only when the box is square, which GetGeometryXImage ensures.
-                geoBreadth.DrawLine(gxForBreath, this.BackColor, rightBottom.X, leftTop.Y, leftTop.Y, rightBottom.X, 2 * currentScale.Height);
+                inkRenderer.DrawLine(xImageGraphics, this.BackColor, rightBottom.X, leftTop.Y, leftTop.Y, rightBottom.X, 2 * currentScale.Height);
             }
         }
 
@@ -605,24 +605,20 @@ namespace EvreRex.SearchBox
         {
             // Square box for the magnifier: 43% of height, 5% from the left, 25% down. Example:
             // height 36 gives 15 at (12, 9).
-            float ellipseMeasure = (int)Math.Round(0.43f * this.Height);
-            float bondWidth = ellipseMeasure;
+            float side = (int)Math.Round(0.43f * this.Height);
             float x = 0.05f * this.Width;
             float y = 0.25f * this.Height;
-            RectangleF geoXImage = new RectangleF(x, y, bondWidth, ellipseMeasure);
-            return geoXImage;
+            return new RectangleF(x, y, side, side);
         }
 
         private RectangleF GetGeometryXImage()
         {
-            float ellipseMeasure = (float)Math.Round(0.43f * this.Height);
-            float bondWidth = ellipseMeasure;
+            float side = (float)Math.Round(0.43f * this.Height);
             // Square box for the X, with its right edge at 95% of width. Example: 240x36 gives X
             // about 212.5.
             float x = 0.95f * this.Width - 0.43f * this.Height;
             float y = 0.25f * this.Height;
-            RectangleF geoXImage = new RectangleF(x, y, bondWidth, ellipseMeasure);
-            return geoXImage;
+            return new RectangleF(x, y, side, side);
         }
 
         private Color GetTransparentColor()
@@ -687,15 +683,15 @@ namespace EvreRex.SearchBox
 
         private void FreeControlFormGraphicsObjects()
         {
-            if (bmpForBreath != null)
+            if (xImage != null)
             {
-                bmpForBreath.Dispose();
-                bmpForBreath = null;
+                xImage.Dispose();
+                xImage = null;
             }
-            if (gxForBreath != null)
+            if (xImageGraphics != null)
             {
-                gxForBreath.Dispose();
-                gxForBreath = null;
+                xImageGraphics.Dispose();
+                xImageGraphics = null;
             }
         }
 
@@ -792,9 +788,9 @@ namespace EvreRex.SearchBox
         /// </summary>
         private Boolean IsClickedMagnifyingGlass(Point pos)
         {
-            RectangleF geoXImage = GetGeometry();
-            if (pos.X >= geoXImage.X && pos.X <= geoXImage.X + geoXImage.Width &&
-                pos.Y >= geoXImage.Y && pos.Y <= geoXImage.Y + geoXImage.Height)
+            RectangleF geometry = GetGeometry();
+            if (pos.X >= geometry.X && pos.X <= geometry.X + geometry.Width &&
+                pos.Y >= geometry.Y && pos.Y <= geometry.Y + geometry.Height)
             {
                 return true;
             }
