@@ -68,7 +68,7 @@ namespace EvreRex.MessageBox {
         private Color _TitleColor;
         // Holds the control size to know if a resize was made.
         private Size _ControlSize;
-        private PanelRenderer _OoshBuilder;
+        private PanelRenderer _Renderer;
         // Holds the event that is fired when the messagebox is hidden.
         private EventHandler _Dismissed;
         private ResourceManager _ResManager;
@@ -111,7 +111,7 @@ namespace EvreRex.MessageBox {
             // This repeats the 204 alpha (80 %) set above.
             _Transparency = 204;
 
-            _OoshBuilder = new PanelRenderer();
+            _Renderer = new PanelRenderer();
             _ResManager = new ResourceManager(
                 "EvreRex.MessageBox.MessageBoxWinCE20.Resources",
                 Assembly.GetExecutingAssembly()
@@ -429,7 +429,7 @@ namespace EvreRex.MessageBox {
 		}
 
         private void TranslateByOwner() {
-            _OoshBuilder.Release();
+            _Renderer.Release();
         }
 
         protected virtual bool ShouldSerializeAutoSize() {
@@ -848,9 +848,9 @@ namespace EvreRex.MessageBox {
         private void DrawContent(Graphics g) {
             if (Environment.OSVersion.Platform != PlatformID.WinCE) {
                 // Other platforms use HighQuality smoothing and Windows CE uses HighSpeed.
-                _OoshBuilder.SetSmoothingMode(SmoothingMode.HighQuality);
+                _Renderer.SetSmoothingMode(SmoothingMode.HighQuality);
             } else {
-                _OoshBuilder.SetSmoothingMode(SmoothingMode.HighSpeed);
+                _Renderer.SetSmoothingMode(SmoothingMode.HighSpeed);
             }
 
             // Half the border thickness, so the border stroke is centred on the inset rectangle.
@@ -869,7 +869,7 @@ namespace EvreRex.MessageBox {
             innerLocation.Color4 = BackColor;
 
             // Draw title background.
-            _OoshBuilder.FillGradientRect(
+            _Renderer.FillGradientRect(
                 g, 
                 new Rectangle(
                     2, 
@@ -885,7 +885,7 @@ namespace EvreRex.MessageBox {
             );
 
             // Draw message background.
-            _OoshBuilder.FillGradientRectDirected(
+            _Renderer.FillGradientRectDirected(
                 g, 
                 new Rectangle(
                     2, 
@@ -901,7 +901,7 @@ namespace EvreRex.MessageBox {
             );
 
             // Draw round base.
-            _OoshBuilder.FillRectangle(
+            _Renderer.FillRectangle(
                 g, 
                 new Rectangle(
                     (int)borderLineSize,
@@ -955,7 +955,7 @@ namespace EvreRex.MessageBox {
                     ? releasedColors
                     : pressedColors;
 
-                _OoshBuilder.FillGradientEllipse(
+                _Renderer.FillGradientEllipse(
                     g,
                     buttonRect,
                     radius,
