@@ -2051,17 +2051,17 @@ internal sealed class RowPanel : System.Windows.Forms.UserControl, IGestureSink
 				scrollBar.Visible = true;
 			else
 				scrollBar.Visible = false;
-			int aZizeWidth;
+			int aSizeWidth;
 			if (scrollBar != null && scrollBar.Visible)
-				aZizeWidth = this.Width - this.GetScrollBarWidth();
+				aSizeWidth = this.Width - this.GetScrollBarWidth();
 			else
-				aZizeWidth = this.Width;
+				aSizeWidth = this.Width;
 			int x;
 			if (RowStyleList != null)
 			{
 				for (x = 0; x < RowStyleList.Count; x++)
 				{
-					RowStyleList[x].SetHeightLimit(aZizeWidth);
+					RowStyleList[x].SetHeightLimit(aSizeWidth);
 				}
 			}
 

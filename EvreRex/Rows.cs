@@ -73,11 +73,11 @@ namespace EvreRex
             // Requires a parent. Pads with placeholder rows up to TotalRows. With TotalRows 10 and
             // Count 3, rows 3 to 9 are created, the new row gets index 10 and TotalRows becomes
             // 11.
-            int GridCountItDemand = aParent.listCore.TotalRows;
+            int totalRows = aParent.listCore.TotalRows;
             Row aNewRow;
-            if (GridCountItDemand > this.Count)
+            if (totalRows > this.Count)
             {
-                for (int i = this.Count; i < GridCountItDemand; ++i)
+                for (int i = this.Count; i < totalRows; ++i)
                 {
                     //Create virtual rows
                     aNewRow = new Row();

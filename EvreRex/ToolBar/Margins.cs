@@ -15,7 +15,7 @@ namespace EvreRex.ToolBar
         /// This scale is shared by every instance. Until SetSharedScale is called it is (0,0), and
         /// every getter returns 0.
         /// </summary>
-        private static SizeF sosDPI;
+        private static SizeF sharedScale;
 
         private int miTop; // Top
 
@@ -39,7 +39,7 @@ namespace EvreRex.ToolBar
         {
             // Scaled on read and truncated toward zero. For example, a raw 3 at a scale of 1.5
             // gives (int)4.5 = 4.
-            get { return (int)(miLeft * sosDPI.Width); }
+            get { return (int)(miLeft * sharedScale.Width); }
             set
             {
                 // The incoming value is compared with the raw stored value, not the scaled one
@@ -69,7 +69,7 @@ namespace EvreRex.ToolBar
 
         public int Right
         {
-            get { return (int)(miRight * sosDPI.Width); }
+            get { return (int)(miRight * sharedScale.Width); }
             set
             {
                 if (value != miRight)
@@ -95,7 +95,7 @@ namespace EvreRex.ToolBar
 
         public int Top
         {
-            get { return (int)(miTop * sosDPI.Height); }
+            get { return (int)(miTop * sharedScale.Height); }
             set
             {
                 if (value != miTop)
@@ -121,7 +121,7 @@ namespace EvreRex.ToolBar
 
         public int Bottom
         {
-            get { return (int)(miBottom * sosDPI.Height); }
+            get { return (int)(miBottom * sharedScale.Height); }
             set
             {
                 if (value != miBottom)
@@ -186,16 +186,16 @@ namespace EvreRex.ToolBar
 
         internal static SizeF GetSharedScale()
         {
-            return sosDPI;
+            return sharedScale;
         }
 
         /// <summary>
         /// Changes the scale of every Margins instance at once, but raises no change event on any
         /// of them.
         /// </summary>
-        internal static void SetSharedScale(SizeF msDPI)
+        internal static void SetSharedScale(SizeF scale)
         {
-            sosDPI = msDPI;
+            sharedScale = scale;
         }
 
         #endregion Tools

@@ -871,98 +871,98 @@ namespace EvreRex.ToolBar
         /// </summary>
         private Point[] GetLeftPoint(Rectangle r, DockStyle rel, int radius)
         {
-            List<Point> ZhanPts = new List<Point>();
+            List<Point> points = new List<Point>();
             int r2 = radius;
             int nx, ny;
             switch (Dock)
             {
                 case DockStyle.Bottom:
-                    ZhanPts.Add(new Point(r.Left, r.Bottom));
-                    ZhanPts.Add(new Point(r.Left, r.Top + r2));
+                    points.Add(new Point(r.Left, r.Bottom));
+                    points.Add(new Point(r.Left, r.Top + r2));
                     // Top-left quarter circle, from dx = −r to 0. ny starts at r.Y + r and rises
                     // to r.Y.
                     for (int wd = -r2; wd <= 0; wd++)
                     {
                         nx = (r.X + wd) + r2;
                         ny = r.Y + r2 - (int)Math.Round(Math.Sqrt((r2 * r2 - wd * wd)));
-                        ZhanPts.Add(new Point(nx, ny));
+                        points.Add(new Point(nx, ny));
                     }
-                    ZhanPts.Add(new Point(r.Left + r2, r.Top));
-                    ZhanPts.Add(new Point(r.Right - r2, r.Top));
+                    points.Add(new Point(r.Left + r2, r.Top));
+                    points.Add(new Point(r.Right - r2, r.Top));
                     for (int wd = 0; wd <= r2; wd++)
                     {
                         nx = r.Right - r2 + wd;
                         ny = r.Y + r2 - (int)Math.Round(Math.Sqrt((r2 * r2 - wd * wd)));
-                        ZhanPts.Add(new Point(nx, ny));
+                        points.Add(new Point(nx, ny));
                     }
-                    ZhanPts.Add(new Point(r.Right, r.Top + r2));
-                    ZhanPts.Add(new Point(r.Right, r.Bottom));
+                    points.Add(new Point(r.Right, r.Top + r2));
+                    points.Add(new Point(r.Right, r.Bottom));
                     break;
                 case DockStyle.Top:
-                    ZhanPts.Add(new Point(r.Left, r.Top));
-                    ZhanPts.Add(new Point(r.Left, r.Bottom - r2));
+                    points.Add(new Point(r.Left, r.Top));
+                    points.Add(new Point(r.Left, r.Bottom - r2));
                     for (int wd = -r2; wd <= 0; wd++)
                     {
                         nx = (r.X + wd) + r2;
                         ny = r.Bottom - r2 + (int)Math.Round(Math.Sqrt((r2 * r2 - wd * wd)));
-                        ZhanPts.Add(new Point(nx, ny));
+                        points.Add(new Point(nx, ny));
                     }
-                    ZhanPts.Add(new Point(r.Left + r2, r.Bottom));
-                    ZhanPts.Add(new Point(r.Right - r2, r.Bottom));
+                    points.Add(new Point(r.Left + r2, r.Bottom));
+                    points.Add(new Point(r.Right - r2, r.Bottom));
                     for (int wd = 0; wd <= r2; wd++)
                     {
                         nx = r.Right - r2 + wd;
                         ny = r.Bottom - r2 + (int)Math.Round(Math.Sqrt((r2 * r2 - wd * wd)));
-                        ZhanPts.Add(new Point(nx, ny));
+                        points.Add(new Point(nx, ny));
                     }
-                    ZhanPts.Add(new Point(r.Right, r.Bottom - r2));
-                    ZhanPts.Add(new Point(r.Right, r.Top));
+                    points.Add(new Point(r.Right, r.Bottom - r2));
+                    points.Add(new Point(r.Right, r.Top));
                     break;
                 case DockStyle.Left:
-                    ZhanPts.Add(new Point(r.Left, r.Top));
-                    ZhanPts.Add(new Point(r.Right - r2, r.Top));
+                    points.Add(new Point(r.Left, r.Top));
+                    points.Add(new Point(r.Right - r2, r.Top));
                     for (int wd = 0; wd <= r2; wd++)
                     {
                         nx = r.Right - r2 + wd;
                         ny = r.Y + r2 - (int)Math.Round(Math.Sqrt((r2 * r2 - wd * wd)));
 
-                        ZhanPts.Add(new Point(nx, ny));
+                        points.Add(new Point(nx, ny));
                     }
-                    ZhanPts.Add(new Point(r.Right, r.Top + r2));
-                    ZhanPts.Add(new Point(r.Right, r.Bottom - r2));
+                    points.Add(new Point(r.Right, r.Top + r2));
+                    points.Add(new Point(r.Right, r.Bottom - r2));
                     for (int wd = r2; wd >= 0; wd--)
                     {
                         nx = r.Right - r2 + wd;
                         ny = r.Bottom - r2 + (int)Math.Round(Math.Sqrt((r2 * r2 - wd * wd)));
-                        ZhanPts.Add(new Point(nx, ny));
+                        points.Add(new Point(nx, ny));
                     }
-                    ZhanPts.Add(new Point(r.Right - r2, r.Bottom));
-                    ZhanPts.Add(new Point(r.Left, r.Bottom));
+                    points.Add(new Point(r.Right - r2, r.Bottom));
+                    points.Add(new Point(r.Left, r.Bottom));
                     break;
                 case DockStyle.Right:
-                    ZhanPts.Add(new Point(r.Right, r.Top));
-                    ZhanPts.Add(new Point(r.Left + r2, r.Top));
+                    points.Add(new Point(r.Right, r.Top));
+                    points.Add(new Point(r.Left + r2, r.Top));
                     for (int wd = 0; wd >= -r2; wd--)
                     {
                         nx = (r.X + wd) + r2;
                         ny = r.Y + r2 - (int)Math.Round(Math.Sqrt((r2 * r2 - wd * wd)));
-                        ZhanPts.Add(new Point(nx, ny));
+                        points.Add(new Point(nx, ny));
                     }
-                    ZhanPts.Add(new Point(r.Left, r.Top + r2));
-                    ZhanPts.Add(new Point(r.Left, r.Bottom - r2));
+                    points.Add(new Point(r.Left, r.Top + r2));
+                    points.Add(new Point(r.Left, r.Bottom - r2));
                     for (int wd = -r2; wd <= 0; wd++)
                     {
                         nx = (r.X + wd) + r2;
                         ny = r.Bottom - r2 + (int)Math.Round(Math.Sqrt((r2 * r2 - wd * wd)));
-                        ZhanPts.Add(new Point(nx, ny));
+                        points.Add(new Point(nx, ny));
                     }
-                    ZhanPts.Add(new Point(r.Left + r2, r.Bottom));
-                    ZhanPts.Add(new Point(r.Right, r.Bottom));
+                    points.Add(new Point(r.Left + r2, r.Bottom));
+                    points.Add(new Point(r.Right, r.Bottom));
                     break;
                 default:
                     return null;
             }
-            return ZhanPts.ToArray();
+            return points.ToArray();
         }
 
         /// <summary>
