@@ -1,6 +1,6 @@
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using GraphicsUnit2 = System.Drawing.GraphicsUnit;
+using System.Drawing;
 
 internal sealed class ImageTextureBrush :Brush2 {
 	// Pattern texture constructors
@@ -11,7 +11,7 @@ internal sealed class ImageTextureBrush :Brush2 {
 	public ImageTextureBrush(NativeImage image,WrapMode wrapMode) {
 		NativeHandle2 texture;
 		Bounds bounds;
-		GraphicsUnit2 units;
+		GraphicsUnit units;
 
 		image.GetBounds(out bounds,out units);
 

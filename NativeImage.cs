@@ -1,7 +1,7 @@
 using System;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
-using GraphicsUnit2 = System.Drawing.GraphicsUnit;
+using System.Drawing;
 
 internal sealed class NativeImage : IDisposable
 {
@@ -57,12 +57,12 @@ internal sealed class NativeImage : IDisposable
 
 	#region AccessBitmapData
 
-	public GdiplusStatus GetBounds(out Bounds rect,out GraphicsUnit2 units) {
+	public GdiplusStatus GetBounds(out Bounds rect,out GraphicsUnit units) {
 		return UpdateStatus(GdiPlus.GdipGetImageBounds(nativeImage,out rect,out units));
 	}
 	public uint GetHeight() {
 		Bounds rect;
-		GraphicsUnit2 units;
+		GraphicsUnit units;
 
 		GetBounds(out rect,out units);
 
@@ -93,7 +93,7 @@ internal sealed class NativeImage : IDisposable
 	}
 	public uint GetWidth() {
 		Bounds rect;
-		GraphicsUnit2 units;
+		GraphicsUnit units;
 
 		GetBounds(out rect,out units);
 

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using PixelFormatId = System.Drawing.Imaging.PixelFormat;
+using System.Drawing.Imaging;
 using ItemEventArgs = EvreRex.IndexEventArgs;
 
 internal enum GestureEvent
@@ -20,7 +20,7 @@ internal struct NativeBitmapData
 	public uint Width;
 	public uint Height;
 	public int Stride;
-	public PixelFormatId PixelFormatId;
+	public PixelFormat PixelFormatId;
 	public IntPtr Scan0;
 	public IntPtr Reserved;
 }
@@ -76,7 +76,7 @@ internal struct NativeImageInfo
 	public uint Height;
 	public uint TileWidth;
 	public uint TileHeight;
-	public PixelFormatId PixelFormatId;
+	public PixelFormat PixelFormatId;
 	public uint Flags;
 	public uint ImageType;
 	public uint Stride;

@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using Graphics2 = NativeGraphics;
 using Pen2 = NativePen;
-using PathFillMode = System.Drawing.Drawing2D.FillMode;
 
 /// <summary>
 /// Wraps one native GDI+ path handle. Failed native calls are not thrown; they are kept in
@@ -23,11 +22,11 @@ using PathFillMode = System.Drawing.Drawing2D.FillMode;
 /// </summary>
 internal sealed class VectorPath : IDisposable
 {
-	public VectorPath() : this(PathFillMode.Alternate)
+	public VectorPath() : this(FillMode.Alternate)
 	{
 	}
 
-	public VectorPath(PathFillMode fillMode)
+	public VectorPath(FillMode fillMode)
 	{
 		this.Handle = default(LineCapHandle);
 		// Construction never throws. A failed create leaves its status in LastStatus for the
@@ -298,7 +297,7 @@ internal sealed class VectorPath : IDisposable
 	public void Recreate()
 	{
 		GdiPlus.GdipDeletePath(this.Handle);
-		GdiPlus.GdipCreatePath(PathFillMode.Alternate, out this.Handle);
+		GdiPlus.GdipCreatePath(FillMode.Alternate, out this.Handle);
 	}
 
 	public GdiplusStatus ClearMarkers()
@@ -360,9 +359,9 @@ internal sealed class VectorPath : IDisposable
 		return this.CheckStatus(GdiPlus.GdipFlattenPath(this.Handle, matrixHandle, flatness));
 	}
 
-	public PathFillMode GetFillMode()
+	public FillMode GetFillMode()
 	{
-		PathFillMode result = PathFillMode.Alternate;
+		FillMode result = FillMode.Alternate;
 		this.CheckStatus(GdiPlus.GdipGetPathFillMode(this.Handle, out result));
 		return result;
 	}
@@ -470,7 +469,7 @@ internal sealed class VectorPath : IDisposable
 		return this.CheckStatus(GdiPlus.GdipReversePath(this.Handle));
 	}
 
-	public GdiplusStatus SetFillMode(PathFillMode fillMode)
+	public GdiplusStatus SetFillMode(FillMode fillMode)
 	{
 		return this.CheckStatus(GdiPlus.GdipSetPathFillMode(this.Handle, fillMode));
 	}

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using PixelFormatId = System.Drawing.Imaging.PixelFormat;
+using System.Drawing.Imaging;
 
 namespace EvreRex.TransparentControls
 {
@@ -33,12 +33,12 @@ namespace EvreRex.TransparentControls
 	internal interface IBitmapImage
 	{
 		uint GetSize(out Size size);                        //::GetSize()
-		uint GetPixelFormatID(out PixelFormatId pixelFormat);  //::GetPixelFormatID()
+		uint GetPixelFormatID(out PixelFormat pixelFormat);  //::GetPixelFormatID()
 		/// <summary>
 		/// Every successful LockBits must be paired with UnlockBits on the same data, or the bitmap
 		/// stays locked.
 		/// </summary>
-		uint LockBits(ref Rectangle rect, uint flags, PixelFormatId pixelFormat, out NativeBitmapData lockedBitmapData);       //::LockBits()
+		uint LockBits(ref Rectangle rect, uint flags, PixelFormat pixelFormat, out NativeBitmapData lockedBitmapData);       //::LockBits()
 		uint UnlockBits(ref NativeBitmapData lockedBitmapData); //::UnlockBits()
 		uint GetPalette();                                                          //::GetPalette();
 		uint SetPalette();                                                          //::SetPalette();
