@@ -1059,9 +1059,12 @@ namespace EvreRex.ToolBar
             ToolRenderer renderer = new ToolRenderer(GetCurrentScale());
             renderer.SetImages(Images);
             y = -yOffset;
+            // The slots end past the usable length by the same rounded end that shifts their start.
+            int end = r;
             if (Dock != DockStyle.Left && Dock != DockStyle.Fill)
             {
                 y = y + Radius;
+                end += Radius;
             }
             if (yOffset < 0)
             {
@@ -1070,7 +1073,7 @@ namespace EvreRex.ToolBar
             }
             r2.Width = this.Width - wid;
             int tmp = i;
-            while (y < r + ((Dock != DockStyle.Left && Dock != DockStyle.Fill) ? Radius : 0))
+            while (y < end)
             {
                 r2.X = 0;
                 r2.Y = y;
@@ -1194,9 +1197,12 @@ namespace EvreRex.ToolBar
             // xOffset is the page-turn animation shift. Positive values slide the tools left, so
             // slots from the next page come into view as the loop runs past the current page.
             x = -xOffset;
+            // The slots end past the usable length by the same rounded end that shifts their start.
+            int end = r;
             if (Dock != DockStyle.Left && Dock != DockStyle.Fill)
             {
                 x += Radius;
+                end += Radius;
             }
             // For a backward slide, drawing starts whole slots earlier (i moves back by xOffset /
             // w − 1), so the previous page's tools slide in from the left.
@@ -1207,7 +1213,7 @@ namespace EvreRex.ToolBar
             }
             r2.Height = this.Height - wid;
             int tmp = i;
-            while (x < r + ((Dock != DockStyle.Left && Dock != DockStyle.Fill) ? Radius : 0))
+            while (x < end)
             {
                 r2.Y = 0;
                 r2.X = x;
