@@ -198,27 +198,11 @@ namespace EvreRex.TransparentControls
             }
         }
 
+        /// <summary>
+        /// The cached bitmaps are released by Dispose(bool), which the base Dispose calls.
+        /// </summary>
         public void Dispose()
         {
-            if (m_Back != null)
-            {
-                m_Back.Dispose();
-                m_Back = null;
-            }
-
-            if (m_BmpOffscreen != null)
-            {
-                m_BmpOffscreen.Dispose();
-                m_BmpOffscreen = null;
-            }
-
-
-            if (m_GrMask != null)
-            {
-                m_GrMask.Dispose();
-                m_GrMask = null;
-            }
-
             base.Dispose();
         }
 
