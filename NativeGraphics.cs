@@ -1998,8 +1998,9 @@ internal sealed class NativeGraphics : IDisposable
             while (j < palette.Count - 1)
             {
                   // Stops sharing a position give a zero-height slot, so no fill is made for it. i
-                  // and j still advance below, which keeps the two indexes in step.
-                  if (palette.GetEntry(j - 1).Position != palette.GetEntry(j).Position)
+                  // and j still advance below, which keeps the two indexes in step. After a
+                  // leading solid band j is still 0, and there is no earlier stop to compare.
+                  if (j == 0 || palette.GetEntry(j - 1).Position != palette.GetEntry(j).Position)
                   {
                         // When the next stop is at 100, its interval is left for the final rounded
                         // band, so the loop ends here without using that slot.
@@ -2076,7 +2077,7 @@ internal sealed class NativeGraphics : IDisposable
 
             while (j < palette.Count - 1)
             {
-                  if (palette.GetEntry(j - 1).Position != palette.GetEntry(j).Position)
+                  if (j == 0 || palette.GetEntry(j - 1).Position != palette.GetEntry(j).Position)
                   {
                         if (palette.GetEntry(j + 1).Position >= 100)
                         {
@@ -2389,10 +2390,9 @@ internal sealed class NativeGraphics : IDisposable
 
 		while (colorIndex < gradient.Count - 1)
 		{
-			// This reads colorIndex - 1, so colorIndex must already be at least 1 when the loop
-			// starts. That holds only when the first band consumed a stop or the loop does not
-			// run.
-			if (gradient.GetEntry(colorIndex - 1).Position != gradient.GetEntry(colorIndex).Position)
+			// After a solid lead-in band colorIndex is still 0, and there is no earlier stop to
+			// compare.
+			if (colorIndex == 0 || gradient.GetEntry(colorIndex - 1).Position != gradient.GetEntry(colorIndex).Position)
 			{
 				// A pair that ends at 100 is left for the final band, which rounds the outer
 				// corners. Breaking here moves colorIndex onto that last stop.
@@ -2466,9 +2466,8 @@ internal sealed class NativeGraphics : IDisposable
 
 		while (colorIndex < gradient.Count - 1)
 		{
-			// This reads colorIndex - 1 and relies on the first band having advanced colorIndex,
-			// as in the vertical fill.
-			if (gradient.GetEntry(colorIndex - 1).Position != gradient.GetEntry(colorIndex).Position)
+			// As in the vertical fill, colorIndex is still 0 after a solid lead-in band.
+			if (colorIndex == 0 || gradient.GetEntry(colorIndex - 1).Position != gradient.GetEntry(colorIndex).Position)
 			{
 				if (gradient.GetEntry(colorIndex + 1).Position >= 100)
 				{

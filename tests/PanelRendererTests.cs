@@ -81,6 +81,35 @@ public class PanelRendererTests
 	}
 
 	[Fact]
+	public void APaletteWhoseFirstStopIsPastZeroStartsWithASolidBand()
+	{
+		foreach (var mode in new[] { EvreRex.MessageBox.GradientFillDirection.TopToBottom, EvreRex.MessageBox.GradientFillDirection.LeftToRight })
+		{
+			ItemCollection palette = new ItemCollection { Mode = mode };
+			palette.Add(new IndexedColor(20, Color.Red));
+			palette.Add(new IndexedColor(100, Color.Blue));
+			foreach (Action<NativeGraphics> fill in new Action<NativeGraphics>[] { w => w.FillRoundedRectangle(palette, new RectangleF(0, 0, 100, 100), 10f), w => w.FillGradientRoundedRectangle(palette, 0, 0, 100, 100, RoundedInkPainter.RoundedCorners.TopLeft, 10f) })
+			{
+				using (Bitmap look = Pixels.Filled(Color.White, 100, 100))
+				{
+					using (Graphics g = Graphics.FromImage(look))
+					{
+						IntPtr hdc = g.GetHdc();
+						using (NativeGraphics writer = new NativeGraphics((PointerHandle)hdc))
+						{
+							fill(writer);
+						}
+						g.ReleaseHdc(hdc);
+					}
+					// The first fifth is solid red, and the rest runs to blue at the far end.
+					Pixels.Near(Color.Red, look.GetPixel(15, 15));
+					Pixels.Near(Color.Blue, (int)mode == 0 ? look.GetPixel(50, 98) : look.GetPixel(98, 50));
+				}
+			}
+		}
+	}
+
+	[Fact]
 	public void OutlineDrawsTheRoundedBorderOnly()
 	{
 		using (Bitmap look = Pixels.Filled(Color.White, 100, 60))
