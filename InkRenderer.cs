@@ -26,6 +26,7 @@ internal sealed class InkRenderer
     /// The startup token is static: one native startup is shared by every instance in the process.
     /// </summary>
     private static IntPtr gdiplusToken = IntPtr.Zero;
+    private static int liveRenderers = 0;
 
     /// <summary>
     /// Starts the native library only once, the first time an instance is created while the token
@@ -37,6 +38,7 @@ internal sealed class InkRenderer
         {
             return;
         }
+        liveRenderers++;
         if (gdiplusToken == IntPtr.Zero)
         {
             GdiplusLoader.StartupGdiplus(out gdiplusToken, new InteropHeader(), out startupOutput);
@@ -44,12 +46,16 @@ internal sealed class InkRenderer
     }
 
     /// <summary>
-    /// Shuts down the shared token. This affects every instance, so call it only when no instance
-    /// will draw natively again. Zeroing the token lets a later constructor start it again.
+    /// Shuts down the shared token once every instance has called it. Zeroing the token lets a
+    /// later constructor start it again.
     /// </summary>
     public void ReleaseNative()
     {
         if (skipNative)
+        {
+            return;
+        }
+        if (--liveRenderers > 0)
         {
             return;
         }

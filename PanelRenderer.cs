@@ -22,6 +22,7 @@ internal sealed class PanelRenderer {
 		if (managedMode) {
 			return;
 		}
+		liveRenderers++;
 		// GDI+ is started only when no token is held, so creating several renderers starts it
 		// once.
 		if (gdiplusToken == IntPtr.Zero) {
@@ -35,14 +36,18 @@ internal sealed class PanelRenderer {
 	/// </summary>
 	internal static bool managedMode = false;
 	private static IntPtr gdiplusToken = IntPtr.Zero;
+	private static int liveRenderers = 0;
 
 	/// <summary>
 	/// To call always this function to free the allocated resources.
 	/// </summary>
 	public void Release() {
-		// The token is static, so releasing one renderer shuts GDI+ down for all of them. Zeroing
-		// the token lets the next constructor start it again.
+		// The token is shared, so GDI+ is shut down only when the last renderer is released.
+		// Zeroing the token lets the next constructor start it again.
 		if (managedMode) {
+			return;
+		}
+		if (--liveRenderers > 0) {
 			return;
 		}
 		if (gdiplusToken != IntPtr.Zero) {

@@ -29,6 +29,7 @@ internal sealed class RectangleRenderer
     /// Static, so one GDI+ session serves every instance in the process.
     /// </summary>
     private static IntPtr gdiPlusToken = IntPtr.Zero;
+    private static int liveRenderers = 0;
 
     /// <summary>
     /// InkRenderer的建構式，必要時啟動GDI+。
@@ -39,6 +40,7 @@ internal sealed class RectangleRenderer
         {
             return;
         }
+        liveRenderers++;
         // Started only by the first instance; later instances reuse the token.
         if (gdiPlusToken == IntPtr.Zero)
         {
@@ -55,8 +57,12 @@ internal sealed class RectangleRenderer
         {
             return;
         }
-        // Any instance's Release ends the shared session for all instances; the next constructor
+        // The shared session ends when the last instance is released; the next constructor
         // starts a new one.
+        if (--liveRenderers > 0)
+        {
+            return;
+        }
         if (gdiPlusToken != IntPtr.Zero)
         {
             GdiPlusState.ShutdownGdiplus(gdiPlusToken);
