@@ -170,7 +170,7 @@ internal sealed class StyledImage : IDisposable
     /// <param name="asm">Сборка, из которой будет создано изображение</param>
     /// <param name="file">Имя ресурса</param>
     /// <returns>Интерфейс изображения ресурсов</returns>
-    private static IImage iImageFromAssembly(Assembly asm, string file)
+    internal static IImage iImageFromAssembly(Assembly asm, string file)
     {
         IImagingFactory factory = iImagingFactory();
         IImage image;

@@ -1540,7 +1540,7 @@ namespace EvreRex.TransparentControls
     /// <summary>
     /// Loads a skin image from the resources of the given assembly.
     /// </summary>
-    /// <param name="currentSkin">The skin to be replaced.</param>
+    /// <param name="currentSkin">The skin that the image is loaded into; its old image is released.</param>
     /// <param name="resourceAssembly">The assembly holding the resource.</param>
     /// <param name="resourceId">The resource id identyfing the image.</param>
     /// <param name="failedAssignationMessage">The message shown when loading fails.</param>
@@ -1554,14 +1554,13 @@ namespace EvreRex.TransparentControls
       if (currentSkin != null)
       {
         currentSkin.Dispose();
-        currentSkin = null;
       }
 
       if (System.Environment.OSVersion.Platform == System.PlatformID.WinCE)
       {
         try
         {
-          currentSkin = StyledImage.FromResource(resourceAssembly, resourceId);
+          currentSkin.SetImage(StyledImage.iImageFromAssembly(resourceAssembly, StyledImage.FindResourceName(resourceAssembly, resourceId)));
         }
         catch (Exception)
         {
