@@ -434,6 +434,7 @@ internal sealed class PanelRenderer {
 		using (Pen2 pen = new Pen2(color, width)) {
 			writer.DrawLine(pen, new IntPoint((int)x1, (int)y1), new IntPoint((int)x2, (int)y2));
 		}
+		writer.Dispose();
 		graphics.ReleaseHdc(hdc);
 	}
 
@@ -465,6 +466,7 @@ internal sealed class PanelRenderer {
 		using (Pen2 pen = new Pen2(color, width)) {
 			writer.DrawEllipse(pen, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
 		}
+		writer.Dispose();
 		graphics.ReleaseHdc(hdc);
 	}
 
@@ -475,6 +477,7 @@ internal sealed class PanelRenderer {
 		using (SolidBrush brush = new SolidBrush(color)) {
 			writer.FillEllipse(brush, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
 		}
+		writer.Dispose();
 		graphics.ReleaseHdc(hdc);
 	}
 
@@ -511,6 +514,7 @@ internal sealed class PanelRenderer {
 				writer.DrawCircle(pen, rect.X, rect.Y, rect.Width);
 			}
 		}
+		writer.Dispose();
 		graphics.ReleaseHdc(hdc);
 	}
 
