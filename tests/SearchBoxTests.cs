@@ -69,6 +69,14 @@ public class SearchBoxTests
 			Ui.Click(search, X);
 			Assert.Equal(2, clears);
 			Assert.Equal("", search.Text);
+			// The X is drawn again on a new background colour.
+			search.Text = "abc";
+			search.BackColor = Color.Yellow;
+			Ui.Pump();
+			using (Bitmap look = Ui.Snapshot(search))
+			{
+				Pixels.Near(Color.Yellow, look.GetPixel(212, 9));
+			}
 		}
 	}
 

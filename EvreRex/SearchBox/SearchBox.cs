@@ -155,7 +155,7 @@ namespace EvreRex.SearchBox
                 {
                     base.BackColor = value;
                     m_textBox.BackColor = value;
-                    SetupLazyDrawableEntities(RedrawFlags.Background);
+                    SetupLazyDrawableEntities(RedrawFlags.Background | RedrawFlags.ControlForm);
                 }
             }
         }
@@ -670,8 +670,7 @@ namespace EvreRex.SearchBox
             {
                 FreeBackGraphicsObjects();
             }
-            // No setter passes ControlForm, so the cached X bitmap is never rebuilt in response to
-            // a property change.
+            // BackColor passes ControlForm, because the cached X bitmap is filled with it.
             if ((mask & RedrawFlags.ControlForm) != RedrawFlags.None)
             {
                 FreeControlFormGraphicsObjects();
