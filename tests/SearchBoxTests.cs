@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using EvreRex.SearchBox;
@@ -108,6 +109,13 @@ public class SearchBoxTests
 			Pixels.Near(Color.FromArgb(106, 131, 157), look.GetPixel(237, 18));
 			Pixels.Near(Color.White, look.GetPixel(120, 7));
 			Pixels.Near(Color.Red, look.GetPixel(120, 5));
+			// A taller box gets a larger font, and the font it replaces is released.
+			Font font = search.Controls[0].Font;
+			search.Height = 48;
+			search.Refresh();
+			Assert.NotSame(font, search.Controls[0].Font);
+			Assert.Throws<ArgumentException>(() => font.ToHfont());
+			search.Height = 36;
 			search.BackgroundColors.Color1 = Color.Green;
 			search.BorderColor = Color.Transparent;
 			Ui.Pump();

@@ -643,8 +643,15 @@ namespace EvreRex.SearchBox
             string familyName = m_textBox.Font.Name;
             FontStyle fontStyle = m_textBox.Font.Style;
 
-            //for adjust font, this statement is needed.
-            m_textBox.Font = new Font(familyName, this.Height / 4.0f / currentScale.Height, fontStyle);
+            //for adjust font, this statement is needed. A new font is made only when the size
+            //changes, and the one it replaces is disposed.
+            float fontSize = this.Height / 4.0f / currentScale.Height;
+            if (m_textBox.Font.Size != fontSize)
+            {
+                Font oldFont = m_textBox.Font;
+                m_textBox.Font = new Font(familyName, fontSize, fontStyle);
+                oldFont.Dispose();
+            }
 
             //Space between left border of control and arch of textbox. It's an experimental value.
             int x = (int)Math.Round(0.1f * this.Width + 0.43f * this.Height);
