@@ -271,6 +271,8 @@ internal static class RoundedInkPainter
         }
 
         tBrush.Dispose(); tBrush = null;
+        gr.Dispose();
+        texture.Dispose();
 
     }
 
@@ -325,13 +327,13 @@ internal static class RoundedInkPainter
 
         GradientPainter.PaintGradient(gr, r, style.Color1, style.Color2, policy);
         r.Offset(halfSize, 0);
-        r.Height = holeSize;
+        r.Width = holeSize;
         GradientPainter.PaintGradient(gr, r, style.Color3, style.Color4, policy);
         r.Offset(holeSize, 0);
-        r.Height = halfSize;
+        r.Width = halfSize;
         GradientPainter.PaintGradient(gr, r, style.Color1, style.Color2, policy);
         r.Offset(halfSize, 0);
-        r.Height = holeSize;
+        r.Width = holeSize;
         GradientPainter.PaintGradient(gr, r, style.Color3, style.Color4, policy);
     }
 

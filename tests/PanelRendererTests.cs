@@ -110,6 +110,20 @@ public class PanelRendererTests
 	}
 
 	[Fact]
+	public void TheManagedInkFillPaintsEveryColumnOfAnOddWidth()
+	{
+		using (Bitmap look = Pixels.Filled(Color.White, 41, 20))
+		{
+			using (Graphics g = Graphics.FromImage(look))
+			{
+				EvreRex.InkColor colors = new EvreRex.InkColor { Color1 = Color.Red, Color2 = Color.Red, Color3 = Color.Blue, Color4 = Color.Blue };
+				RoundedInkPainter.FillCorners(g, new Rectangle(0, 0, 41, 20), 2, colors, Color.Transparent, GradientPainter.DitherMode.Horizontal);
+			}
+			Pixels.Near(Color.Blue, look.GetPixel(40, 10));
+		}
+	}
+
+	[Fact]
 	public void OutlineDrawsTheRoundedBorderOnly()
 	{
 		using (Bitmap look = Pixels.Filled(Color.White, 100, 60))
