@@ -85,9 +85,9 @@ namespace EvreRex
 
         public float Radius
         {
-            // The field holds the unscaled radius, and the getter scales it. At a height factor of
-            // 1.5, a stored 4 reads back as 6.
-            get { return this.aRadius * RowPanel.ScaleFactor.Height; }
+            // The property holds the unscaled radius, so a value read and assigned back stays the
+            // same. The border paths scale it: at a height factor of 1.5, a radius of 4 draws as 6.
+            get { return this.aRadius; }
             set
             {
                 this.aRadius = value; DisposeBuffer();
@@ -182,7 +182,7 @@ namespace EvreRex
             r.Y += anOffsetY;
             if (this.aUseGradient)
             {
-                // The gradient path is given the unscaled field, not the scaled Radius property.
+                // The gradient path is given the unscaled radius.
                 DrawGradientRectangle(e, r, this.aGradientBackground, this.aBorderColor, this.aRadius);
                 return;
             }
@@ -213,15 +213,15 @@ namespace EvreRex
                     // before doubling, so a scaled radius of 5.7 gives a corner size of 10.
                     RectangleRenderer.UseGdiFallback = true;
                     aGDraw.DrawBorder(e, r,
-                        (int)Radius * 2, this.aBorderColor, 1);
+                        (int)(Radius * RowPanel.ScaleFactor.Height) * 2, this.aBorderColor, 1);
                     RectangleRenderer.UseGdiFallback = false;
                 }
                 else
                 {
                     using (Pen borderPen = new Pen(aBorderColor))
                     {
-                        round(e, borderPen, aFillColor, r, new Size((int)Radius * 2,
-                            (int)Radius * 2));
+                        round(e, borderPen, aFillColor, r, new Size((int)(Radius * RowPanel.ScaleFactor.Height) * 2,
+                            (int)(Radius * RowPanel.ScaleFactor.Height) * 2));
                     }
                 }
         }

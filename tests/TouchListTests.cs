@@ -60,6 +60,23 @@ public class TouchListTests
 	}
 
 	[Fact]
+	public void AFrameRadiusReadAndAssignedBackOnAScaledScreenStaysTheSame()
+	{
+		SizeF scale = RowPanel.ScaleFactor;
+		RowPanel.ScaleFactor = new SizeF(1.5f, 1.5f);
+		try
+		{
+			ItemStyleRectangle frame = new ItemStyleRectangle { Radius = 4 };
+			frame.Radius = frame.Radius;
+			Assert.Equal(4f, frame.Radius);
+		}
+		finally
+		{
+			RowPanel.ScaleFactor = scale;
+		}
+	}
+
+	[Fact]
 	public void ClicksSelectAndPressTheRowAndKeysMoveTheSelection()
 	{
 		TouchList list = Friends(20, out TImageList images);
