@@ -920,8 +920,7 @@ internal sealed class Graphics2 : IDisposable
 	}
 
 	/// <summary>
-	/// Rounds only the top two corners, with straight sides down to the bottom edge. The side lines
-	/// use radius as an absolute y value, not one relative to rect.Y.
+	/// Rounds only the top two corners, with straight sides down to the bottom edge.
 	/// </summary>
 	private VectorPath CreateRoundedRectanglePath(Bounds rect, float radius)
 	{
@@ -942,11 +941,11 @@ internal sealed class Graphics2 : IDisposable
 		{
 			path = new VectorPath();
 
-			if (rect.Bottom() > radius)
-				path.AddLine(rect.X, rect.Bottom(), rect.X, radius);
+			if (rect.Bottom() > rect.Y + radius)
+				path.AddLine(rect.X, rect.Bottom(), rect.X, rect.Y + radius);
 			path.AddArcFromRect(rect, 180, 180);
-			if (rect.Bottom() > radius)
-				path.AddLine(rect.Right(), radius, rect.Right(), rect.Bottom());
+			if (rect.Bottom() > rect.Y + radius)
+				path.AddLine(rect.Right(), rect.Y + radius, rect.Right(), rect.Bottom());
 
 			path.CloseFigure();
 			return path;
@@ -955,23 +954,22 @@ internal sealed class Graphics2 : IDisposable
 		Bounds arc = new Bounds(rect.X, rect.Y, diameter, diameter);
 		path = new VectorPath();
 
-		if (rect.Bottom() > radius)
-			path.AddLine(rect.X, rect.Bottom(), rect.X, radius);
+		if (rect.Bottom() > rect.Y + radius)
+			path.AddLine(rect.X, rect.Bottom(), rect.X, rect.Y + radius);
 		path.AddArcFromRect(arc, 180, 90);
 
 		arc.X = rect.Right() - diameter;
 		path.AddArcFromRect(arc, 270, 90);
 
-		if (rect.Bottom() > radius)
-			path.AddLine(rect.Right(), radius, rect.Right(), rect.Bottom());
+		if (rect.Bottom() > rect.Y + radius)
+			path.AddLine(rect.Right(), rect.Y + radius, rect.Right(), rect.Bottom());
 
 		path.CloseFigure();
 		return path;
 	}
 
 	/// <summary>
-	/// Rounds only the bottom two corners. The straight sides end at rect.Height - radius, an
-	/// absolute y value that ignores rect.Y.
+	/// Rounds only the bottom two corners. The straight sides end at rect.Bottom() - radius.
 	/// </summary>
 	private VectorPath CreateRoundedRectanglePath2(Bounds rect, float radius)
 	{
@@ -991,10 +989,10 @@ internal sealed class Graphics2 : IDisposable
 			path = new VectorPath();
 
 			if (rect.Height - radius > 0)
-				path.AddLine(rect.X, rect.Y, rect.X, rect.Height - radius);
+				path.AddLine(rect.X, rect.Y, rect.X, rect.Bottom() - radius);
 			path.AddArcFromRect(rect, 0, 180);
 			if (rect.Height - radius > 0)
-				path.AddLine(rect.Right(), rect.Height - radius, rect.Right(), rect.Y);
+				path.AddLine(rect.Right(), rect.Bottom() - radius, rect.Right(), rect.Y);
 
 			path.CloseFigure();
 			return path;
@@ -1003,15 +1001,15 @@ internal sealed class Graphics2 : IDisposable
 		Bounds arc = new Bounds(rect.Right() - diameter, rect.Bottom() - diameter, diameter, diameter);
 		path = new VectorPath();
 
-		if (rect.Bottom() > radius)
-			path.AddLine(rect.Right(), rect.Y, rect.Right(), rect.Height - radius);
+		if (rect.Bottom() > rect.Y + radius)
+			path.AddLine(rect.Right(), rect.Y, rect.Right(), rect.Bottom() - radius);
 		path.AddArcFromRect(arc, 0, 90);
 
 		arc.X = rect.Left();
 		path.AddArcFromRect(arc, 90, 90);
 
-		if (rect.Bottom() > radius)
-			path.AddLine(rect.X, rect.Height - radius, rect.X, rect.Y);
+		if (rect.Bottom() > rect.Y + radius)
+			path.AddLine(rect.X, rect.Bottom() - radius, rect.X, rect.Y);
 
 		path.CloseFigure();
 		return path;

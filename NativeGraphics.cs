@@ -1647,12 +1647,12 @@ internal sealed class NativeGraphics : IDisposable
             // half of the ellipse fitted to r instead of two separate arcs.
             if (diameter >= r.Width) {
                   arr = new GraphicsPath();
-                  if (r.GetBottom() > radius) {
-                        arr.AddLine(r.X, r.GetBottom(), r.X, radius);
+                  if (r.GetBottom() > r.Y + radius) {
+                        arr.AddLine(r.X, r.GetBottom(), r.X, r.Y + radius);
                   }
                   arr.AddArc(r, 180, 180);
-                  if (r.GetBottom() > radius) {
-                        arr.AddLine(r.GetRight(), radius, r.GetRight(), r.GetBottom());
+                  if (r.GetBottom() > r.Y + radius) {
+                        arr.AddLine(r.GetRight(), r.Y + radius, r.GetRight(), r.GetBottom());
                   }
                   arr.CloseFigure();
                   return arr;
@@ -1660,16 +1660,16 @@ internal sealed class NativeGraphics : IDisposable
 
             FloatBounds tr = new FloatBounds(r.X, r.Y, diameter, diameter);
             arr = new GraphicsPath();
-            if (r.GetBottom() > radius) {
-                  arr.AddLine(r.X, r.GetBottom(), r.X, radius);
+            if (r.GetBottom() > r.Y + radius) {
+                  arr.AddLine(r.X, r.GetBottom(), r.X, r.Y + radius);
             }
             // The corner arcs use a diameter-sized box in each top corner, placed left then right,
             // so the path runs clockwise.
             arr.AddArc(tr, 180, 90);
             tr.X = r.GetRight() - diameter;
             arr.AddArc(tr, 270, 90);
-            if (r.GetBottom() > radius) {
-                  arr.AddLine(r.GetRight(), radius, r.GetRight(), r.GetBottom());
+            if (r.GetBottom() > r.Y + radius) {
+                  arr.AddLine(r.GetRight(), r.Y + radius, r.GetRight(), r.GetBottom());
             }
             arr.CloseFigure();
             return arr;
@@ -1699,11 +1699,11 @@ internal sealed class NativeGraphics : IDisposable
             if (diameter >= r.Width) {
                   arr = new GraphicsPath();
                   if (r.Height - radius > 0f) {
-                        arr.AddLine(r.X, r.Y, r.X, r.Height - radius);
+                        arr.AddLine(r.X, r.Y, r.X, r.GetBottom() - radius);
                   }
                   arr.AddArc(r, 0, 180);
                   if (r.Height - radius > 0f) {
-                        arr.AddLine(r.GetRight(), r.Height - radius, r.GetRight(), r.Y);
+                        arr.AddLine(r.GetRight(), r.GetBottom() - radius, r.GetRight(), r.Y);
                   }
                   arr.CloseFigure();
                   return arr;
@@ -1713,14 +1713,14 @@ internal sealed class NativeGraphics : IDisposable
             // its y, so the arcs run clockwise from right to left.
             FloatBounds tr = new FloatBounds(r.GetRight() - diameter, r.GetBottom() - diameter, diameter, diameter);
             arr = new GraphicsPath();
-            if (r.GetBottom() > radius) {
-                  arr.AddLine(r.GetRight(), r.Y, r.GetRight(), r.Height - radius);
+            if (r.GetBottom() > r.Y + radius) {
+                  arr.AddLine(r.GetRight(), r.Y, r.GetRight(), r.GetBottom() - radius);
             }
             arr.AddArc(tr, 0, 90);
             tr.X = r.GetLeft();
             arr.AddArc(tr, 90, 90);
-            if (r.GetBottom() > radius) {
-                  arr.AddLine(r.X, r.Height - radius, r.X, r.Y);
+            if (r.GetBottom() > r.Y + radius) {
+                  arr.AddLine(r.X, r.GetBottom() - radius, r.X, r.Y);
             }
             arr.CloseFigure();
             return arr;

@@ -110,6 +110,26 @@ public class PanelRendererTests
 	}
 
 	[Fact]
+	public void ABandRoundedAtOneEndPaintsNothingOutsideItself()
+	{
+		using (Bitmap look = Pixels.Filled(Color.White, 20, 100))
+		{
+			using (Graphics g = Graphics.FromImage(look))
+			{
+				IntPtr hdc = g.GetHdc();
+				using (NativeGraphics writer = new NativeGraphics((PointerHandle)hdc))
+				using (SolidFillBrush red = new SolidFillBrush(Color.Red))
+				{
+					writer.FillBottomRoundedRect(red, 0f, 50f, 10f, 30f, 8f);
+				}
+				g.ReleaseHdc(hdc);
+			}
+			Pixels.Near(Color.White, look.GetPixel(2, 40));
+			Pixels.Near(Color.Red, look.GetPixel(5, 75));
+		}
+	}
+
+	[Fact]
 	public void TheManagedInkFillPaintsEveryColumnOfAnOddWidth()
 	{
 		using (Bitmap look = Pixels.Filled(Color.White, 41, 20))
