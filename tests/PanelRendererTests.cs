@@ -26,6 +26,19 @@ public class PanelRendererTests
 		return bitmap;
 	}
 
+	private static void DrawNative(Bitmap bitmap, Action<NativeGraphics> draw)
+	{
+		using (Graphics g = Graphics.FromImage(bitmap))
+		{
+			IntPtr hdc = g.GetHdc();
+			using (NativeGraphics writer = new NativeGraphics((PointerHandle)hdc))
+			{
+				draw(writer);
+			}
+			g.ReleaseHdc(hdc);
+		}
+	}
+
 	[Fact]
 	public void PanelsRoundOnlyTheCornersOfTheirKind()
 	{
@@ -92,15 +105,7 @@ public class PanelRendererTests
 			{
 				using (Bitmap look = Pixels.Filled(Color.White, 100, 100))
 				{
-					using (Graphics g = Graphics.FromImage(look))
-					{
-						IntPtr hdc = g.GetHdc();
-						using (NativeGraphics writer = new NativeGraphics((PointerHandle)hdc))
-						{
-							fill(writer);
-						}
-						g.ReleaseHdc(hdc);
-					}
+					DrawNative(look, fill);
 					// The first fifth is solid red, and the rest runs to blue at the far end.
 					Pixels.Near(Color.Red, look.GetPixel(15, 15));
 					Pixels.Near(Color.Blue, (int)mode == 0 ? look.GetPixel(50, 98) : look.GetPixel(98, 50));
@@ -113,17 +118,9 @@ public class PanelRendererTests
 	public void ABandRoundedAtOneEndPaintsNothingOutsideItself()
 	{
 		using (Bitmap look = Pixels.Filled(Color.White, 20, 100))
+		using (SolidFillBrush red = new SolidFillBrush(Color.Red))
 		{
-			using (Graphics g = Graphics.FromImage(look))
-			{
-				IntPtr hdc = g.GetHdc();
-				using (NativeGraphics writer = new NativeGraphics((PointerHandle)hdc))
-				using (SolidFillBrush red = new SolidFillBrush(Color.Red))
-				{
-					writer.FillBottomRoundedRect(red, 0f, 50f, 10f, 30f, 8f);
-				}
-				g.ReleaseHdc(hdc);
-			}
+			DrawNative(look, writer => writer.FillBottomRoundedRect(red, 0f, 50f, 10f, 30f, 8f));
 			Pixels.Near(Color.White, look.GetPixel(2, 40));
 			Pixels.Near(Color.Red, look.GetPixel(5, 75));
 		}
